@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SurprisingAtk : MonoBehaviour {
+
+	public void Init ()
+	{
+		GetComponent<BaseStatus>().NextActionTime = 0f;
+	}
+}
