@@ -180,7 +180,7 @@ public class TapjoyAds : MonoBehaviour
 
 
 	void Awake(){
-		if(CloudServerManager.Instance.ConnectionState == CloudServerManager.CloudServerConnectionStateEnum.On){
+		if(CloudServerManager.Instance.ConnectionState == CloudServerManager.ConnectionStateEnum.Online){
 			GameObject obj = GameObject.Find("TapjoyUnity");
 			obj.SetActive(true);
 			DontDestroyOnLoad(obj);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using CharacterStatusParameter;
 using DamageCounter;
-using ConstParameter;
+using static ConstParameter;
 
 namespace Equip
 {

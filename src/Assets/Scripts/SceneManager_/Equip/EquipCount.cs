@@ -1,5 +1,5 @@
 using UnityEngine;
-using ConstParameter;
+using static ConstParameter;
 using CharacterStatusParameter;
 
 namespace Equip

@@ -2,7 +2,7 @@
  装備インターフェース
  */
 using UnityEngine;
-using ConstParameter;
+using static ConstParameter;
 
 namespace Equip
 {

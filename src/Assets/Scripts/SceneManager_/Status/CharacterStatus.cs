@@ -2,7 +2,7 @@
  ゲーム内のジョブパラメータの構造体
  */
 using UnityEngine;
-using ConstParameter;
+using static ConstParameter;
 using Equip;
 
 namespace CharacterStatusParameter

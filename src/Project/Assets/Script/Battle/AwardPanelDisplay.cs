@@ -54,7 +54,7 @@ public class AwardPanelDisplay : MonoBehaviour
             }
         }
 
-        if( BattlePanelUIConfig.Instance.StageStatus == StageParameter.StageStatus.Clear ) {
+        if( BattlePanelUIConfig.Instance.StageStatus == BattlePanelUIConfig.StageOverStatus.Victory ) {
             CountAward();
             RemainTP.text = ((int)TimeCounter.Time_now).ToString();
             RankingSprite.spriteName = "Award_" + Award.AwardOperation.CountRank();
@@ -88,7 +88,7 @@ public class AwardPanelDisplay : MonoBehaviour
 
     void OKButtonDown()
     {
-        bool isGameClear = BattlePanelUIConfig.Instance.StageStatus == StageParameter.StageStatus.Clear;
+        bool isGameClear = BattlePanelUIConfig.Instance.StageStatus == BattlePanelUIConfig.StageOverStatus.Victory;
 
         if(isGameClear)
         {        

@@ -438,7 +438,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 		System.Collections.Generic.Dictionary<Vector3,StageRouteRoomItem> AllBlockRoom=
 			StageRouteMapManage.Instance.AllBlock[StageRoute.StageRouteOperation.BlockIndex].AllBlockRoom;
 		foreach(System.Collections.Generic.KeyValuePair<Vector3,StageRouteRoomItem> nowBlockRoom in AllBlockRoom){
-			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusType._Unknown){//Rumor对未探索的进行修改
+			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusEnum._Unknown){//Rumor对未探索的进行修改
 				if(nowBlockRoom.Value.isGoalFlag==false){//非宝箱设置
 					nowBlockRoom.Value.RoomStar=4;
 					string roomType=nowBlockRoom.Value.GetComponent<UISprite>().spriteName;
@@ -465,7 +465,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 		System.Collections.Generic.Dictionary<Vector3,StageRouteRoomItem> AllBlockRoom=
 			StageRouteMapManage.Instance.AllBlock[StageRoute.StageRouteOperation.BlockIndex].AllBlockRoom;
 		foreach(System.Collections.Generic.KeyValuePair<Vector3,StageRouteRoomItem> nowBlockRoom in AllBlockRoom){
-			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusType._Unknown){//Rumor对未探索的进行修改
+			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusEnum._Unknown){//Rumor对未探索的进行修改
 				if(nowBlockRoom.Value.isGoalFlag==false){//非宝箱设置
 					nowBlockRoom.Value.RoomStar=1;
 					string roomType=nowBlockRoom.Value.GetComponent<UISprite>().spriteName;
@@ -486,7 +486,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 		System.Collections.Generic.Dictionary<Vector3,StageRouteRoomItem> AllBlockRoom=
 			StageRouteMapManage.Instance.AllBlock[StageRoute.StageRouteOperation.BlockIndex].AllBlockRoom;
 		foreach(System.Collections.Generic.KeyValuePair<Vector3,StageRouteRoomItem> nowBlockRoom in AllBlockRoom){
-			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusType._Unknown){//Rumor对未探索的进行修改
+			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusEnum._Unknown){//Rumor对未探索的进行修改
 				if(nowBlockRoom.Value.GetComponent<UISprite>().spriteName==StageRouteMapBase.RoomType.Four.ToString()){//修改对象
 					if(nowBlockRoom.Value.isGoalFlag==false){//非宝箱设置
 						nowBlockRoom.Value.RoomStar=0;
@@ -506,7 +506,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 		System.Collections.Generic.Dictionary<Vector3,StageRouteRoomItem> AllBlockRoom=
 			StageRouteMapManage.Instance.AllBlock[StageRoute.StageRouteOperation.BlockIndex].AllBlockRoom;
 		foreach(System.Collections.Generic.KeyValuePair<Vector3,StageRouteRoomItem> nowBlockRoom in AllBlockRoom){
-			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusType._Unknown){//Rumor对未探索的进行修改
+			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusEnum._Unknown){//Rumor对未探索的进行修改
 				if(nowBlockRoom.Value.GetComponent<UISprite>().spriteName==StageRouteMapBase.RoomType.Three.ToString()){//修改对象
 					if(nowBlockRoom.Value.isGoalFlag==false){//非宝箱设置
 						nowBlockRoom.Value.RoomStar=0;
@@ -526,7 +526,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 		System.Collections.Generic.Dictionary<Vector3,StageRouteRoomItem> AllBlockRoom=
 			StageRouteMapManage.Instance.AllBlock[StageRoute.StageRouteOperation.BlockIndex].AllBlockRoom;
 		foreach(System.Collections.Generic.KeyValuePair<Vector3,StageRouteRoomItem> nowBlockRoom in AllBlockRoom){
-			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusType._Unknown){//Rumor对未探索的进行修改
+			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusEnum._Unknown){//Rumor对未探索的进行修改
 				if(nowBlockRoom.Value.GetComponent<UISprite>().spriteName==StageRouteMapBase.RoomType.Two.ToString()){//修改对象
 					if(nowBlockRoom.Value.isGoalFlag==false){//非宝箱设置
 						nowBlockRoom.Value.RoomStar=0;
@@ -546,7 +546,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 		System.Collections.Generic.Dictionary<Vector3,StageRouteRoomItem> AllBlockRoom=
 			StageRouteMapManage.Instance.AllBlock[StageRoute.StageRouteOperation.BlockIndex].AllBlockRoom;
 		foreach(System.Collections.Generic.KeyValuePair<Vector3,StageRouteRoomItem> nowBlockRoom in AllBlockRoom){
-			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusType._Unknown){//Rumor对未探索的进行修改
+			if(nowBlockRoom.Value.RoomStatus==StageRouteMapBase.RoomStatusEnum._Unknown){//Rumor对未探索的进行修改
 				if(nowBlockRoom.Value.GetComponent<UISprite>().spriteName==StageRouteMapBase.RoomType.One.ToString()){//修改对象
 					if(nowBlockRoom.Value.isGoalFlag==false){//非宝箱设置
 						nowBlockRoom.Value.RoomStar=0;

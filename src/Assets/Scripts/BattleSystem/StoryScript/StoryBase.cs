@@ -1,0 +1,6 @@
+// Base of the story players (StoryPanelDisplay).
+using UnityEngine;
+
+public class StoryBase : MonoBehaviour
+{
+}

@@ -1,0 +1,95 @@
+// BuffIndex enums: buff kinds (named after their skills), their effects and up/down state.
+namespace BuffIndex
+{
+	// Data: parsed by name from column 7 of Skill/<type>/Profile; names the Buff/<name>Buff tables.
+	// None = 0 and BuffTypeEnd add no buff (SkillParameter.AddBuffComponent); the rest in BuffAmount.AmountBuff order.
+	public enum BuffType
+	{
+		None = 0,
+		Warcry,
+		LastStand,
+		Fury,
+		Disarm,
+		SoftWorld,
+		WeaponBreak,
+		HurricaneBreath,
+		MoraleUP,
+		ElementPower,
+		BuildUp,
+		FatigueStrike,
+		PenetratingShot,
+		ShieldBreak,
+		BreakShot,
+		FreezeBreath,
+		Weak,
+		PoisonArrow,
+		PoisonBlade,
+		PoisonSmoke,
+		PoisonStrike,
+		VenomBreath,
+		PoisonShot,
+		WillPower,
+		DieHard,
+		WindShield,
+		DMGBarrier,
+		Paralyze,
+		BoneCrasher,
+		ShadowSew,
+		Elementation,
+		AttributionConvert,
+		ChemicalChange,
+		Taunt,
+		Forgiveness,
+		Sanctuary,
+		Berserk,
+		PenetratingHit,
+		Slow,
+		Purify,
+		Dispel,
+		Chemistry,
+		PoisonImmunity,
+		Drain,
+		Backstab,
+		Stealth,
+		SmokeBomb,
+		Blink,
+		NoMercy,
+		LifeDrain,
+		Vulnerability,
+		BuffTypeEnd,
+	}
+
+	public enum BuffEffectType
+	{
+		ATKBuff,
+		ATKDebuff,
+		TotalHPBuff,
+		TotalHPDebuff,
+		PoisonBuff,
+		RegenBuff,
+		ShieldBuff,
+		StunBuff,
+		AttributionBuff,
+		AggroBuff,
+		GuardianBuff,
+		CleanDebuff,
+		DMGImmunityBuff,
+		DebuffImmunityBuff,
+		BerserkBuff,
+		PenetratingHitBuff,
+		SlowBuff,
+		ChemistryBuff,
+		PoisonImmunityBuff,
+		DrainBuff,
+		ExtraDamageBuff,
+		StealthBuff,
+	}
+
+	// None = 0: a new CharacterBuffStatus has neither an up nor a down buff (HUD_CharacterStatus shows Up and Down).
+	public enum StatusUpOrDown
+	{
+		None = 0,
+		Up,
+		Down,
+	}
+}
