@@ -1,8 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Object (null when destroyed, Destroy, Instantiate, Find) and the script attributes.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -31,7 +28,13 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		// At the end of the frame (or t seconds later): a GameObject goes with its children, a component leaves its object.
-		public static void Destroy(Object obj, float t) { if (IsAlive(obj)) EngineLoop.pendingDestroys.Add((obj, EngineLoop.time + t)); }
+		public static void Destroy(Object obj, float t)
+		{
+			if (!IsAlive(obj)) return;
+			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
+			if (!ReferenceEquals(go, null) && go.isAsset) Debug.LogError("Destroying assets is not permitted to avoid data loss (" + go.name + ")");
+			else EngineLoop.pendingDestroys.Add((obj, EngineLoop.time + t));
+		}
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
 		// Kept across LoadLevel (the object's root counts, as in Unity).
