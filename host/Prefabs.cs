@@ -2,11 +2,12 @@
 // Any other path loads as a blank placeholder (the engine stand-in does that).
 using UnityEngine;
 
-public static class Prefabs
+public static partial class Prefabs
 {
 	public static GameObject Build(string path)
 	{
 		switch (path) {
+		case "Prefabs/CloudServerManager": return CloudServerManager();
 		default: return null;
 		}
 	}

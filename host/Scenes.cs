@@ -13,20 +13,36 @@ public static partial class Scenes
 	{
 		switch (name) {
 		case "Opening": Opening(); return true;
+		case "LoadingScene": LoadingScene(); return true;
 		default: return false;
 		}
 	}
 
-	// Scene 0: the game's start (OpeningManager) beside the prologue (IntroductionScript).
+	// Scene 0: the game's start (OpeningManager) beside the prologue (IntroductionScript), shown on first play.
+	// The prologue text scrolls for 8 s; its tween's end calls IntroductionScript.TextOver.
 	static void Opening()
 	{
 		GameObject root = Obj("UI Root", null);
-		Obj("OpeningManager", root.transform).AddComponent<OpeningManager>();
 		GameObject intro = Obj("Introduction", root.transform);
+		intro.SetActive(false);
 		IntroductionScript script = intro.AddComponent<IntroductionScript>();
 		script.HintContent = Label("HintContent", intro.transform, "");
 		script.RunCharacterList = new List<GameObject>();
 		script.NextSceneWaitingTime = 2f;
+		TweenPosition scroll = script.HintContent.gameObject.AddComponent<TweenPosition>();
+		scroll.from = new Vector3(0, -300, 0);
+		scroll.to = new Vector3(0, 300, 0);
+		scroll.duration = 8f;
+		scroll.eventReceiver = intro;
+		scroll.callWhenFinished = "TextOver";
+		Obj("OpeningManager", root.transform).AddComponent<OpeningManager>().Introduction = intro;
+	}
+
+	static void LoadingScene()
+	{
+		GameObject root = Obj("UI Root", null);
+		GameObject texture = Obj("CharacterTexture", root.transform);
+		Obj("LoadingSceneManage", root.transform).AddComponent<LoadingSceneManage>().characterTexture = texture.AddComponent<UITexture>();
 	}
 
 	// A named child of parent (a root when parent is null).

@@ -1,4 +1,5 @@
-// Stand-in for the Kii Cloud SDK (KiiCorp.Cloud.Storage): guest users and bucket objects in a plain store, the file KiiStore.json under persistentDataPath.
+// Stand-in for the Kii Cloud SDK (KiiCorp.Cloud.Storage): guest users and bucket objects in a plain store, the file KiiStore.json under persistentDataPath;
+// social sign-in (Connector) is refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,7 +9,14 @@ using System.Text.Json.Nodes;
 
 namespace KiiCorp.Cloud.Storage.Connector
 {
-	internal static class ServicesNamespaceMarker {}
+	// Sign-in with a social account (Google...): none can sign in here, so the callback gets an error.
+	public static class KiiSocialNetworkConnector
+	{
+		public static void LogIn(string provider, Action<KiiUser, Exception> callback)
+		{
+			callback(null, new InvalidOperationException("Kii: " + provider + " sign-in is not available"));
+		}
+	}
 }
 
 namespace KiiCorp.Cloud.Storage

@@ -30,6 +30,15 @@ namespace TapjoyUnity
 		}
 	}
 
+	// The SDK's component on the "TapjoyUnity" object: connects (auto-connect) as soon as ads are on.
+	public class TapjoyComponent : UnityEngine.MonoBehaviour
+	{
+		void Update()
+		{
+			if (!Tapjoy.IsConnected && Ads.On) Tapjoy.Connect();
+		}
+	}
+
 	public class TJActionRequest
 	{
 		public void Completed() {}

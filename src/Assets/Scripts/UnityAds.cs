@@ -22,7 +22,7 @@ public class  UnityAds : MonoBehaviour {
 	void OnDisable() {
 	}
 	public void Init () {
-		if (Advertisement.isSupported && Advertisement.isInitialized) { // Check if UnityAds is supported on this device system.
+		if (Advertisement.isSupported && !Advertisement.isInitialized) { // Check if UnityAds is supported on this device system.
 			Advertisement.Initialize (Application.productName != "fcronical" ? "UNITY_ADS_GAME_ID_DEFAULT" : "UNITY_ADS_GAME_ID_PRODUCTION", false);
 		} 
 

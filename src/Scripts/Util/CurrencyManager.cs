@@ -202,12 +202,12 @@ public class CurrencyManager {
 
     public void UseGem(int _CostGem) {
         if (UiConfig.Instance.GameSaveData.Gem >= _CostGem) {
-            UiConfig.Instance.GameSaveData.Gem += _CostGem;
+            UiConfig.Instance.GameSaveData.Gem -= _CostGem;
         }
         else {
-            _CostGem += UiConfig.Instance.GameSaveData.Gem;
+            _CostGem -= UiConfig.Instance.GameSaveData.Gem;
             UiConfig.Instance.GameSaveData.Gem = 0;
-            UiConfig.Instance.GameSaveData.FreeGem += _CostGem;
+            UiConfig.Instance.GameSaveData.FreeGem -= _CostGem;
         }
     }
 

@@ -1,5 +1,4 @@
 // PlayerPrefs under the game's own keys: a PlayerPrefsEnum key is stored under its name.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,11 +45,22 @@ public class PlayerPrefsManager
 		public string Key;
 	}
 
+	// PlayerPrefs cannot list its keys: every key set through this class is kept, one a line, under this key.
+	const string KEY_LIST = "PlayerPrefsManagerKeys";
+
 	public class GameProgressDataModel
 	{
-		// Every stored progress key (e.g. "3Point2Star1Rank").
+		// Every stored key (e.g. the star records "3Point2Star1Rank").
 		public List<PlayerPrefData> KeyInfoList {
-			get { throw new NotImplementedException(); }
+			get {
+				List<PlayerPrefData> list = new List<PlayerPrefData>();
+				foreach (string key in PlayerPrefs.GetString(KEY_LIST).Split('\n')) {
+					if (key.Length > 0 && PlayerPrefs.HasKey(key)) {
+						list.Add(new PlayerPrefData { Key = key });
+					}
+				}
+				return list;
+			}
 		}
 	}
 
@@ -76,9 +86,17 @@ public class PlayerPrefsManager
 	public string GetString(string key) { return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null; }
 	public string GetString(PlayerPrefsEnum key) { return GetString(key.ToString()); }
 
-	public void SetInt(string key, int value) { PlayerPrefs.SetInt(key, value); }
+	public void SetInt(string key, int value) { PlayerPrefs.SetInt(key, value); RecordKey(key); }
 	public void SetInt(PlayerPrefsEnum key, int value) { SetInt(key.ToString(), value); }
 
-	public void SetString(string key, string value) { PlayerPrefs.SetString(key, value); }
+	public void SetString(string key, string value) { PlayerPrefs.SetString(key, value); RecordKey(key); }
 	public void SetString(PlayerPrefsEnum key, string value) { SetString(key.ToString(), value); }
+
+	void RecordKey(string key)
+	{
+		string keys = PlayerPrefs.GetString(KEY_LIST);
+		if (!("\n" + keys + "\n").Contains("\n" + key + "\n")) {
+			PlayerPrefs.SetString(KEY_LIST, keys.Length == 0 ? key : keys + "\n" + key);
+		}
+	}
 }

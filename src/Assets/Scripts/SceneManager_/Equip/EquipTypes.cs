@@ -2,26 +2,26 @@
 
 namespace Equip
 {
-	// Weapon ids: each value is the first id of its family, ascending (EquipCount.WeaponCheck uses Next()).
+	// Weapon ids: each value is the first id of its family, ascending (EquipCount.WeaponCheck uses Next()); 1000 wide, as id 2002 in TutorialPanelDisplay implies.
 	// Data: tables are named "<family><id - value + 1>"; WeaponTypeEnd closes the last family.
 	public enum WeaponType
 	{
 		EmptyWeapon = 0,
-		ShortSwordM = 100,
-		ShortSwordA = 200,
-		CrossBow = 300,
-		Dagger = 400,
-		ShortBow = 500,
-		StaffM = 600,
-		StaffE = 700,
-		StaffA = 800,
-		TwoHandSwordE = 900,
-		TwoHandSwordG = 1000,
-		Spear = 1100,
-		Bomb = 1200,
-		Hammer = 1300,
-		DualSwingBlade = 1400,
-		WeaponTypeEnd = 1500,
+		ShortSwordM = 1000,
+		ShortSwordA = 2000,
+		CrossBow = 3000,
+		Dagger = 4000,
+		ShortBow = 5000,
+		StaffM = 6000,
+		StaffE = 7000,
+		StaffA = 8000,
+		TwoHandSwordE = 9000,
+		TwoHandSwordG = 10000,
+		Spear = 11000,
+		Bomb = 12000,
+		Hammer = 13000,
+		DualSwingBlade = 14000,
+		WeaponTypeEnd = 15000,
 	}
 
 	// Armor ids: same rule as WeaponType (EquipCount.ArmorCheck); the ids are the AvatarArmor table names.
