@@ -6,9 +6,15 @@ public static partial class Prefabs
 {
 	public static GameObject Build(string path)
 	{
-		switch (path) {
-		case "Prefabs/CloudServerManager": return CloudServerManager();
-		default: return null;
-		}
+		if (path == "Prefabs/CloudServerManager") return CloudServerManager();
+		GameObject prefab = null;
+		TownPrefab(path, ref prefab);
+		BattlePrefab(path, ref prefab);
+		return prefab;
 	}
+
+	// The town's prefabs (host/NewMenu*.cs): CharacterArray, InfoEquipChangePanelItem, LanguageButton, Job/<name> models...
+	static partial void TownPrefab(string path, ref GameObject prefab);
+	// The battle's prefabs (host/Battle*.cs): Job/<name> characters, HUD, particles with their scripts...
+	static partial void BattlePrefab(string path, ref GameObject prefab);
 }

@@ -14,9 +14,18 @@ public static partial class Scenes
 		switch (name) {
 		case "Opening": Opening(); return true;
 		case "LoadingScene": LoadingScene(); return true;
-		default: return false;
+		case "NewMenu": NewMenu(); return true;
 		}
+		bool built = false;
+		BattleScene(name, ref built);
+		StoryScene(name, ref built);
+		return built;
 	}
+
+	// TutorialScene1 and the stage scenes that the data names (host/BattleScene.cs).
+	static partial void BattleScene(string name, ref bool built);
+	// TutorialScene2 and the story scenes (host/StoryScene.cs).
+	static partial void StoryScene(string name, ref bool built);
 
 	// Scene 0: the game's start (OpeningManager) beside the prologue (IntroductionScript), shown on first play.
 	// The prologue text scrolls for 8 s; its tween's end calls IntroductionScript.TextOver.
