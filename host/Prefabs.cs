@@ -10,6 +10,7 @@ public static partial class Prefabs
 		GameObject prefab = null;
 		TownPrefab(path, ref prefab);
 		BattlePrefab(path, ref prefab);
+		if (prefab == null) prefab = TownCore(path);
 		return prefab;
 	}
 

@@ -11,6 +11,7 @@ public static class Program
 		while (!shell.QuitFlag && (line = Console.ReadLine()) != null) {
 			shell.Execute(line);
 		}
+		if (!shell.QuitFlag) shell.Quit();
 		return 0;
 	}
 }

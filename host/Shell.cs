@@ -48,9 +48,16 @@ public class Shell
 			if (arg == "on" || arg == "off") { StandIn.Ads.On = arg == "on"; output.WriteLine("ads " + arg); }
 			else output.WriteLine("ads: on or off");
 			break;
-		case "quit": QuitFlag = true; break;
+		case "quit": Quit(); break;
 		default: output.WriteLine("unknown command '" + words[0] + "' (show [path], scene, wait <s>, click <path>, key <KeyCode>, ads on|off, quit)"); break;
 		}
+	}
+
+	// As the app quits, every object is destroyed (OnDestroy runs: the menu saves what it keeps).
+	public void Quit()
+	{
+		QuitFlag = true;
+		EngineLoop.Reset();
 	}
 
 	// The active object at a hierarchy path "Root/Child/...", or null.

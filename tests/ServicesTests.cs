@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Prime31;
 using UnityEngine;
 using Xunit;
@@ -39,18 +38,20 @@ public class ServicesTests
 	[Fact]
 	public void GemPurchaseIsUnpaidUntilTheStoreCompletesIt()
 	{
-		Start(false);
+		UiConfig.Instance.GameSaveData = null;
+		PlayerPrefsManager.Instance.SetInt(PlayerPrefsManager.PlayerPrefsEnum.Introduction, 1);
+		Shell shell = new Shell(TextWriter.Null);
+		shell.Start();
+		foreach (string line in new[] { "wait 2", "click UI Root/TopBar/GemButton", "wait 2", "click UI Root/ShopPanel/NextButton", "wait 1",
+			"click UI Root/ShopCoinDraggablePanel/Group/ShopCoinDraggablePanel2" }) shell.Execute(line);
 		int gems = CurrencyManager.Instance.GetTotalGem();
-		ShopMessageWindowManager window = ShopWindow();
-		GameObject ok = window.transform.FindChild("ButtonGroup/OKButton").gameObject;
-		window.CoinMessage("gem_100", "Gem", "100 gems", 100, 100, 10);
-		window.SendMessage("YesButtonDown");
+		shell.Execute("click UI Root/ShopWindowMessage/ButtonGroup/YesButton");
 		Assert.Equal(gems, CurrencyManager.Instance.GetTotalGem());
-		Assert.False(ok.activeSelf);
+		Assert.Null(Shell.Find("UI Root/ShopWindowMessage/ButtonGroup/OKButton"));
 
-		GoogleIABManager.CompletePurchaseForTest("gem_100");
-		Assert.Equal(gems + 110, CurrencyManager.Instance.GetTotalGem());
-		Assert.True(ok.activeSelf);
+		GoogleIABManager.CompletePurchaseForTest("gem_550");
+		Assert.Equal(gems + 550, CurrencyManager.Instance.GetTotalGem());
+		Assert.NotNull(Shell.Find("UI Root/ShopWindowMessage/ButtonGroup/OKButton"));
 	}
 
 	[Theory]
@@ -66,22 +67,6 @@ public class ServicesTests
 		Assert.Equal(adsOn, reward.activeSelf);
 		if (reward.activeSelf) box.SendMessage("AdsGemMessageOff");
 		Assert.Equal(gems + (adsOn ? 5 : 0), UiConfig.Instance.GameSaveData.FreeGem);
-	}
-
-	// The shop's confirmation window and the menu labels it writes, as NewMenu holds them.
-	static ShopMessageWindowManager ShopWindow()
-	{
-		MainMenuManage menu = Scenes.Obj("MainMenuManage", null).AddComponent<MainMenuManage>();
-		foreach (string name in new[] { "Label-ShopMessageTitle", "Label-ShopMessageItem", "Label-ShopMessagePlus", "Label-ShopMessageResult" })
-			menu.AllLabel[name] = Scenes.Label(name, null, "");
-		OptionManage.UITabel = new TableLoading("none") { entries = Enumerable.Repeat("text", 64).ToArray() };
-		GameObject window = Scenes.Obj("ShopWindowMessage", null);
-		window.AddComponent<TweenAlpha>();
-		Scenes.Obj("ItemSprite", window.transform).AddComponent<UISprite>();
-		GameObject buttons = Scenes.Obj("ButtonGroup", window.transform);
-		foreach (string name in new[] { "YesButton", "NoButton", "OKButton" }) Scenes.Obj(name, buttons.transform);
-		window.AddComponent<ShopMessageWindowManager>().SendMessage("Start");
-		return window.GetComponent<ShopMessageWindowManager>();
 	}
 
 	// The message box's network group (sub-groups hidden), as NewMenu holds it.

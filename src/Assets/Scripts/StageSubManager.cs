@@ -320,7 +320,7 @@ public class StageSubManager : MonoBehaviour {
         PlayerPrefsManager.Instance.SetString(ConstParameter.BattleFieldPosition.EndCharacterData.ToString(), string.Empty);
         PlayerPrefsManager.Instance.SetString(ConstParameter.BattleFieldPosition.CenterUpCharacterData.ToString(), string.Empty);
         PlayerPrefsManager.Instance.SetString(ConstParameter.BattleFieldPosition.CenterDownCharacterData.ToString(), string.Empty);
-        PlayerPrefsManager.Instance.SetString(ConstParameter.BattleFieldPosition.FrontCharacterData.ToString(), string.Empty);
+        PlayerPrefsManager.Instance.SetString(ConstParameter.BattleFieldPosition.FrontFirstCharacterData.ToString(), string.Empty);
         PlayerPrefsManager.Instance.SetString(PlayerPrefsManager.PlayerPrefsEnum.BattleBonusCoins, string.Empty);
         PlayerPrefsManager.Instance.SetString(PlayerPrefsManager.PlayerPrefsEnum.BattleBonusSkillPoint, string.Empty);
 

@@ -46,6 +46,7 @@ public class EquipChangePanelItem : MonoBehaviour {
 		weaponParameter.EstimateLevel = EquipStatus.EstimateLevel;
 		weaponParameter.EstimateExp = EquipStatus.EstimateExp;
 		EquipStatus.EstimateLevel = weaponParameter.EstimateLevel;
+		EquipStatus.EstimateExp = weaponParameter.EstimateExp;
 
 		EstimateLevelMaxFlag = weaponParameter.EstimateLevel < weaponParameter.MaxLevel ? false : true;
 

@@ -19,7 +19,6 @@ public static class ConstParameter
 	public enum BattleFieldPosition
 	{
 		FrontFirstCharacterData = 0,
-		FrontCharacterData = FrontFirstCharacterData,	// the same front slot (StageSubManager)
 		CenterUpCharacterData = 1,
 		CenterDownCharacterData = 2,
 		EndCharacterData = 3,

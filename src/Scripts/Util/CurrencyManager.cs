@@ -146,7 +146,7 @@ public class CurrencyManager {
     public void BuyAP(int price, int extraAP) {
 
         UseGem(price);
-        UiConfig.Instance.GameSaveData.AP_Now += extraAP;
+        UiConfig.Instance.GameSaveData.AP_Now = AP_Now + extraAP;	// AP_Now counts the AP regenerated since the save
         AP_Now = UiConfig.Instance.GameSaveData.AP_Now;
 
         PlayerPrefsManager.Instance.SetInt(PlayerPrefsManager.PlayerPrefsEnum.AP_Now, AP_Now);

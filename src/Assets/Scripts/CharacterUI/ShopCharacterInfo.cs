@@ -38,6 +38,7 @@ public class ShopCharacterInfo : MonoBehaviour {
 	
 	public void RefreshCharacterStatus()
 	{
+		Status.SP_Point = UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[Index].SP;	// the SP bought since the grid was built
 		CharacterButtonDown();
 	}
 	

@@ -525,11 +525,12 @@ namespace SkillIndex
 				{
 					if(!particleStruct.allTarget[i].toTarget.GetComponent<BaseStatus>().BuffStatus.DebuffImmunityFlag)
 					{
+						int turn = buffPeriod;
 						if(particleStruct.fromTarget.name == particleStruct.allTarget[i].toTarget.name)
 						{
-							buffPeriod = (buffPeriod + 1);
+							turn = (buffPeriod + 1);
 						}
-						BuffIndex.BuffAmount.AmountBuff(buffPeriod, value, particleStruct.buffType, particleStruct.fromTarget, particleStruct.allTarget[i].toTarget);
+						BuffIndex.BuffAmount.AmountBuff(turn, value, particleStruct.buffType, particleStruct.fromTarget, particleStruct.allTarget[i].toTarget);
 						
 					}
 				}

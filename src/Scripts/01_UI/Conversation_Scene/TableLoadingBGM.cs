@@ -1,5 +1,4 @@
 // The conversation scene's background music by index: Add(index) loads the clip into BGMIndexer[index].
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,5 +6,9 @@ public class TableLoadingBGM
 {
 	public Dictionary<int, AudioClip> BGMIndexer = new Dictionary<int, AudioClip>();
 
-	public void Add(int index) { throw new NotImplementedException(); }
+	// index: an AudioPathOperation.BGMList value; the clip is SFX/BGM/<name>, as AudioPathOperation loads it.
+	public void Add(int index)
+	{
+		BGMIndexer[index] = Resources.Load("SFX/BGM/" + (AudioPathOperation.BGMList)index, typeof(AudioClip)) as AudioClip;
+	}
 }

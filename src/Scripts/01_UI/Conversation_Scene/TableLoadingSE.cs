@@ -1,5 +1,4 @@
 // The conversation scene's sound effects by index: Add(index) loads the clip into SEIndexer[index].
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,5 +6,9 @@ public class TableLoadingSE
 {
 	public Dictionary<int, AudioClip> SEIndexer = new Dictionary<int, AudioClip>();
 
-	public void Add(int index) { throw new NotImplementedException(); }
+	// The clip is SFX/SE/<index>.
+	public void Add(int index)
+	{
+		SEIndexer[index] = Resources.Load("SFX/SE/" + index, typeof(AudioClip)) as AudioClip;
+	}
 }

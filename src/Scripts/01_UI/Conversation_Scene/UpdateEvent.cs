@@ -5,4 +5,11 @@ public class UpdateEvent : MonoBehaviour
 {
 	public delegate void MainEventHandler(GameObject e);
 	public static event MainEventHandler OnUpdateEvent;
+
+	void Update()
+	{
+		if (OnUpdateEvent != null) {
+			OnUpdateEvent(gameObject);
+		}
+	}
 }

@@ -52,7 +52,7 @@ public class ActionPlayScript : MonoBehaviour
 		if(ActionTurn.Instance.ActionList.Count==0) return;
 		
 		if(ResultJudgement.Instance.WaveClearFlag){
-			for(int i=0;i<ActionTurn.Instance.ActionList.Count;i++)ActionOver(ActionTurn.Instance.ActionList[i]);
+			while(ActionTurn.Instance.ActionList.Count>0)ActionOver(ActionTurn.Instance.ActionList[0]);
 		}else{
 			if(ActionTurn.Instance.ActionList.Count>0 && !ActionTurn.Instance.ActionList[0].GetComponent<BaseStatus>().ActingFlag){
 				GameObject obj = ActionTurn.Instance.ActionList[0];

@@ -106,6 +106,7 @@ public class MessageBoxManager : MonoBehaviour
 			Equip.WeaponParameter weapon		= equipCount.WeaponCheck(int.Parse(weaponIDList[seed])) as Equip.WeaponParameter;
             _EquipSpriteName				= weapon.SpriteName;
             _EquipName						= weapon.Name;
+            isDrawWeapon = true;
             LoadMessageBox(WarningMessageType.GetEquip);			
         }
         else
@@ -1017,6 +1018,7 @@ public class MessageBoxManager : MonoBehaviour
 		languagebuttonlist.Clear();
 		
 		NetworkOffMessage();	
+		LanguageChange.LanguageType = LanguageChange.languageType + "/";
 		PlayerPrefsManager.Instance.SetString( PlayerPrefsManager.PlayerPrefsEnum.Language, LanguageChange.languageType.ToString() );
 		LoadMessageBox(TermType.TermOfService);
 	}

@@ -411,9 +411,9 @@ public class TeamArrayManager :MonoBehaviour {
 	public void SelectChangeCharacterButtonDown(GameObject e) {
 		SelectChangeIcon.spriteName = e.gameObject.GetComponentInChildren<UISprite>().spriteName;
 
-		int index = int.Parse(e.name);
+		int index = _CharacterStateList.FindIndex(c => c.DataIndex.ToString() == e.name);	// the cell's name is the save index; its place in the (sorted) list
 		if (index != -1) {
-			MainMenuManage.Instance.AllLabel["Label-TeamArrayChangeName"].text = characterNameTable.entries[UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[index].UIName].Trim();
+			MainMenuManage.Instance.AllLabel["Label-TeamArrayChangeName"].text = characterNameTable.entries[UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[_CharacterStateList[index].DataIndex].UIName].Trim();
 			MainMenuManage.Instance.AllLabel["Label-TeamArrayHPName"].text = _CharacterStateList[index].CharacterStatus.JobStatus.DefaultHP.ToString()+"[00FF00](+"+(_CharacterStateList[index].CharacterStatus.JobStatus.TotalHP-_CharacterStateList[index].CharacterStatus.JobStatus.DefaultHP)+")";
 			MainMenuManage.Instance.AllLabel["Label-TeamArrayATKName"].text = _CharacterStateList[index].CharacterStatus.JobStatus.DefaultATK.ToString()+"[00FF00](+"+(_CharacterStateList[index].CharacterStatus.JobStatus.TotalATK-_CharacterStateList[index].CharacterStatus.JobStatus.DefaultATK)+")";
 			SecondSkillSprite.gameObject.SetActive(true);

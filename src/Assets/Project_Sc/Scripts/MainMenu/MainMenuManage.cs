@@ -65,6 +65,7 @@ public class MainMenuManage : MonoBehaviour
 			case "EN":LanguageChange.languageType = LanguageChange.Language.EN;break;
 			case "TC":LanguageChange.languageType = LanguageChange.Language.TC;break;
 			}
+			LanguageChange.LanguageType += "/";
 		}
 
 		

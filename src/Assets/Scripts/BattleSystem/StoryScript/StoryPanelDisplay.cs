@@ -445,7 +445,7 @@ public class StoryPanelDisplay : StoryBase {
 	}
 
 	void AutoEventCheck() {
-		if(GetComponent<StoryController>().AutoFlag) {
+		if(GetComponent<StoryController>().AutoFlag && StoryList.Count > 0) {
 			switch(StoryList[0].ConversationEvent) {
 				case ConversationEventEnum.SlideInCharacter:
 				case ConversationEventEnum.DisplayCharacter:

@@ -1,5 +1,4 @@
 // On each buff particle prefab (Particle/ParticleScript/Buff/<BuffType>): where it sits and how long it lives.
-using System;
 using UnityEngine;
 
 public class BuffParticleConfig : MonoBehaviour
@@ -7,7 +6,8 @@ public class BuffParticleConfig : MonoBehaviour
 	public bool onlyOnceTimeFlag;			// plays once, then goes
 	public Vector3 configPosition;			// local position under HUD/ParticleNode
 	public BuffIndex.BuffType type;
+	public float countDownTime = 1f;		// a played-once particle lingers this long
 
-	public void DestroyCountDown() { throw new NotImplementedException(); }
-	public void DestroyNow() { throw new NotImplementedException(); }
+	public void DestroyCountDown() { Destroy(gameObject, countDownTime); }
+	public void DestroyNow() { Destroy(gameObject); }
 }

@@ -1,6 +1,18 @@
-// Added to the HUD panel before a battle: shows the start slogan, then starts the battle.
+// Added to the HUD panel before a battle: shows the start slogan (OpenEffect: the stage name), then starts the battle.
+using System.Collections;
 using UnityEngine;
 
 public class BattleStartSloganFade : MonoBehaviour
 {
+	public float SloganTime = 2f;
+
+	IEnumerator Start()
+	{
+		GameObject slogan = SideInfomation.Instance.transform.FindChild("OpenEffect").gameObject;
+		slogan.SetActive(true);
+		yield return new WaitForSeconds(SloganTime);
+		slogan.SetActive(false);
+		BattlePanelController.Instance.BattleStartFlag = true;
+		Destroy(this);
+	}
 }
