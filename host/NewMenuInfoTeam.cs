@@ -26,8 +26,8 @@ public static partial class Scenes
 		return go.AddComponent<SpinWithMouse>();
 	}
 
-	// Cells for the skills a character knows: two at the start (UiConfig.AddCharacter); the town tutorial reads a fourth.
-	const int INFO_SKILL_CELLS = 4;
+	// Cells for the skills a character learns (UiConfig.AddCharacter: five); the town tutorial reads the fourth.
+	const int INFO_SKILL_CELLS = 5;
 
 	static partial void NewMenuInfoTeam(GameObject root)
 	{

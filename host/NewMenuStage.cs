@@ -14,17 +14,6 @@ public static partial class Scenes
 		return panel;
 	}
 
-	// A button as the host clicks it: BoxCollider + UIButtonMessage (functionName sent to target, null: itself).
-	static GameObject StageButton(string name, Transform parent, GameObject target, string functionName)
-	{
-		GameObject go = Obj(name, parent);
-		go.AddComponent<BoxCollider>();
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = functionName;
-		return go;
-	}
-
 	// A label MainMenuManage.AllLabel indexes by name: NewMenuCore's if it made one, else made here.
 	static UILabel StageLabel(GameObject root, string name, Transform parent)
 	{
@@ -53,8 +42,8 @@ public static partial class Scenes
 		StageMainManager main = mainPanel.AddComponent<StageMainManager>();
 		main.IconCastle = StageSprite("IconCastle", mainPanel.transform).gameObject;
 		main.ParticleObj = Obj("StageMainParticle", mainPanel.transform);
-		main.NextButton = StageButton("StageMainNextButton", mainPanel.transform, mainPanel, "NextCenterButtonDown");
-		main.PreviousButton = StageButton("StageMainPreviousButton", mainPanel.transform, mainPanel, "PreviousCenterButtonDown");
+		main.NextButton = MenuButton("StageMainNextButton", mainPanel.transform, mainPanel, "NextCenterButtonDown");
+		main.PreviousButton = MenuButton("StageMainPreviousButton", mainPanel.transform, mainPanel, "PreviousCenterButtonDown");
 		StageLabel(root, "StageMainChapterLabel", mainPanel.transform);
 		StageLabel(root, "StageMainProfileLabel", mainPanel.transform);
 		mainDrag.AddComponent<UIDraggablePanel>();
@@ -62,7 +51,7 @@ public static partial class Scenes
 		main.DraggablePanel = mainDrag;
 		main.DraggablePanelCenter = Obj("StageMainCenter", mainDrag.transform);
 		main.DraggablePanelCenter.AddComponent<UICenterOnChild>();
-		GameObject item = StageButton("StageMainItem", prefabs, null, "SelectThisStage");
+		GameObject item = MenuButton("StageMainItem", prefabs, null, "SelectThisStage");
 		item.AddComponent<UIButtonScale>();
 		item.AddComponent<UIDragPanelContents>();
 		StageMainItemMessage message = item.AddComponent<StageMainItemMessage>();
@@ -77,8 +66,8 @@ public static partial class Scenes
 		StageSubManager sub = subPanel.AddComponent<StageSubManager>();
 		Transform s = subPanel.transform;
 		sub.TitleLabel = Label("StageSubTitleLabel", s, "");
-		sub.NextButton = StageButton("StageSubNextButton", s, subPanel, "NextCenterButtonDown");
-		sub.PreviousButton = StageButton("StageSubPreviousButton", s, subPanel, "PreviousCenterButtonDown");
+		sub.NextButton = MenuButton("StageSubNextButton", s, subPanel, "NextCenterButtonDown");
+		sub.PreviousButton = MenuButton("StageSubPreviousButton", s, subPanel, "PreviousCenterButtonDown");
 		// A battle gate's detail: its levels, each with its AP cost and a lock.
 		sub.BattleGroup = Obj("BattleGroup", s);
 		sub.MissionName = Label("StageSubMissionName", sub.BattleGroup.transform, "");
@@ -86,7 +75,7 @@ public static partial class Scenes
 		string[] levels = { "One", "Two", "Three" };
 		UILabel[] ap = new UILabel[3];
 		for (int i = 0; i < 3; i++) {
-			GameObject button = StageButton("Level" + levels[i] + "Button", sub.BattleGroup.transform, subPanel, "Level" + levels[i] + "ButtonDown");
+			GameObject button = MenuButton("Level" + levels[i] + "Button", sub.BattleGroup.transform, subPanel, "Level" + levels[i] + "ButtonDown");
 			ap[i] = Label("StageSubAPLV" + (i + 1) + "Label", button.transform, "");
 			sub.LevelLock.Add(StageSprite("Lock", button.transform).gameObject);
 		}
@@ -97,7 +86,7 @@ public static partial class Scenes
 		sub.StoryGroup = Obj("StoryGroup", s);
 		StageLabel(root, "StoryEventContentTitle-Label", sub.StoryGroup.transform);
 		StageLabel(root, "StoryEventContent-Label", sub.StoryGroup.transform);
-		StageButton("StoryOKButton", sub.StoryGroup.transform, subPanel, "StoryOkButtonDown");
+		MenuButton("StoryOKButton", sub.StoryGroup.transform, subPanel, "StoryOkButtonDown");
 		subDrag.AddComponent<UIDraggablePanel>();
 		subDrag.transform.localPosition = new Vector3(-204.5f, 0f, 0f);
 		subDrag.GetComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 420f, 400f);
@@ -112,7 +101,7 @@ public static partial class Scenes
 			StageSprite(line, chart.GridLine.transform);
 		Transform flow = Obj("FlowChartGroup", episode.transform).transform;
 		for (int i = 0; i < 3; i++) {
-			GameObject gate = StageButton(i.ToString(), flow, null, "ExpandDown");
+			GameObject gate = MenuButton(i.ToString(), flow, null, "ExpandDown");
 			gate.AddComponent<GateEventContentButton>().Background = StageSprite("Background", gate.transform);
 			chart.CastleButton.Add(gate);
 		}

@@ -41,11 +41,11 @@ public static partial class Scenes
 		Label("UnlockContent", unlock.transform, "").gameObject.AddComponent<TweenAlpha>();
 		StageSprite("BackGround", unlock.transform).gameObject.AddComponent<TweenAlpha>();
 		StageSprite("Panel", unlock.transform).gameObject.AddComponent<TweenAlpha>();
-		GameObject ok = StageButton("OKButton", unlock.transform, root, "UnlockPanelFadeOut");
+		GameObject ok = MenuButton("OKButton", unlock.transform, root, "UnlockPanelFadeOut");
 		ok.AddComponent<UISprite>();
 		ok.AddComponent<TweenAlpha>();
-		StageButton("NextButton", camera, root, "NextButtonDown");
-		StageButton("SkipButton", camera, root, "SkipButtonDown");
-		StageButton("AutoButton", camera, root, "AutoButtonDown");
+		MenuButton("NextButton", camera, root, "NextButtonDown");
+		MenuButton("SkipButton", camera, root, "SkipButtonDown");
+		MenuButton("AutoButton", camera, root, "AutoButtonDown");
 	}
 }

@@ -39,7 +39,6 @@ public class InfoTeamTests
 	[Fact]
 	public void InfoBrowsesTrainsWithSpChangesAndTrainsSkillsAndSavesIt()
 	{
-		UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[0].Skills.Add(new SkillSaveStatus { SkillID = "Heal", Level = 1 });
 		Click("MenuBar/InfoButton");
 		Assert.Equal("アレン", Text("InfoManage-Label-Name"));
 		Click("InfoMainPanel/CharacterNextButton");
@@ -53,10 +52,13 @@ public class InfoTeamTests
 		Assert.Equal("120", Text("InfoManage-Label-HP-From"));
 		Assert.Equal("50", Text("Label-SP"));
 
-		// the second skill slot takes the learnt Heal instead of PowerBlow; then PowerBlow is trained with the rest
+		// the second slot offers the learnt skills but the third's (FirstAid): the second cell is Whirlwind Slash;
+		// then PowerBlow is trained with the rest
 		Click("InfoMainPanel/SecondSkill");
+		Assert.Equal("WillPower", InfoManage.Instance.TrainSKill[3].Icon.spriteName);
 		Click("InfoSkillPanel/InfoManage-Skill01Button");
 		Click("InfoSkillPanel/SelectOkButton");
+		Assert.Equal("WhirlwindSlash", InfoManage.Instance.SecondSkill.spriteName);
 		Click("InfoMainPanel/ThirdSkill");
 		Click("InfoSkillPanel/TrainSkillButton");
 		Click("InfoSkillPanel/SelectTrainButton");
@@ -73,7 +75,7 @@ public class InfoTeamTests
 		Assert.Equal(0, allen.SP);
 		Assert.Equal(2, allen.DefaultArmor.HPLevel);
 		Assert.Equal(1, allen.DefaultArmor.AttackLevel);
-		Assert.Equal("Heal", allen.Ability.SecondSkill);
+		Assert.Equal("WhirlwindSlash", allen.Ability.SecondSkill);
 		Assert.Equal(2, allen.Skills[0].Level);
 	}
 
@@ -117,16 +119,17 @@ public class InfoTeamTests
 	[Fact]
 	public void ChestGrantsEachUnownedItemOnceForGemsAndBothAreEquipped()
 	{
+		UiConfig.Instance.GameSaveData.FreeGem = 150;	// three to draw: the Iron and Knight swords, the knight armour
 		Click("MenuBar/InfoButton");
 		Click("InfoMainPanel/WeaponButton");
-		for (int draw = 1; draw <= 2; draw++) {
+		for (int draw = 1; draw <= 3; draw++) {
 			Click("InfoWeaponPanel/ChestButton");
 			Assert.Equal("50", Text("Label-DrawMix"));
 			Click("MessageBox/ChestGroup/ButtonGroup/DrawMixButton");
 			Click("MessageBox/WarningMessageGroup/ButtonGroup/OKButton");
 			CharacterSaveStatus allen = UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[0];
 			Assert.Equal(2 + draw, allen.Weapons.Count + allen.Armors.Count);
-			Assert.Equal(100 - 50 * draw, UiConfig.Instance.GameSaveData.FreeGem);
+			Assert.Equal(150 - 50 * draw, UiConfig.Instance.GameSaveData.FreeGem);
 		}
 		Click("InfoWeaponPanel/ChestButton");
 		Assert.Equal("Max", Text("Label-DrawMix"));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -19,8 +20,14 @@ public class SaveDataTests
 	{
 		UiConfig.Instance.LoadData();
 		GameSaveDataModel save = UiConfig.Instance.GameSaveData;
-		Assert.Equal(new[] { "Allen", "Lina", "Mira", "Kai" }, save.CharacterListData.CharacterList.ConvertAll(c => c.Name));
-		Assert.Equal(ConstParameter.JobReference.Archer, save.CharacterListData.CharacterList[1].Job);
+		List<CharacterSaveStatus> party = save.CharacterListData.CharacterList;
+		// the first four rows, the first three in team slots 0-2; each learns five skills, the first two equipped
+		Assert.Equal(new[] { "Swordsman", "Archer", "Mage", "Rogue" }, party.ConvertAll(c => c.Name));
+		Assert.Equal(new[] { 0, 1, 2, 4 }, party.ConvertAll(c => (int)c.Team));
+		Assert.Equal((ConstParameter.JobReference.Archer, "icon_Archer", 100), (party[1].Job, party[1].IconName, party[1].SP));
+		Assert.Equal("ミラ", new TableLoading("JP/GUI/DefaultCharacter/Chara_profile").entries[party[2].UIName].Trim());
+		Assert.Equal(new[] { "Backstab", "PowerBlow", "PoisonBlade", "Disarm", "Paralyze" }, party[3].Skills.ConvertAll(s => s.SkillID));
+		Assert.Equal(("Backstab", "PowerBlow"), (party[3].Ability.SecondSkill, party[3].Ability.ThirdSkill));
 		Assert.False(UiConfig.Instance.CharacterIsExist(4));
 
 		save.CharacterListData.CharacterList[0].SP = 77;

@@ -185,6 +185,24 @@ public class TownTests : IDisposable
 		shell.Execute("click UI Root/TutorialMessagePanel/TownTutorial03/Anchor/ContinueButton");
 		shell.Execute("wait 2");
 		Assert.Equal(1f, Alpha("InfoManagePanel"));
-		Assert.Equal("強化", TutorialPanelDisplay.Instance.Title.text);
+
+		// Continue opens each step in turn; the player fills the empty team slot with Kai (steps 19-21)
+		string[] msg = new TableLoading("JP/GUI/TutorMsg2").entries;
+		for (int step = 4; step <= 23; step++) {
+			if (step == 20 || step == 21) {
+				shell.Execute(step == 20 ? "click UI Root/ArrayGroup/Slot3/-1" : "click UI Root/TeamArrayCharacterPanel/CharacterSelectGroup/3");
+				shell.Execute("wait 1");
+			}
+			Assert.Equal(msg[(step - 1) * 2].Trim(), TutorialPanelDisplay.Instance.Title.text);
+			shell.Execute("click UI Root/TutorialMessagePanel/TownTutorial" + step.ToString("00") + "/Anchor/ContinueButton");
+			shell.Execute("wait 1.5");
+		}
+		Assert.True(TutorialPanelDisplay.Instance.isTutorialFinishFlag);
+		Assert.True(PlayerPrefsManager.Instance.HasKey(PlayerPrefsManager.PlayerPrefsEnum.TutorialCheckPoint3));
+		// ATK and PowerBlow trained with the SP, the fourth learnt skill set third, the Knight Sword drawn and equipped
+		CharacterSaveStatus allen = UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[0];
+		Assert.Equal((0, 2, 2, "PowerAttack"), (allen.SP, allen.DefaultArmor.AttackLevel, allen.Skills[0].Level, allen.Ability.ThirdSkill));
+		Assert.Equal((2002, 50), (allen.Weapons[allen.Ability.SelectRightIndex].WeaponID, UiConfig.Instance.GameSaveData.FreeGem));
+		Assert.Equal(ConstParameter.BattleFieldPosition.EndCharacterData, UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[3].Team);
 	}
 }

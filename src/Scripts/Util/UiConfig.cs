@@ -22,12 +22,15 @@ public class UiConfig
 	public string TeamArrayData;				// the "#" team string for the next stage
 	public bool IsDirectGateEvent;				// back from a stage: reopen its gate panel
 
-	// First play: free gems and AP (MainMenuManage.AP_MAX_Init then adds the stars to AP_Max).
+	// First play: free gems and AP (MainMenuManage.AP_MAX_Init then adds the stars to AP_Max); the first DefaultCharacter
+	// rows make the party (stories unlock the rest), the first of them in team slots 0, 1, 2; each new character's SP.
 	const int START_FREE_GEM = 100;
 	const int START_AP = 20;
+	const int START_PARTY = 4;
+	const int START_TEAM = 3;
+	const int START_SP = 100;
 	// GUI/DefaultCharacter/DefaultCharacter, 19 cells a row: 0 JobReference, 1 weapon id, 2 weapon level, 3 weapon exp,
-	// 4 avatar armour id, 5/6 HP/ATK level, 7-12 first/second/third skill and level, 13 Name, 14 UIName (Chara_profile row),
-	// 15 IconName, 16 team slot (4 = none), 17 SP, 18 1 = in the starting party.
+	// 4 avatar armour id, 5/6 HP/ATK level, 7-18 six skills and their levels (NormalAttack, then the five learnt).
 	const int DEFAULT_CHARACTER_COLUMNS = 19;
 
 	static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true };
@@ -42,10 +45,10 @@ public class UiConfig
 			GameSaveData.FreeGem = START_FREE_GEM;
 			GameSaveData.AP_Max = START_AP;
 			GameSaveData.AP_Now = START_AP;
-			string[] table = DefaultCharacterTable();
-			for (int i = 0; i < table.Length / DEFAULT_CHARACTER_COLUMNS; i++) {
-				if (table[i * DEFAULT_CHARACTER_COLUMNS + 18].Trim() == "1") {
-					AddCharacter(i);
+			for (int i = 0; i < START_PARTY; i++) {
+				AddCharacter(i);
+				if (i < START_TEAM) {
+					GameSaveData.CharacterListData.CharacterList[i].Team = (ConstParameter.BattleFieldPosition)i;
 				}
 			}
 			SaveData();
@@ -92,18 +95,19 @@ public class UiConfig
 		character.Armors.Add(new ArmorSaveStatus { ArmorID = int.Parse(row[4]) });
 		character.DefaultArmor.HPLevel = int.Parse(row[5]);
 		character.DefaultArmor.AttackLevel = int.Parse(row[6]);
-		// The first skill is NormalAttack for all (team strings fix it); the second and third are the ones to train and change.
-		character.Skills.Add(new SkillSaveStatus { SkillID = row[9], Level = int.Parse(row[10]) });
-		character.Skills.Add(new SkillSaveStatus { SkillID = row[11], Level = int.Parse(row[12]) });
+		// The first skill is NormalAttack for all (team strings fix it); the five learnt ones are to train and change,
+		// the first two equipped second and third.
+		for (int i = 9; i < DEFAULT_CHARACTER_COLUMNS; i += 2) {
+			character.Skills.Add(new SkillSaveStatus { SkillID = row[i], Level = int.Parse(row[i + 1]) });
+		}
 		character.Ability.SecondSkill = row[9];
 		character.Ability.SelectSecondSkillIndex = 0;
 		character.Ability.ThirdSkill = row[11];
 		character.Ability.SelectThirdSkillIndex = 1;
-		character.Name = row[13];
-		character.UIName = int.Parse(row[14]);
-		character.IconName = row[15];
-		character.Team = (ConstParameter.BattleFieldPosition)int.Parse(row[16]);
-		character.SP = int.Parse(row[17]);
+		character.Name = row[0];					// the model Job/<Name>
+		character.UIName = characterIndex;			// Chara_profile has a name per row
+		character.IconName = "icon_" + row[0];		// as the story tables name the job icons
+		character.SP = START_SP;
 		GameSaveData.CharacterListData.CharacterList.Add(character);
 	}
 
