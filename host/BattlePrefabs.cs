@@ -1,5 +1,5 @@
 // The battle's prefabs: the characters' HUD, the HUD display and camera, the queue icon and route sprite,
-// the skill particles with their Step scripts (so that each action ends) and the buff particles. Art is blank.
+// the skill particles with their Step scripts (so that each action ends), the buff and room event particles. Art is blank.
 // Job/<name> characters are the town's models (JobModel, host/NewMenuInfoTeam.cs): BaseStatus adds the rest in battle.
 using System;
 using UnityEngine;
@@ -16,6 +16,8 @@ public static partial class Prefabs
 		else if (path == "NGUI/Prefab/SpritePrefab") { prefab = new GameObject("SpritePrefab"); prefab.AddComponent<UISprite>(); }
 		else if (path == "NGUI/Prefab/PriorityPrefab") prefab = PriorityIcon();
 		else if (path == "Particle/Formal/Status/SkillGlow" || path == "Particle/Formal/Status/Target") { prefab = new GameObject(name); prefab.AddComponent<ParticleSystem>(); }
+		else if (path == "Particle/Formal/Emo_Surprising/Emo_Surprising") prefab = Particle(name, 1.5f);	// the "!" of a surprise room
+		else if (path.StartsWith("Particle/Formal/RoomEvent/")) { prefab = new GameObject(name); prefab.AddComponent<ParticleSystem>(); prefab.tag = "RoomEvent"; }
 		else if (path.StartsWith("Particle/ParticleScript/BattleSkill/") && Enum.IsDefined(typeof(SkillIndex.SkillType), name)) prefab = BattleSkill(name);
 		else if (path.StartsWith("Particle/ParticleScript/Buff/") && Enum.IsDefined(typeof(BuffIndex.BuffType), name)) prefab = BuffParticle(name);
 	}
@@ -92,6 +94,15 @@ public static partial class Prefabs
 		step.Position = new[] { Vector3.zero };
 		step.StartTime = new[] { start };
 		step.particleDuration = new[] { duration };
+	}
+
+	// A particle that goes after its duration.
+	static GameObject Particle(string name, float duration)
+	{
+		GameObject go = new GameObject(name);
+		go.AddComponent<ParticleSystem>();
+		go.AddComponent<ParticleExistTime>().particleDuration = duration;
+		return go;
 	}
 
 	// Shown over a unit while its buff lasts (HUD_CharacterStatus.AddBuffParticle).

@@ -1,8 +1,9 @@
 // The battle scenes: "StageScene" (the stage of every battle gate) and "TutorialScene1" (the first battle, with its
 // tutorial steps). The root "UI Root" carries SideInfomation, which sets the battle up in its Awake (statics, route map,
 // the party from the team, the first wave) and adds the rest of the battle's scripts to it, and ResultJudgement.
-// The route map panel, the award and extra panels are issue 7's: here only the route group the map is built in.
+// The route map panel (StageRouteMapManage builds the rooms in its group), the room event slogan and the award panels.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -62,14 +63,15 @@ public static partial class Scenes
 		Transform targets = Obj("TargetButton", panel).transform;
 		foreach (ConstParameter.BattleFieldPosition pos in BattleTargets.Keys) BattleTargetButton(BattleTargets[pos], targets, pos, null, "TargetButtonOnPress");
 		GameObject priority = Obj("PriorityPanel", panel);
-		GameObject pause = BattleButton("PauseButton", panel, root, "PauseButtonPress");
-		GameObject route = BattleButton("RouteButton", panel, root, "StageRouteMapButtonRelease");
+		GameObject pause = MenuButton("PauseButton", panel, root, "PauseButtonPress");
+		GameObject route = MenuButton("RouteButton", panel, root, "StageRouteMapButtonRelease");
 		Transform chainOuter = Obj("ChainPanel", cam).transform;
 		Transform chain = Obj("ChainPanel", chainOuter).transform;
 		chain.gameObject.AddComponent<TweenPosition>().enabled = false;
 		Transform banners = Obj("SkillBanner", cam).transform;
 		Transform condition = Obj("ConditionPanel", cam).transform;
-		Transform map = BattleNode(cam, "StageRoutePanel/StageRouteMap/StageRouteGroup");
+		GameObject map = BattleRouteMap(cam, root);
+		BattleAwardPanels(cam);
 		BattlePausePanels(cam, root);
 		BattleContinuePanels(cam);
 		Transform over = Obj("StageOverParticle", r).transform;
@@ -77,6 +79,9 @@ public static partial class Scenes
 			GameObject particle = Obj(award, over);
 			particle.AddComponent<ParticleSystem>();
 			particle.AddComponent<StageOverParticleDetection>();
+			ParticleExistTime life = particle.AddComponent<ParticleExistTime>();	// its end opens the award panel
+			life.particleDuration = 2f;
+			life.isRelativeFlag = true;
 			particle.SetActive(false);
 		}
 		over.gameObject.AddComponent<StageOverParticleManager>();
@@ -87,8 +92,14 @@ public static partial class Scenes
 		ai.AllAI = BattleAI;
 		ai.targetProbability = new Vector4(25f, 50f, 75f, 100f);
 		game.AddComponent<StageTestOperation>();
-		game.AddComponent<StageRouteRoomEvent>();
-		game.AddComponent<StageRouteMapManage>().StageRouteGroup = map.gameObject;
+		StageRouteRoomEvent roomEvent = game.AddComponent<StageRouteRoomEvent>();
+		roomEvent.BattleEventRate = Enumerable.Repeat(1f, (int)StageRouteRoomEvent.BattleEvent.BattleEventEnd).ToArray();	// all equally likely
+		roomEvent.NonBattleEventRate = Enumerable.Repeat(1f, (int)StageRouteRoomEvent.NonBattleEvent.NonBattleEventEnd).ToArray();
+		roomEvent.SloganController = Obj("RoomEventSlogan", cam);
+		roomEvent.SloganController.AddComponent<UIPanel>().alpha = 0f;
+		roomEvent.SloganController.AddComponent<TweenAlpha>().enabled = false;
+		roomEvent.RoomEventSlogan = Label("Label", roomEvent.SloganController.transform, "");
+		game.AddComponent<StageRouteMapManage>().StageRouteGroup = map;
 		RouteConditionOperation conditions = game.AddComponent<RouteConditionOperation>();
 		conditions.ConditionLabel = Label("ConditionLabel", condition, "");
 		conditions.TestLabel = Label("TestLabel", Obj("TestPanel", condition).transform, "");
@@ -156,16 +167,6 @@ public static partial class Scenes
 		return parent;
 	}
 
-	static GameObject BattleButton(string name, Transform parent, GameObject target, string functionName)
-	{
-		GameObject go = Obj(name, parent);
-		go.AddComponent<BoxCollider>();
-		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-		message.target = target;
-		message.functionName = functionName;
-		return go;
-	}
-
 	// A panel BattlePanelAddUIDic registers by name: hidden (alpha 0) until its tween fades it in.
 	static Transform BattlePanel(string name, Transform parent)
 	{
@@ -181,7 +182,7 @@ public static partial class Scenes
 
 	static GameObject BattleSkillButton(string name, Transform parent, SkillPanelDisplay.SkillType type, GameObject target, string functionName)
 	{
-		GameObject go = BattleButton(name, parent, target, functionName);
+		GameObject go = MenuButton(name, parent, target, functionName);
 		go.AddComponent<SkillPanelDisplay>().skillType = type;
 		Obj("Sprite", go.transform).AddComponent<UISprite>();
 		Label("Text", go.transform, "");
@@ -190,7 +191,7 @@ public static partial class Scenes
 
 	static GameObject BattleTargetButton(string name, Transform parent, ConstParameter.BattleFieldPosition pos, GameObject target, string functionName)
 	{
-		GameObject go = BattleButton(name, parent, target, functionName);
+		GameObject go = MenuButton(name, parent, target, functionName);
 		go.AddComponent<UIButtonScale>();
 		go.AddComponent<TargetPanelDisplay>().relativePos = pos;
 		Obj("Icon", go.transform).AddComponent<UISprite>();
@@ -213,7 +214,7 @@ public static partial class Scenes
 	{
 		GameObject go = Obj("PausePanel", cam);
 		PausePanelDisplay pause = go.AddComponent<PausePanelDisplay>();
-		Transform start = BattleButton("StartButton", go.transform, root, "StartButtonPress").transform;
+		Transform start = MenuButton("StartButton", go.transform, root, "StartButtonPress").transform;
 		foreach (string part in new[] { "StartLabel", "StartSprite" }) {
 			GameObject t = part == "StartLabel" ? Label(part, start, "").gameObject : Obj(part, start);
 			if (part == "StartSprite") t.AddComponent<UISprite>();
@@ -222,13 +223,13 @@ public static partial class Scenes
 		}
 		start.gameObject.SetActive(false);		// the pre-battle start button of the first scenes, unused
 		Transform once = BattlePanel("OncePausePanel", go.transform);
-		BattleButton("ResumeButton", once, go, "ResumeButtonDown");
-		BattleButton("MenuButton", once, go, "MenuButtonDown");
+		MenuButton("ResumeButton", once, go, "ResumeButtonDown");
+		MenuButton("MenuButton", once, go, "MenuButtonDown");
 		Transform twice = BattlePanel("TwicePausePanel", go.transform);
 		pause.StageExitTitleLabel = Label("StageExitTitleLabel", twice, "");
 		pause.StageExitContentLabel = Label("StageExitContentLabel", twice, "");
-		BattleButton("YesButton", twice, go, "YesButtonDown");
-		BattleButton("NoButton", twice, go, "NoButtonDown");
+		MenuButton("YesButton", twice, go, "YesButtonDown");
+		MenuButton("NoButton", twice, go, "NoButtonDown");
 	}
 
 	// Out of TP or party: continue for gems (yes), by an ad (the ad button, when offered), or give up (no, then yes).
@@ -240,15 +241,72 @@ public static partial class Scenes
 		display.OnceTitle = Label("Title", once, "");
 		display.OnceContent = Label("Content", once, "");
 		display.OncePrice = Label("Price", once, "");
-		display.OnceYesButton = BattleButton("YesButton", once, go, "OnceYesButtonDown");
+		display.OnceYesButton = MenuButton("YesButton", once, go, "OnceYesButtonDown");
 		Obj("Sprite", display.OnceYesButton.transform).AddComponent<UISprite>();
-		BattleButton("NoButton", once, go, "OnceNoButtonDown");
-		Label("Label-ContinueAds", BattleButton("AdsNotEnoughButton", once, null, "").transform, "");
+		MenuButton("NoButton", once, go, "OnceNoButtonDown");
+		Label("Label-ContinueAds", MenuButton("AdsNotEnoughButton", once, null, "").transform, "");
 		Transform twice = BattlePanel("ContinueTwicePanel", go.transform);
 		display.TwiceTitle = Label("Title", twice, "");
 		display.TwiceContent = Label("Content", twice, "");
-		BattleButton("YesButton", twice, go, "TwiceYesButtonDown");
-		BattleButton("NoButton", twice, go, "TwiceNoButtonDown");
+		MenuButton("YesButton", twice, go, "TwiceYesButtonDown");
+		MenuButton("NoButton", twice, go, "TwiceNoButtonDown");
+	}
+
+	// The route map over the battle (StageRoutePanelDisplay shows it; hidden until then): the rooms' group, which it
+	// tweens to the current room, the cover of a non-battle event, the stage name, TP and rank, and the OK button of
+	// the route-map button's view. Returns the group.
+	static GameObject BattleRouteMap(Transform cam, GameObject root)
+	{
+		GameObject go = Obj("StageRoutePanel", cam);
+		StageRoutePanelDisplay display = go.AddComponent<StageRoutePanelDisplay>();
+		Transform map = Obj("StageRouteMap", go.transform).transform;
+		display.StageRouteGroup = Obj("StageRouteGroup", map);
+		display.StageRouteGroup.AddComponent<TweenPosition>().enabled = false;
+		Obj("StageNow", map).AddComponent<UISprite>().spriteName = "StageNow";
+		display.RoomEventCover = Obj("RoomEventCover", map);
+		display.RoomEventCover.AddComponent<UISprite>().alpha = 0f;
+		display.RoomEventCover.AddComponent<TweenAlpha>().enabled = false;
+		Transform route = Obj("StageRoute", go.transform).transform;
+		display.StageRouteStageName = Label("StageNameLabel", route, "");
+		display.StageRouteTimeLabel = Label("TimeLabel", route, "");
+		display.StarAmountText = Label("StarAmountLabel", route, "");
+		MenuButton("OKButton", route, root, "StageRouteMapExitButtonRelease");
+		map.gameObject.SetActive(false);
+		route.gameObject.SetActive(false);
+		return display.StageRouteGroup;
+	}
+
+	// The stage end: the award (clear or defeat) and the extra treasure panels, each closed by its OK button.
+	static void BattleAwardPanels(Transform cam)
+	{
+		Transform go = Obj("AwardPanel", cam).transform;
+		Transform clear = BattlePanel("StageClearPanel", go);
+		AwardPanelDisplay award = clear.gameObject.AddComponent<AwardPanelDisplay>();
+		award.StageName = Label("StageName", clear, "");
+		award.StarAmount = Label("StarAmount", clear, "");
+		award.RemainTP = Label("RemainTP", clear, "");
+		award.GetSP = Label("GetSP", clear, "");
+		award.StageLevel = Obj("StageLevel", clear).AddComponent<UISprite>();
+		award.RankingSprite = Obj("RankingSprite", clear).AddComponent<UISprite>();
+		award.SPBoostSprite = Obj("SPBoostSprite", clear).AddComponent<UISprite>();
+		award.Characters = BattleAwardCharacters(clear);
+		Transform sp = BattlePanel("ExtraSPPanel", go), ep = BattlePanel("ExtraEPPanel", go), weapon = BattlePanel("ExtraWeaponPanel", go);
+		ExtraSPPanelDisplay extraSP = sp.gameObject.AddComponent<ExtraSPPanelDisplay>();
+		extraSP.ExtraSPLael = Label("ExtraSPLabel", sp, "");
+		extraSP.Characters = BattleAwardCharacters(sp);
+		ExtraEPPanelDisplay extraEP = ep.gameObject.AddComponent<ExtraEPPanelDisplay>();
+		extraEP.ExtraEPLael = Label("ExtraEPLabel", ep, "");
+		extraEP.Characters = BattleAwardCharacters(ep);
+		ExtraWeaponPanelDisplay extraWeapon = weapon.gameObject.AddComponent<ExtraWeaponPanelDisplay>();
+		extraWeapon.WeaponSprite = Obj("WeaponSprite", weapon).AddComponent<UISprite>();
+		extraWeapon.CharacterSprite = Obj("CharacterSprite", weapon).AddComponent<UISprite>();
+		extraWeapon.WeaponName = Label("WeaponName", weapon, "");
+		foreach (Transform panel in new[] { clear, sp, ep, weapon }) MenuButton("OKButton", panel, panel.gameObject, "OKButtonDown");
+	}
+
+	static UISprite[] BattleAwardCharacters(Transform panel)
+	{
+		return Enumerable.Range(1, 4).Select(i => Obj("Character" + i, panel).AddComponent<UISprite>()).ToArray();
 	}
 
 	// TutorialScene1: the message window and the twelve step layers TutorialPanelDisplay opens in turn. Each closes by its
@@ -270,7 +328,7 @@ public static partial class Scenes
 			GameObject layer = Obj("BattleTutorial" + (i + 1).ToString("00"), go.transform);
 			tutorial.AllTutorialLayer[i] = layer;
 			Transform anchor = Obj("Anchor", layer.transform).transform;
-			Obj("Pointer", BattleButton("ContinueButton", anchor, go, "CloseTutorialMessage").transform).SetActive(false);
+			Obj("Pointer", MenuButton("ContinueButton", anchor, go, "CloseTutorialMessage").transform).SetActive(false);
 			if (i == 2 || i == 7) BattleSkillButton("CharacterSkill01", anchor, SkillPanelDisplay.SkillType.Skill01, go, "");
 			if (i == 4) BattleSkillButton("CharacterSkill02", anchor, SkillPanelDisplay.SkillType.Skill02, go, "");
 			if (i == 6) Obj("Pointer", BattleSkillButton("Item01", anchor, SkillPanelDisplay.SkillType.Skill04, go, "CloseTutorialMessage").transform).SetActive(false);

@@ -16,6 +16,7 @@ public class BattleTests
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game").FullName);
 		UiConfig.Instance.GameSaveData = null;
+		ActionTurn.isStorySceneFlag = false;		// a story left unfinished (the tutorial's) keeps it
 		shell = new Shell(output);
 		shell.Start();
 		shell.Execute("wait 0.1");	// the opening: the cloud manager logs in, the save is made
@@ -200,7 +201,7 @@ public class BattleTests
 		const string once = "UI Root/CameraMember/ContinuePanel/ContinueOncePanel/", twice = "UI Root/CameraMember/ContinuePanel/ContinueTwicePanel/";
 		StartStage(6);
 		SpendTP();
-		shell.Execute("wait 4");
+		shell.Execute("wait 5");
 		string[] msg = BattlePanelUIConfig.Instance.ErrorMsg.entries;
 		Assert.Equal(1f, BattlePanelUIConfig.Instance.AllPanel["ContinueOncePanel"].alpha);
 		Assert.Equal((msg[16].Trim(), "[00FF00]50", 0f), (Text(once + "Title"), Text(once + "Price"), Time.timeScale));
@@ -215,7 +216,7 @@ public class BattleTests
 		AdsManager.AdsProperty[(int)AdsManager.ADType.CoutinueAdsOn].Property = 100;
 		shell.Execute("ads on");
 		SpendTP();
-		shell.Execute("wait 4");
+		shell.Execute("wait 5");
 		Assert.Equal("[FF0000]100", Text(once + "Price"));
 		Assert.False(Shell.Find(once + "YesButton").GetComponent<BoxCollider>().enabled);
 		shell.Execute("click " + once + "AdsNotEnoughButton");
@@ -225,11 +226,16 @@ public class BattleTests
 		// Out once more, no ad this time: no, then yes, gives up: the defeat.
 		shell.Execute("ads off");
 		SpendTP();
-		shell.Execute("wait 4");
+		shell.Execute("wait 5");
 		shell.Execute("click " + once + "NoButton");
 		Assert.Equal(msg[8].Trim(), Text(twice + "Title"));
 		shell.Execute("click " + twice + "YesButton");
 		Assert.NotNull(Shell.Find("UI Root/StageOverParticle/Award_Defeated"));
+		shell.Execute("wait 3");		// the particle goes: the award panel, no SP; its OK leads back to the menu
+		Assert.Equal("0", Text("UI Root/CameraMember/AwardPanel/StageClearPanel/GetSP"));
+		shell.Execute("click UI Root/CameraMember/AwardPanel/StageClearPanel/OKButton");
+		shell.Execute("wait 2");
+		Assert.Equal("NewMenu", Application.loadedLevelName);
 		Application.bundleIdentifier = "";
 	}
 
@@ -293,5 +299,20 @@ public class BattleTests
 		Assert.Equal(995f, TimeCounter.TotalRemainAP);
 		for (int i = 0; i < 300 && Shell.Find(tutorial + "BattleTutorial07") == null; i++) EngineLoop.RunFrame();	// the next party turn
 		Assert.NotNull(Shell.Find(tutorial + "BattleTutorial07/Anchor/Item01/Pointer"));
+
+		// Steps 7-9 in this wave; the route's exit room (random enemies) brings 10-12: the room's condition, the chain.
+		foreach (string tap in new[] { "07/Anchor/Item01", "08/Anchor/ContinueButton", "09/Anchor/CenterUp", "10/Anchor/ContinueButton", "11/Anchor/ContinueButton", "12/Anchor/ContinueButton" }) {
+			for (int i = 0; i < 600 && Shell.Find(tutorial + "BattleTutorial" + tap) == null; i++) EngineLoop.RunFrame();
+			if (tap.StartsWith("10")) Assert.Equal((2, RouteConditionOperation.Instance.ConditionLabel.text), (TimeCounter.EnemyWaveCounter, Text(tutorial + "BattleTutorial10/TopPanel/RouteCondition/Label")));
+			shell.Execute("click " + tutorial + "BattleTutorial" + tap);
+			if (!tap.StartsWith("09")) continue;
+			shell.Execute("wait 3");
+			foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("SideB")) enemy.GetComponent<BaseStatus>().Status.JobStatus.HP_Now = 0;	// worn down
+		}
+		foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("SideB")) enemy.GetComponent<BaseStatus>().Status.JobStatus.HP_Now = 0;
+		shell.Execute("wait 6");		// the exit cleared: the award, whose OK leads on to the story
+		shell.Execute("click UI Root/CameraMember/AwardPanel/StageClearPanel/OKButton");
+		shell.Execute("wait 2");
+		Assert.Equal(("TutorialScene2", 1), (Application.loadedLevelName, PlayerPrefsManager.Instance.GetInt(PlayerPrefsManager.PlayerPrefsEnum.TutorialScene1)));
 	}
 }

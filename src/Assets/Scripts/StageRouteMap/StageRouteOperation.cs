@@ -313,7 +313,7 @@ namespace StageRoute
             TableLoading EnemyLoad = new TableLoading(LanguageChange.LanguageType + StageMainManager.ChapterPathControlStr + PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.WavePath) + "/" + Score_JobReferenceName + "Wp");
             int wpIndex = UnityEngine.Random.Range(0, EnemyLoad.entries.Length / 12);
 
-            LoadEnemyData(enemyObj, EnemyLoad.entries, wpIndex, searchIndex, 12, (int)RealATK, (int)RealHP);
+            LoadEnemyData(enemyObj, EnemyLoad.entries, wpIndex, searchIndex, 12, (int)RealHP, (int)RealATK);
         }
         /// <summary>
         /// 搜索遊戲中的陣容位置

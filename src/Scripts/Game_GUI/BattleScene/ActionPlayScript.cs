@@ -49,7 +49,7 @@ public class ActionPlayScript : MonoBehaviour
 	
 	private void Update()
 	{
-		if(ActionTurn.Instance.ActionList.Count==0) return;
+		if(ActionTurn.Instance.ActionList.Count==0){ enabled = false; return; }
 		
 		if(ResultJudgement.Instance.WaveClearFlag){
 			while(ActionTurn.Instance.ActionList.Count>0)ActionOver(ActionTurn.Instance.ActionList[0]);

@@ -12,7 +12,12 @@ public class BattleStartSloganFade : MonoBehaviour
 		slogan.SetActive(true);
 		yield return new WaitForSeconds(SloganTime);
 		slogan.SetActive(false);
-		BattlePanelController.Instance.BattleStartFlag = true;
+		BattleStart();
 		Destroy(this);
+	}
+
+	protected virtual void BattleStart()
+	{
+		BattlePanelController.Instance.BattleStartFlag = true;
 	}
 }
