@@ -25,7 +25,14 @@ public class BattleTests
 	// What StageSubManager.BattleStageStart leaves for the first gate (its StageInfo row: TP, wave path; the team string).
 	void StartStage(int tp, float wait = 2.5f)
 	{
-		PlayerPrefsManager.Instance.SetString(PlayerPrefsManager.PlayerPrefsEnum.WavePath, "Chapter1/Stage1-1-1");
+		LoadStage("Chapter1/Stage1-1-1", tp);
+		shell.Execute("wait " + wait);	// the stage name slogan, then the battle starts
+	}
+
+	// Also StageRunTests': the gate's wave path and TP, the team string from the save, then the stage scene.
+	public static void LoadStage(string wavePath, int tp)
+	{
+		PlayerPrefsManager.Instance.SetString(PlayerPrefsManager.PlayerPrefsEnum.WavePath, wavePath);
 		PlayerPrefsManager.Instance.SetInt(PlayerPrefsManager.PlayerPrefsEnum.WaveTimelimited, tp);
 		StageMainManager.ChapterPathControlStr = "Story/";
 		UiConfig.Instance.TeamArrayData = string.Join("\n", UiConfig.Instance.GameSaveData.CharacterListData.CharacterList
@@ -34,7 +41,6 @@ public class BattleTests
 				c.Armors[0].ArmorID, c.DefaultArmor.HPLevel, c.DefaultArmor.AttackLevel, 1, 1, (int)Enum.Parse<SkillIndex.SkillType>(c.Ability.SecondSkill), 1,
 				(int)Enum.Parse<SkillIndex.SkillType>(c.Ability.ThirdSkill), 1, c.SP) + "#"));
 		EngineLoop.LoadScene("StageScene");
-		shell.Execute("wait " + wait);	// the stage name slogan, then the battle starts
 	}
 
 	static BaseStatus Unit(string name) { return GameObject.Find(name).GetComponent<BaseStatus>(); }

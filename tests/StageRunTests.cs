@@ -37,18 +37,10 @@ public class StageRunTests : IDisposable
 		EngineLoop.SceneBuilder = name => { bool built = build(name); if (name == "StageScene") set(UnityEngine.Object.FindObjectOfType<StageTestOperation>()); return built; };
 	}
 
-	// What StageSubManager.BattleStageStart leaves for a gate (as in BattleTests), then the stage.
+	// What StageSubManager.BattleStageStart leaves for a gate, then the stage.
 	void StartStage(string wavePath, int tp)
 	{
-		PlayerPrefsManager.Instance.SetString(PlayerPrefsManager.PlayerPrefsEnum.WavePath, wavePath);
-		PlayerPrefsManager.Instance.SetInt(PlayerPrefsManager.PlayerPrefsEnum.WaveTimelimited, tp);
-		StageMainManager.ChapterPathControlStr = "Story/";
-		UiConfig.Instance.TeamArrayData = string.Join("\n", UiConfig.Instance.GameSaveData.CharacterListData.CharacterList
-			.Where(c => c.Team != ConstParameter.BattleFieldPosition.BattleFieldPositionEnd)
-			.Select(c => string.Join("#", (int)c.Team, (int)c.Job, c.Weapons[0].WeaponID, c.Weapons[0].EstimateLevel, c.Weapons[0].EstimateExp, 0,
-				c.Armors[0].ArmorID, c.DefaultArmor.HPLevel, c.DefaultArmor.AttackLevel, 1, 1, (int)Enum.Parse<SkillIndex.SkillType>(c.Ability.SecondSkill), 1,
-				(int)Enum.Parse<SkillIndex.SkillType>(c.Ability.ThirdSkill), 1, c.SP) + "#"));
-		EngineLoop.LoadScene("StageScene");
+		BattleTests.LoadStage(wavePath, tp);
 		shell.Execute("wait 0.1");		// the units start
 	}
 
