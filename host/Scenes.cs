@@ -27,7 +27,7 @@ public static partial class Scenes
 	// TutorialScene2 and the story scenes (host/StoryScene.cs).
 	static partial void StoryScene(string name, ref bool built);
 
-	// Scene 0: the game's start (OpeningManager) beside the prologue (IntroductionScript), shown on first play.
+	// Scene 0: the game's start (OpeningManager) beside the prologue (IntroductionScript), shown on first play, and the message box.
 	// The prologue text scrolls for 8 s; its tween's end calls IntroductionScript.TextOver.
 	static void Opening()
 	{
@@ -45,6 +45,7 @@ public static partial class Scenes
 		scroll.eventReceiver = intro;
 		scroll.callWhenFinished = "TextOver";
 		Obj("OpeningManager", root.transform).AddComponent<OpeningManager>().Introduction = intro;
+		MessageBox(root.transform);	// the first start's language, terms and ID boxes (host/NewMenu.cs)
 	}
 
 	static void LoadingScene()

@@ -1,4 +1,4 @@
-// The host's commands: show, scene, wait, click, key, ads, quit. Frames run only when a command asks.
+// The host's commands: show, scene, wait, click, type, key, ads, quit. Frames run only when a command asks.
 using System;
 using System.IO;
 using System.Text;
@@ -39,6 +39,7 @@ public class Shell
 			else output.WriteLine("wait: give a number of seconds");
 			break;
 		case "click": Click(arg); break;
+		case "type": Type(arg); break;
 		case "key":
 			KeyCode key;
 			if (Enum.TryParse(arg, true, out key)) { EngineLoop.PressKey(key); EngineLoop.RunFrame(); }
@@ -49,8 +50,9 @@ public class Shell
 			else output.WriteLine("ads: on or off");
 			break;
 		case "quit": Quit(); break;
-		default: output.WriteLine("unknown command '" + words[0] + "' (show [path], scene, wait <s>, click <path>, key <KeyCode>, ads on|off, quit)"); break;
+		default: output.WriteLine("unknown command '" + words[0] + "' (show [path], scene, wait <s>, click <path>, type <path>=<text>, key <KeyCode>, ads on|off, quit)"); break;
 		}
+		if (Application.QuitRequested && !QuitFlag) Quit();	// the game asked to quit (Application.Quit)
 	}
 
 	// As the app quits, every object is destroyed (OnDestroy runs: the menu saves what it keeps).
@@ -60,15 +62,26 @@ public class Shell
 		EngineLoop.Reset();
 	}
 
-	// The active object at a hierarchy path "Root/Child/...", or null.
+	// The active object at a hierarchy path "Root/Child/...", or null; a segment "name#n" is the n-th active child of that name, 0 first.
 	public static GameObject Find(string path)
 	{
-		string[] parts = path.Trim('/').Split(new char[] { '/' }, 2);
+		string[] parts = path.Trim('/').Split('/');
 		foreach (GameObject root in EngineLoop.RootObjects) {
 			if (root == null || root.name != parts[0] || !root.activeInHierarchy) continue;
-			if (parts.Length == 1) return root;
-			Transform child = root.transform.FindChild(parts[1]);
-			if (child != null && child.gameObject.activeInHierarchy) return child.gameObject;
+			Transform t = root.transform;
+			for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i]);
+			if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+		}
+		return null;
+	}
+
+	static Transform Child(Transform t, string name)
+	{
+		int hash = name.LastIndexOf('#'), n;
+		if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out n)) return t.FindChild(name);
+		for (int i = 0; i < t.childCount; i++) {
+			GameObject child = t.GetChild(i).gameObject;
+			if (child.name == name.Substring(0, hash) && child.activeSelf && n-- == 0) return child.transform;
 		}
 		return null;
 	}
@@ -81,6 +94,17 @@ public class Shell
 		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		EngineLoop.RunFrame();
+	}
+
+	// What an NGUI input field does as the player types: the text of the UILabel at path; then one frame.
+	void Type(string arg)
+	{
+		int eq = arg.IndexOf('=');
+		GameObject target = eq < 0 ? null : Find(arg.Substring(0, eq));
+		UILabel label = target == null ? null : target.GetComponent<UILabel>();
+		if (label == null) { output.WriteLine("type: give <path>=<text>, the path of an active label"); return; }
+		label.text = arg.Substring(eq + 1);
 		EngineLoop.RunFrame();
 	}
 

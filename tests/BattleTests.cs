@@ -15,6 +15,7 @@ public class BattleTests
 	public BattleTests()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game").FullName);
+		StartTests.TakeAccount();
 		UiConfig.Instance.GameSaveData = null;
 		ActionTurn.isStorySceneFlag = false;		// a story left unfinished (the tutorial's) keeps it
 		shell = new Shell(output);

@@ -11,6 +11,7 @@ public class InfoTeamTests
 	public InfoTeamTests()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game").FullName);
+		StartTests.TakeAccount();
 		UiConfig.Instance.GameSaveData = null;
 		LanguageChange.LanguageType = "JP/";
 		LanguageChange.languageType = LanguageChange.Language.JP;
@@ -138,9 +139,7 @@ public class InfoTeamTests
 		Click("InfoEquipScrollPanel/EquipGroup/1001");
 		Assert.Equal("アイアンソード", Text("InfoManage-Label-WeaponName"));
 		Click("InfoWeaponPanel/ArmorAtlasButton");
-		// armour cells are all named "-1" (InfoManage.GenerateArmorList): the second is clicked as the host would
-		GameObject knight = GameObject.Find("UI Root/InfoEquipScrollPanel/EquipGroup").transform.GetChild(1).gameObject;
-		knight.SendMessage("OnClick");
+		Click("InfoEquipScrollPanel/EquipGroup/-1#1");	// armour cells are all named "-1" (InfoManage.GenerateArmorList): the second
 		shell.Execute("wait 1");
 		Assert.Equal("20", Text("Label-InfoManageWeaponPanelHP"));
 

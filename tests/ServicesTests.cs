@@ -10,14 +10,17 @@ public class ServicesTests
 	public ServicesTests()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game").FullName);
+		StartTests.TakeAccount();
 	}
 
 	// The game started through the host (scene 0 makes the cloud manager and loads the save), run for a second.
-	static void Start(bool adsOn)
+	static Shell Start(bool adsOn)
 	{
-		new Shell(TextWriter.Null).Start();
+		Shell shell = new Shell(TextWriter.Null);
+		shell.Start();
 		StandIn.Ads.On = adsOn;
 		EngineLoop.RunSeconds(1);
+		return shell;
 	}
 
 	[Fact]
@@ -28,11 +31,39 @@ public class ServicesTests
 		Assert.Equal("Done", CloudServerManager.Instance.ErrorStr);
 		Assert.Equal(id, PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.Username));
 
-		// a later start, asking for Google (refused), goes on with the same guest account
+		// a later start, asking for Google: refused, the box says so, and the ID box goes on with the same guest account
 		PlayerPrefsManager.Instance.SetInt(PlayerPrefsManager.PlayerPrefsEnum.SocialNetworkProvider, (int)Provider.GOOGLE);
+		Shell shell = Start(false);
+		Assert.NotEqual("Done", CloudServerManager.Instance.ErrorStr);
+		shell.Execute("click UI Root/MessageBox/NetworkGroup/SocialAccountLinkErrorGroup/ButtonGroup/OKButton");
+		shell.Execute("click UI Root/MessageBox/NetworkGroup/IDAccessGroup/ButtonGroup/ContinueButton");
+		Assert.Equal(("Done", id), (CloudServerManager.Instance.ErrorStr, CloudServerManager.Instance.GuestIDStr));
+	}
+
+	// Another device: a data folder holding only the cloud's KiiStore.json; the ID box's recovery with the typed ID and code.
+	[Fact]
+	public void AnotherDeviceRecoversTheAccountByItsIdAndCode()
+	{
 		Start(false);
-		Assert.Equal("Done", CloudServerManager.Instance.ErrorStr);
-		Assert.Equal(id, CloudServerManager.Instance.GuestIDStr);
+		UiConfig.Instance.GameSaveData.FreeGem = 321;
+		UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[3].Team = ConstParameter.BattleFieldPosition.EndCharacterData;
+		CloudServerManager.Instance.CloudServerSaveData();
+		string id = CloudServerManager.Instance.GuestIDStr, code = PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.UserRecoveryCode);
+		string cloud = File.ReadAllText(Path.Combine(Application.persistentDataPath, "KiiStore.json"));
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game").FullName);
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "KiiStore.json"), cloud);
+		UiConfig.Instance.GameSaveData = null;
+		Shell shell = new Shell(TextWriter.Null);
+		shell.Start();
+		const string box = "UI Root/MessageBox/", input = box + "NetworkGroup/DataRecoveryInputGroup/";
+		foreach (string line in new[] { "wait 0.1", "click " + box + "TermGroup/LanguageSelectGroup/ButtonGroup/Button0", "click " + box + "TermGroup/TermOfServiceGroup/ButtonGroup/ButtonYes",
+			"click " + box + "NetworkGroup/IDAccessGroup/ButtonGroup/RecoveryButton", "type " + input + "LabelGroup/DataRecoveryInput1/Label-DataRecoveryInput1=" + id,
+			"type " + input + "LabelGroup/DataRecoveryInput2/Label-DataRecoveryInput2=" + code, "click " + input + "ButtonGroup/ContinueButton" }) shell.Execute(line);
+		Assert.NotNull(Shell.Find(box + "NetworkGroup/DataRecoverySuccessGroup"));
+		shell.Execute("click " + box + "NetworkGroup/DataRecoverySuccessGroup/ButtonGroup/OKButton");
+		shell.Execute("wait 1");
+		Assert.Equal((id, 321, ConstParameter.BattleFieldPosition.EndCharacterData),
+			(CloudServerManager.Instance.GuestIDStr, UiConfig.Instance.GameSaveData.FreeGem, UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[3].Team));
 	}
 
 	[Fact]
@@ -61,31 +92,11 @@ public class ServicesTests
 	{
 		Start(adsOn);
 		int gems = UiConfig.Instance.GameSaveData.FreeGem;
-		MessageBoxManager box = MessageBox();
+		MessageBoxManager box = MessageBoxManager.Instance;	// scene 0's
 		CloudServerManager.Instance.gameObject.SendMessage("DisplayNotEnoughGemAds");
 		GameObject reward = box.NetworkGroup.transform.FindChild("AdsGemGroup").gameObject;
 		Assert.Equal(adsOn, reward.activeSelf);
 		if (reward.activeSelf) box.SendMessage("AdsGemMessageOff");
 		Assert.Equal(gems + (adsOn ? 5 : 0), UiConfig.Instance.GameSaveData.FreeGem);
-	}
-
-	// The message box's network group (sub-groups hidden), as NewMenu holds it.
-	static MessageBoxManager MessageBox()
-	{
-		GameObject go = Scenes.Obj("MessageBox", null);
-		go.AddComponent<UIPanel>();
-		go.AddComponent<TweenAlpha>();
-		MessageBoxManager box = go.AddComponent<MessageBoxManager>();
-		box.WarningMessageGroup = Scenes.Obj("WarningMessageGroup", go.transform);
-		box.UpgradeGroup = Scenes.Obj("UpgradeGroup", go.transform);
-		box.ChestGroup = Scenes.Obj("ChestGroup", go.transform);
-		box.TermGroup = Scenes.Obj("TermGroup", go.transform);
-		box.NetworkGroup = Scenes.Obj("NetworkGroup", go.transform);
-		foreach (string name in "Connecting TimeOut IDAccess IDExisted DataRecoveryInput DataRecoveryCheck DataRecoveryFail DataRecoverySuccess DailyGift AdsBoostTime AdsAP AdsGem SocialAccountLinkError".Split(' '))
-			Scenes.Obj(name + "Group", box.NetworkGroup.transform).SetActive(false);
-		GameObject labels = Scenes.Obj("LabelGroup", box.NetworkGroup.transform);
-		Scenes.Label("Label-NetworkMsgTitle", labels.transform, "");
-		Scenes.Label("Label-NetworkMsgContent", labels.transform, "");
-		return box;
 	}
 }

@@ -11,6 +11,7 @@ public class ShopTests
 	public ShopTests()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game").FullName);
+		StartTests.TakeAccount();
 		UiConfig.Instance.GameSaveData = null;
 		PlayerPrefsManager.Instance.SetInt(PlayerPrefsManager.PlayerPrefsEnum.Introduction, 1);
 		shell.Start();

@@ -16,6 +16,7 @@ public class StageRunTests : IDisposable
 	public StageRunTests()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game").FullName);
+		StartTests.TakeAccount();
 		UiConfig.Instance.GameSaveData = null;
 		UiConfig.Instance.IsDirectGateEvent = false;
 		StageAnalyticsBucketData.StageAnalyticsBucketDataFlag = false;

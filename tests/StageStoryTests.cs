@@ -14,6 +14,7 @@ public class StageStoryTests
 	public StageStoryTests()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game").FullName);
+		StartTests.TakeAccount();
 		UiConfig.Instance.GameSaveData = null;
 		UiConfig.Instance.IsDirectGateEvent = false;
 		LanguageChange.LanguageType = "JP/";

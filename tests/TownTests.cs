@@ -13,6 +13,7 @@ public class TownTests : IDisposable
 	public TownTests()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game").FullName);
+		StartTests.TakeAccount();
 		UiConfig.Instance.GameSaveData = null;
 		UiConfig.Instance.IsDirectGateEvent = false;	// left on by a story or stage that ended in another test
 		PlayerPrefsManager.Instance.SetInt(PlayerPrefsManager.PlayerPrefsEnum.Introduction, 1);	// a later start: scene 0, LoadingScene, the menu
@@ -136,9 +137,8 @@ public class TownTests : IDisposable
 		shell.Execute("click UI Root/OptionPanel/AccountButton");
 		Assert.Equal(CloudServerManager.Instance.GuestIDStr, Box("NetworkGroup/IDAccessGroup/LabelGroup/IDAccessInput/Label-IDAccessInput").GetComponent<UILabel>().text);
 		shell.Execute("click UI Root/MessageBox/NetworkGroup/IDAccessGroup/ButtonGroup/RecoveryButton");
-		Box("NetworkGroup/DataRecoveryInputGroup/LabelGroup/DataRecoveryInput1/Label-DataRecoveryInput1").GetComponent<UILabel>().text = CloudServerManager.Instance.GuestIDStr;
-		Box("NetworkGroup/DataRecoveryInputGroup/LabelGroup/DataRecoveryInput2/Label-DataRecoveryInput2").GetComponent<UILabel>().text = "wrong";
-		shell.Execute("wait 0.1");	// Continue is enabled once both are typed
+		shell.Execute("type UI Root/MessageBox/NetworkGroup/DataRecoveryInputGroup/LabelGroup/DataRecoveryInput1/Label-DataRecoveryInput1=" + CloudServerManager.Instance.GuestIDStr);
+		shell.Execute("type UI Root/MessageBox/NetworkGroup/DataRecoveryInputGroup/LabelGroup/DataRecoveryInput2/Label-DataRecoveryInput2=wrong");
 		shell.Execute("click UI Root/MessageBox/NetworkGroup/DataRecoveryInputGroup/ButtonGroup/ContinueButton");
 		Assert.True(Box("NetworkGroup/DataRecoveryFailGroup").activeSelf);
 
@@ -149,20 +149,37 @@ public class TownTests : IDisposable
 		shell.Execute("wait 0.5");
 		shell.Execute("click UI Root/MessageBox/WarningMessageGroup/ButtonGroup/NoButton");
 		Assert.Equal(0f, MessageBoxManager.Instance.GetComponent<UIPanel>().alpha);
-		Application.QuitRequested = false;
 		shell.Execute("key Escape");
 		shell.Execute("click UI Root/MessageBox/WarningMessageGroup/ButtonGroup/YesButton");
-		Assert.True(Application.QuitRequested);
+		Assert.True(shell.QuitFlag);
 	}
 
 	[Fact]
-	public void LanguageBoxSetsTheTablePrefixBeforeTheTerms()
+	public void FirstStartAsksTheLanguageThenTheTermsWhoseNoMakesNoAccount()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory("game").FullName);	// a new device
+		for (int start = 0; start < 2; start++) {
+			shell.Start();
+			shell.Execute("wait 0.1");
+			shell.Execute("click UI Root/MessageBox/TermGroup/LanguageSelectGroup/ButtonGroup/Button1");
+			Assert.Equal("EN/", LanguageChange.LanguageType);
+			Assert.Equal("Terms of use", Box("TermGroup/TermOfServiceGroup/LabelGroup/Label-TermMsgTitle").GetComponent<UILabel>().text);
+			Assert.True(Box("TermGroup/TermOfServiceGroup/ButtonGroup/ButtonNo").activeSelf);
+			shell.Execute("click UI Root/MessageBox/TermGroup/TermOfServiceGroup/ButtonGroup/ButtonNo");
+			Assert.Equal((0f, "Opening"), (MessageBoxManager.Instance.GetComponent<UIPanel>().alpha, Application.loadedLevelName));
+			Assert.False(PlayerPrefsManager.Instance.HasKey(PlayerPrefsManager.PlayerPrefsEnum.Username));
+		}
+	}
+
+	[Fact]
+	public void RefusedGoogleSignInKeepsTheGuestLoggedInAndTheTutorialOpens()
 	{
 		Start();
-		MessageBoxManager.Instance.LoadMessageBox(MessageBoxManager.TermType.LanguageSelect);
-		shell.Execute("click UI Root/MessageBox/TermGroup/LanguageSelectGroup/ButtonGroup/Button1");
-		Assert.Equal("EN/", LanguageChange.LanguageType);
-		Assert.Equal("Terms of use", Box("TermGroup/TermOfServiceGroup/LabelGroup/Label-TermMsgTitle").GetComponent<UILabel>().text);
+		foreach (string line in new[] { "click UI Root/MenuBar/OptionButton", "wait 2", "click UI Root/OptionPanel/AccountButton",
+			"click UI Root/MessageBox/NetworkGroup/IDAccessGroup/ButtonGroup/GooglePlayLoginButton", "click UI Root/MessageBox/NetworkGroup/SocialAccountLinkErrorGroup/ButtonGroup/OKButton",
+			"click UI Root/MessageBox/NetworkGroup/IDAccessGroup/ButtonGroup/ContinueButton", "click UI Root/MenuBar/MainPageButton", "wait 2", "click UI Root/MainPagePanel/ShortcutButton", "wait 2" })
+			shell.Execute(line);
+		Assert.Equal(new TableLoading("JP/GUI/TutorMsg2").entries[0].Trim(), TutorialPanelDisplay.Instance.Title.text);	// step 01
 	}
 
 	[Fact]

@@ -72,10 +72,12 @@ public class CloudServerManager : MonoBehaviour
 		}
 	}
 
+	// No stored ID: the language and terms boxes first where there is a message box (the terms' Yes registers).
 	void GuestLogIn()
 	{
-		if (string.IsNullOrEmpty(GuestIDStr)) LoadKiiGuestIDData();
-		else isAccountExist(Provider.KII_GUEST);
+		if (!string.IsNullOrEmpty(GuestIDStr)) isAccountExist(Provider.KII_GUEST);
+		else if (MessageBoxManager.Instance != null) MessageBoxManager.Instance.LoadMessageBox(MessageBoxManager.TermType.LanguageSelect);
+		else LoadKiiGuestIDData();
 	}
 
 	bool LogIn(string id, string code)
@@ -126,7 +128,10 @@ public class CloudServerManager : MonoBehaviour
 				LogInDone(googleUser, null);
 				return;
 			}
-			ErrorStr = error.Message;
+			if (user == null) {		// nobody logged in (a logged-in guest stays "Done"): the ID box's Continue logs the guest in
+				ErrorStr = error.Message;
+				ConnectionState = ConnectionStateEnum.Offline;
+			}
 			myProvider = Provider.KII_GUEST;
 			PlayerPrefsManager.Instance.SetInt(PlayerPrefsManager.PlayerPrefsEnum.SocialNetworkProvider, (int)myProvider);
 			if (MessageBoxManager.Instance != null) MessageBoxManager.Instance.LoadMessageBox(MessageBoxManager.NetworkType.SocialAccountLinkError);
