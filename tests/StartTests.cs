@@ -38,6 +38,10 @@ public class StartTests
 		shell.Execute("wait 3");
 		Assert.Null(Shell.Find("UI Root/Introduction"));	// the box stays until the player goes on
 		shell.Execute(Box + "NetworkGroup/IDAccessGroup/ButtonGroup/ContinueButton");
+		Assert.NotNull(Shell.Find("UI Root/Introduction"));
+		LanguageChange.LanguageType = "JP/";	// the app closed during the prologue: a restart shows it again, in the chosen language
+		shell = new Shell(output);
+		shell.Start();
 		shell.Execute("wait 1");
 		shell.Execute("show UI Root/Introduction");
 		Assert.Contains("Those who bear swords run north.", output.ToString());

@@ -15,6 +15,10 @@ public class OpeningManager : MonoBehaviour
 			Instantiate(Resources.Load("Prefabs/CloudServerManager") as GameObject);
 		}
 		UiConfig.Instance.LoadData();
+		if (PlayerPrefsManager.Instance.HasKey(PlayerPrefsManager.PlayerPrefsEnum.Language)) {	// the prologue and the tutorial in the chosen language
+			LanguageChange.languageType = (LanguageChange.Language)System.Enum.Parse(typeof(LanguageChange.Language), PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.Language));
+			LanguageChange.LanguageType = LanguageChange.languageType + "/";
+		}
 	}
 
 	// Goes on once the account is logged in and no box waits for the player (a first start's language, terms and ID boxes).
