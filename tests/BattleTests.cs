@@ -117,6 +117,20 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void TurnOrderFollowsNextActionTimeAfterTheFirstRound()
+	{
+		StartStage(100, 0.1f);
+		// Archer SPD 9, Swordsman 10, Mage 11: the 15th party turn is the Archer's at 54, before the Mage's at 55.
+		string turns = "";
+		for (int turn = 0; turn < 16; turn++) {
+			TurnOf(ActionTurn.Instance.get_Next_Our_Character().name);
+			turns += Head().name[7] + "" + Head().GetComponent<BaseStatus>().NextActionTime + " ";
+			shell.Execute("click " + Battle + "SkillPanel/Skill04");
+		}
+		Assert.Equal("A9 S10 M11 A18 S20 M22 A27 S30 M33 A36 S40 M44 A45 S50 A54 M55 ", turns);
+	}
+
+	[Fact]
 	public void PlayerTurnAimsThenActsAndTheSkillResolves()
 	{
 		StartStage(100);

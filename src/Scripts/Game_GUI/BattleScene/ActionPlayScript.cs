@@ -39,6 +39,7 @@ public class ActionPlayScript : MonoBehaviour
 		}
 		
 		ActionTurn.Instance.move_To_WaitingList(obj);
+		ActionTurn.Instance.Sort_Priority();
 		obj.GetComponent<BaseStatus>().ActionTime++;
 		
 		ButtonListener.SkillButtonPress(obj,obj.GetComponent<BaseStatus>().SkillSchadule);
