@@ -118,6 +118,18 @@ public class InfoTeamTests
 	}
 
 	[Fact]
+	public void TeamSortKeepsTheWeaponAbilityInTheStatus()
+	{
+		Click("MenuBar/TeamButton");
+		Click("ArrayGroup/Slot3/-1");
+		Click("TeamArrayCharacterPanel/CharacterSelectGroup/3");
+		Assert.Equal("85[00FF00](+30)", Text("Label-TeamArrayHPName"));
+		Click("ChangeGroup/HPSortButton");
+		Click("TeamArrayCharacterPanel/CharacterSelectGroup/3");
+		Assert.Equal("85[00FF00](+30)", Text("Label-TeamArrayHPName"));
+	}
+
+	[Fact]
 	public void ChestGrantsEachUnownedItemOnceForGemsAndBothAreEquipped()
 	{
 		UiConfig.Instance.GameSaveData.FreeGem = 150;	// three to draw: the Iron and Knight swords, the knight armour

@@ -449,6 +449,8 @@ public class TeamArrayManager :MonoBehaviour {
 		for (int i = 0; i < UiConfig.Instance.GameSaveData.CharacterListData.CharacterList.Count; i++) {
 			SortCharacterStatusName Temp = new SortCharacterStatusName();
 			Temp.CharacterStatus = UiConfig.Instance.GetCharacterStatus(i);
+			Temp.CharacterStatus = Equip.WeaponAbilitySearch.RemoveImplement(Temp.CharacterStatus);
+			Temp.CharacterStatus = Equip.WeaponAbilitySearch.Implement_APart(Temp.CharacterStatus);
 			Temp.DataIndex = i;
 			Temp.IconName = UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[i].IconName;
 			_CharacterStateList.Add(Temp);
@@ -469,6 +471,8 @@ public class TeamArrayManager :MonoBehaviour {
 		for (int i = 0; i < UiConfig.Instance.GameSaveData.CharacterListData.CharacterList.Count; i++) {
 			SortCharacterStatusName Temp = new SortCharacterStatusName();
 			Temp.CharacterStatus = UiConfig.Instance.GetCharacterStatus(i);
+			Temp.CharacterStatus = Equip.WeaponAbilitySearch.RemoveImplement(Temp.CharacterStatus);
+			Temp.CharacterStatus = Equip.WeaponAbilitySearch.Implement_APart(Temp.CharacterStatus);
 			Temp.DataIndex = i;
 			Temp.IconName = UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[i].IconName;
 			_CharacterStateList.Add(Temp);
