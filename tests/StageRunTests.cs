@@ -201,6 +201,24 @@ public class StageRunTests : IDisposable
 	}
 
 	[Fact]
+	public void WonStageAddsTheEPToTheWeaponsStoredEP()
+	{
+		WeaponSaveStatus sword = UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[0].Weapons[0];
+		sword.EstimateLevel = 2;
+		sword.EstimateExp = 80;
+		Inspect(t => { t.ForceRouteConditionFlag = true; t.ForceRouteCondition = RouteConditionOperation.StageRouteConditionType.ActionTimes; });
+		StartStage("Chapter1/Stage1-1-1", 100);
+		Fell("SideB");
+		Fell("SideB");
+		Award.AwardOperation.TreasureDropRate = -1;		// no treasure
+		Fell("SideB");
+		Assert.Equal("150", Text("UI Root/CameraMember/AwardPanel/StageClearPanel/GetSP"));		// EP as SP: 100 x 1.5
+		shell.Execute("click UI Root/CameraMember/AwardPanel/StageClearPanel/OKButton");
+		// Bronze Sword: 200 EP from level 2 to 3, so 80 + 150 is level 3 and 30 over.
+		Assert.Equal((3, 30), (sword.EstimateLevel, sword.EstimateExp));
+	}
+
+	[Fact]
 	public void StageAnalyticsReachTheCloudAfterAPlayedStageNotAfterQuitting()
 	{
 		PlayerPrefsManager.Instance.SetInt(PlayerPrefsManager.PlayerPrefsEnum.TutorialCheckPoint3, 1);		// kept once the town tutorial is done

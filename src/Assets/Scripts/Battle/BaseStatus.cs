@@ -47,6 +47,12 @@ public class BaseStatus : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The weapon exp.
+    /// 武器經驗值
+	/// </summary>
+	public int WeaponExp;
+
+	/// <summary>
 	/// The H p_ level.
     /// 預估HP等級
 	/// </summary>
@@ -308,6 +314,7 @@ public class BaseStatus : MonoBehaviour
             if (ActionTurn.isBattleSceneFlag)
             {
                 Status.EquipStatus.Weapon.EstimateLevel = WeaponLevel;
+                Status.EquipStatus.Weapon.EstimateExp = WeaponExp;
             }
 
             //當隊伍為ASide且遊戲進行時，與PVP的設定判定

@@ -382,6 +382,7 @@ namespace StageRoute
         {
             obj.GetComponent<BaseStatus>().WeaponIndex = int.Parse(load[i * ArrayLength + 2]);
             obj.GetComponent<BaseStatus>().WeaponLevel = int.Parse(load[i * ArrayLength + 3]);
+            obj.GetComponent<BaseStatus>().WeaponExp = int.Parse(load[i * ArrayLength + 4]);
             obj.GetComponent<BaseStatus>().ArmorIndex = int.Parse(load[i * ArrayLength + 6]);
             obj.GetComponent<BaseStatus>().HP_Level = int.Parse(load[i * ArrayLength + 7]);
             obj.GetComponent<BaseStatus>().ATK_Level = int.Parse(load[i * ArrayLength + 8]);
