@@ -261,6 +261,23 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void APartyMemberFelledAsTheTimeRunsOutIsRevivedByAGemContinueAndFightsOn()
+	{
+		StartStage(6);
+		SpendTP();
+		while (ResultJudgement.Instance.GetComponent<WaveChangeFadeEffect>() == null) EngineLoop.RunFrame();
+		Unit("SideA1_Archer").Status.JobStatus.HP_Now = 0;		// a blow as the time-up wait ends: her death count-down runs on past the panel
+		shell.Execute("wait 2");
+		shell.Execute("click UI Root/CameraMember/ContinuePanel/ContinueOncePanel/YesButton");
+		shell.Execute("wait 3");
+		Assert.Single(ActionTurn.Instance.WaitingList, g => g.name == "SideA1_Archer");		// back in the turns once
+		Unit("SideA0_Swordsman").Status.JobStatus.HP_Now = Unit("SideA2_Mage").Status.JobStatus.HP_Now = 0;
+		shell.Execute("wait 6");		// she stands alone: the battle goes on
+		Assert.True(BattlePanelController.Instance.BattleStartFlag);
+		Act("SideA1_Archer", "Skill04");
+	}
+
+	[Fact]
 	public void PauseResumesOrQuitsToTheMenu()
 	{
 		const string pause = "UI Root/CameraMember/PausePanel/";

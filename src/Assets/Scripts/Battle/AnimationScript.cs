@@ -92,6 +92,7 @@ public class AnimationScript : MonoBehaviour {
             {
                 DeathCountDownFlag = false;
                 DeathCountDownTime = 2.5f;
+                if (gameObject.tag != "Dead") return;
                 ActionTurn.Instance.Delete_ActionTurn_Member(gameObject);
                 if(_CampTag=="SideB")
                 {

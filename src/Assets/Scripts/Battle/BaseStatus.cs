@@ -463,6 +463,7 @@ public class BaseStatus : MonoBehaviour
     {
         if(this.tag == "Dead")
         {
+            ActionTurn.Instance.WaitingList.Remove(gameObject);
             ActionTurn.Instance.Add_ActionTurn_Member(gameObject);
         }
         this.tag = tag;
