@@ -278,6 +278,22 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void TheLastEnemyFallingAsTheTPRunsOutToZeroIsClearedAfterTheContinue()
+	{
+		StartStage(6);
+		Act("SideA1_Archer", "Skill03", "CenterUp");		// First Aid: TP 3
+		TurnOf("SideA0_Swordsman");
+		shell.Execute("click " + Battle + "SkillPanel/Skill03");
+		shell.Execute("click " + Battle + "TargetButton/Front");		// TP 0, and his action fells the wave
+		foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("SideB")) enemy.GetComponent<BaseStatus>().Status.JobStatus.HP_Now = 0;
+		shell.Execute("wait 8");		// the time up; the judge takes the wave's end too (TP not below 0)
+		shell.Execute("click UI Root/CameraMember/ContinuePanel/ContinueOncePanel/YesButton");
+		shell.Execute("wait 6");
+		Assert.Equal(2, TimeCounter.EnemyWaveCounter);		// on to the next room
+		Assert.NotEmpty(GameObject.FindGameObjectsWithTag("SideB"));
+	}
+
+	[Fact]
 	public void PauseResumesOrQuitsToTheMenu()
 	{
 		const string pause = "UI Root/CameraMember/PausePanel/";

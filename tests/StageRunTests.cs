@@ -51,13 +51,13 @@ public class StageRunTests : IDisposable
 	static string Text(string path) { return Shell.Find(path).GetComponent<UILabel>().text; }
 
 	// Runs frames until the battle waits for the party, then fells the side; then waits past the fall, the run
-	// and the fade (the route map is up).
-	void Fell(string side)
+	// and the fade (the route map is up), or the seconds given.
+	void Fell(string side, float wait = 6)
 	{
 		for (int i = 0; i < 3000 && !(BattlePanelController.Instance.BattleStartFlag && !ActionPlayScript.Instance.enabled && Head() != null
 			&& Head().tag == "SideA" && !Head().GetComponent<BaseStatus>().ActingFlag); i++) EngineLoop.RunFrame();
 		foreach (GameObject unit in Side(side)) unit.GetComponent<BaseStatus>().Status.JobStatus.HP_Now = 0;
-		shell.Execute("wait 6");
+		shell.Execute("wait " + wait);
 	}
 
 	[Fact]
@@ -127,6 +127,28 @@ public class StageRunTests : IDisposable
 		Fell("SideB");
 		Assert.Equal(StageRouteMapBase.RoomStatusEnum.GoodRouteClear, Room(0, 1).RoomStatus);
 		Assert.Equal(new Vector3(1, 1, 0), StageRouteOperation.RoomPosNow);
+	}
+
+	[Fact]
+	public void APartyMemberFallingAsTheWaveClearsLeavesTheStageGoingOn()
+	{
+		StartStage("Chapter1/Stage1-1-1", 100);
+		GameObject[] party = Side("SideA");
+		// Allen falls late, as a poison tick at the end of his action would, while the fade to the next room runs:
+		// his fall is not the next room's end, and its battle starts.
+		Fell("SideB", 2.2f);
+		party[0].GetComponent<BaseStatus>().Status.JobStatus.HP_Now = 0;
+		shell.Execute("wait 8");
+		Assert.Equal((2, true), (TimeCounter.EnemyWaveCounter, BattlePanelController.Instance.BattleStartFlag));
+		// The last one standing falls with the next wave: the continue panel, and after its Yes the room after.
+		party[1].GetComponent<BaseStatus>().Status.JobStatus.HP_Now = 0;
+		Fell("SideB", 0);
+		party[2].GetComponent<BaseStatus>().Status.JobStatus.HP_Now = 0;
+		shell.Execute("wait 6");
+		shell.Execute("click UI Root/CameraMember/ContinuePanel/ContinueOncePanel/YesButton");
+		shell.Execute("wait 6");
+		Assert.Equal(3, TimeCounter.EnemyWaveCounter);
+		Assert.NotEmpty(Side("SideB"));
 	}
 
 	[Fact]

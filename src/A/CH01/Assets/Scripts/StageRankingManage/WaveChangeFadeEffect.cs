@@ -12,6 +12,7 @@ public class WaveChangeFadeEffect : MonoBehaviour {
 	private float fadeAmount = 1;
 	private float displayTime;
 	private int waveCounter;
+	private bool waveEndHeldFlag;
 
 	private delegate void _myUpdate();
 	private event _myUpdate  myUpdate;
@@ -31,6 +32,17 @@ public class WaveChangeFadeEffect : MonoBehaviour {
 	}
 
 	void FadeInStart(){
+		// at 0 TP the judge also takes a cleared wave's end as the time runs out: it is handed back, and this stays
+		// (holding the judge) until the continue panel's Yes, so the wave moves on as it does below 0
+		if(ResultJudgement.Instance.TimeUpFlag && TimeCounter.TotalRemainAP >= 0 && GameObject.FindGameObjectsWithTag("SideB").Length == 0){
+			ResultJudgement.Instance.WaveClearFlag = waveEndHeldFlag = true;
+			TimeCounter.PauseFlag = false;
+			return;
+		}
+		if(waveEndHeldFlag){
+			Destroy(this);
+			return;
+		}
 		fadeAmount = 1;
 		fadeTarget.transform.rotation = Quaternion.Euler(new Vector3(270,180,0));
 		myUpdate -= new _myUpdate(FadeInStart);
@@ -89,11 +101,17 @@ public class WaveChangeFadeEffect : MonoBehaviour {
 		}
 	}
 
-	// out of TP: the continue panel opens; a next room starts with its slogan
+	// out of TP: the continue panel opens; a next room starts with its slogan (a late fall, such as poison's at the end
+	// of an action, counted as the old wave's end again is dropped). With no next room, a party revived after falling
+	// with the wave hands the wave's end back to the judge.
 	void InitParameter(){
 		TimeCounter.PauseFlag = false;
-		if(!ResultJudgement.Instance.isBattleEndFlag && !ResultJudgement.Instance.TimeUpFlag && TimeCounter.EnemyWaveCounter != waveCounter){
+		if(ResultJudgement.Instance.isBattleEndFlag || ResultJudgement.Instance.TimeUpFlag) return;
+		if(TimeCounter.EnemyWaveCounter != waveCounter){
+			ResultJudgement.Instance.WaveClearFlag = false;
 			BattlePanelController.Instance.SloganPanelControl();
+		}else if(GameObject.FindGameObjectsWithTag("SideB").Length == 0){
+			ResultJudgement.Instance.WaveClearFlag = true;
 		}
 	}
 }
