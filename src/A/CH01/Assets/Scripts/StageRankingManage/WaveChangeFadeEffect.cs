@@ -12,7 +12,6 @@ public class WaveChangeFadeEffect : MonoBehaviour {
 	private float fadeAmount = 1;
 	private float displayTime;
 	private int waveCounter;
-	private bool waveEndHeldFlag;
 
 	private delegate void _myUpdate();
 	private event _myUpdate  myUpdate;
@@ -35,18 +34,24 @@ public class WaveChangeFadeEffect : MonoBehaviour {
 		// at 0 TP the judge also takes a cleared wave's end as the time runs out: it is handed back, and this stays
 		// (holding the judge) until the continue panel's Yes, so the wave moves on as it does below 0
 		if(ResultJudgement.Instance.TimeUpFlag && TimeCounter.TotalRemainAP >= 0 && GameObject.FindGameObjectsWithTag("SideB").Length == 0){
-			ResultJudgement.Instance.WaveClearFlag = waveEndHeldFlag = true;
+			ResultJudgement.Instance.WaveClearFlag = true;
 			TimeCounter.PauseFlag = false;
-			return;
-		}
-		if(waveEndHeldFlag){
-			Destroy(this);
+			myUpdate -= new _myUpdate(FadeInStart);
+			myUpdate += new _myUpdate(ContinueWait);
 			return;
 		}
 		fadeAmount = 1;
 		fadeTarget.transform.rotation = Quaternion.Euler(new Vector3(270,180,0));
 		myUpdate -= new _myUpdate(FadeInStart);
 		myUpdate += new _myUpdate(FadeIn);
+	}
+
+	// the held wave's end: the judge takes it up again once the continue panel's Yes has ended the time up
+	void ContinueWait(){
+		if(!ResultJudgement.Instance.TimeUpFlag){
+			myUpdate -= new _myUpdate(ContinueWait);
+			Destroy(this);
+		}
 	}
 
 	void FadeIn(){
