@@ -184,6 +184,33 @@ public class StageRunTests : IDisposable
 	}
 
 	[Fact]
+	public void AStunnedPartyMemberAtTheHeadOfTheQueueAsTheEnemiesFallLeavesTheStageGoingOn()
+	{
+		Inspect(t => {		// as above, with the battle event's room stunning a party member
+			t.ForceEventProbabilityFlag = t.ForceEventNonBattleFlag = t.ForceEventBattleFlag = true;
+			t.ForceNonBattleEvent = StageRouteRoomEvent.NonBattleEvent.Stealth;
+			t.ForceBattleEvent = StageRouteRoomEvent.BattleEvent.StunningPlayer;
+		});
+		StartStage("Chapter1/Stage1-2-1", 300);
+		Fell("SideB");
+		shell.Execute("wait 14");		// through the surprise room to the battle event's
+		BaseStatus stunned = Side("SideA").Single(a => a.GetComponent<Stunning>() != null).GetComponent<BaseStatus>();
+		stunned.Status.JobStatus.DefaultSPD = 1;		// the quickest, and it stands: it heads the queue when the wave ends
+		stunned.Status.JobStatus.HP_Now = stunned.Status.JobStatus.DefaultHP = 999;
+		// The others pass; the stunned one passes its turns by itself, and at its second the enemies fall.
+		Action pass = () => {
+			EngineLoop.RunFrame();
+			if (BattlePanelController.Instance.BattleStartFlag && !ActionPlayScript.Instance.enabled && Head() != null && Head().tag == "SideA"
+				&& Head() != stunned.gameObject && !Head().GetComponent<BaseStatus>().ActingFlag) shell.Execute("click UI Root/CameraMember/BattlePanel/SkillPanel/Skill04");
+		};
+		for (int i = 0; i < 3000 && !(stunned.ActionTime > 0 && Head() == stunned.gameObject); i++) pass();
+		foreach (GameObject unit in Side("SideB")) unit.GetComponent<BaseStatus>().Status.JobStatus.HP_Now = 0;
+		for (int i = 0; i < 300; i++) pass();		// the party goes on through their fall
+		shell.Execute("wait 5");
+		Assert.Equal((new Vector3(3, 0, 0), true), (StageRouteOperation.RoomPosNow, BattlePanelController.Instance.BattleStartFlag));
+	}
+
+	[Fact]
 	public void LastRoomClearedGivesTheRankAndAwardsSavesTheRecordAndReturnsToTheStageList()
 	{
 		const string award = "UI Root/CameraMember/AwardPanel/";

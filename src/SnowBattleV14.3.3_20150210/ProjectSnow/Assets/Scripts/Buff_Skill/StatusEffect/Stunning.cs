@@ -20,6 +20,7 @@ public class Stunning : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
+		if(!BattlePanelController.Instance.BattleStartFlag || ResultJudgement.Instance.WaveClearFlag) return;		// passes only while the battle goes on
 		if(ActionPlayScript.Instance != null && ActionPlayScript.Instance.enabled == false)
 		{
 			GameObject action_Not_Yet = ActionTurn.Instance.get_Action_Not_Yet();
