@@ -196,7 +196,7 @@ public static partial class Prefabs
 		Scenes.Obj("weapon:right_weapon", hands).AddComponent<SkinnedMeshRenderer>();
 		Scenes.Obj("weapon:left_weapon", hands).AddComponent<SkinnedMeshRenderer>();
 		Scenes.Obj(job, go.transform).AddComponent<SkinnedMeshRenderer>();
-		Scenes.Obj("shadow", go.transform).AddComponent<Renderer>();
+		Scenes.Obj("shadow", go.transform).AddComponent<MeshRenderer>();
 		return go;
 	}
 

@@ -129,6 +129,22 @@ public class InfoTeamTests
 		Assert.Equal("85[00FF00](+30)", Text("Label-TeamArrayHPName"));
 	}
 
+	// A long press on a team member opens its info, also after one that came while the team screen was still opening.
+	[Fact]
+	public void LongPressOnATeamMemberOpensItsInfo()
+	{
+		shell.Execute("click UI Root/MenuBar/TeamButton");
+		shell.Execute("wait 0.6");	// the models are in, the screen fades in till 1.5 s
+		for (int press = 0; press < 2; press++) {
+			GameObject model = Shell.Find("UI Root/TeamArrayPanel/TeamArrayManager/ThreeDGroup/1");
+			model.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			shell.Execute("wait 0.7");
+			model.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			shell.Execute("wait 1.5");
+		}
+		Assert.Equal(1f, MainMenuManage.Instance.AllPanel["InfoManagePanel"].alpha);
+	}
+
 	[Fact]
 	public void ChestGrantsEachUnownedItemOnceForGemsAndBothAreEquipped()
 	{
@@ -140,6 +156,7 @@ public class InfoTeamTests
 			Assert.Equal("50", Text("Label-DrawMix"));
 			Click("MessageBox/ChestGroup/ButtonGroup/DrawMixButton");
 			Click("MessageBox/WarningMessageGroup/ButtonGroup/OKButton");
+			Assert.Null(Shell.Find("UI Root/MessageBox/WarningMessageGroup/ButtonGroup/OKButton"));	// closed: no second grant
 			CharacterSaveStatus allen = UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[0];
 			Assert.Equal(2 + draw, allen.Weapons.Count + allen.Armors.Count);
 			Assert.Equal(150 - 50 * draw, UiConfig.Instance.GameSaveData.FreeGem);

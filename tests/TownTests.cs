@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using KiiCorp.Cloud.Storage;
 using UnityEngine;
 using Xunit;
@@ -91,6 +92,17 @@ public class TownTests : IDisposable
 		Assert.Equal("https://example.com/jp", Application.LastOpenedURL);
 		shell.Execute("click UI Root/MainPageDraggablePanel/PanelCenter/Item1");
 		Assert.True(MainPageManager.Instance.PopUpWindow.activeSelf);
+	}
+
+	[Fact]
+	public void AHintEndingInAColourTagIsTypedToItsEnd()
+	{
+		Start();
+		List<string> hints = (List<string>)typeof(MainPageManager).GetField("hintString", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MainPageManager.Instance);
+		hints.Clear();
+		hints.Add("[FF0000]Snow[-]");
+		for (int second = 0; second < 10 && Text("Label-HintContent") != hints[0]; second++) shell.Execute("wait 1");
+		Assert.Equal("[FF0000]Snow[-]", Text("Label-HintContent"));
 	}
 
 	[Fact]

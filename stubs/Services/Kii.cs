@@ -184,7 +184,7 @@ namespace KiiCorp.Cloud.Storage
 			return CurrentUser = new KiiUser { ID = id, Username = id };
 		}
 
-		// Wrong name or password throws.
+		// Wrong name or password throws (InvalidOperationException, as each refusal here).
 		public static KiiUser LogIn(string username, string password)
 		{
 			foreach (var u in KiiStore.Bucket(Users))

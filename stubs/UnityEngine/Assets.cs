@@ -59,6 +59,8 @@ namespace UnityEngine
 		}
 	}
 
+	public class MeshRenderer : Renderer { }
+
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh;

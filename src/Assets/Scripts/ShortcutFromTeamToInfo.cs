@@ -37,6 +37,7 @@ public class ShortcutFromTeamToInfo : MonoBehaviour {
         }
         else {
             _PressCounter = _PressTimeLimit;
+            _ShortcutFlag = false;
         }
     }
 

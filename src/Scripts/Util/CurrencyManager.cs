@@ -52,8 +52,8 @@ public class CurrencyManager {
 		SPBoostTime = Convert.ToDateTime(PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.BoostTime));
 		APCountTime = Convert.ToDateTime(PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.APCountTime));
 
-		SPBoostFlag = BoostFlagCheck();
 		DateTimeNow = DateTime.Now;
+		SPBoostFlag = BoostFlagCheck();
 
 		
 	}

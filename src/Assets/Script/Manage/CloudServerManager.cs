@@ -43,6 +43,7 @@ public class CloudServerManager : MonoBehaviour
 	public string ConditionLayer2;
 
 	KiiUser user;							// null until logged in
+	Exception logInError;					// why the last LogIn failed
 	static readonly JsonSerializerOptions saveJson = new JsonSerializerOptions { IncludeFields = true };	// as UiConfig writes it
 
 	// Found by name (GameObject.Find("CloudServerManager")) and kept across scenes.
@@ -86,8 +87,11 @@ public class CloudServerManager : MonoBehaviour
 			LogInDone(KiiUser.LogIn(id, code), code);
 			return true;
 		} catch (Exception e) {
-			ConnectionState = ConnectionStateEnum.Offline;
-			ErrorStr = e.Message;
+			logInError = e;
+			if (user == null) {		// a logged-in guest (a wrong ID or code in the recovery box) stays "Done"
+				ConnectionState = ConnectionStateEnum.Offline;
+				ErrorStr = e.Message;
+			}
 			return false;
 		}
 	}
@@ -103,9 +107,11 @@ public class CloudServerManager : MonoBehaviour
 	}
 
 	// The stored guest account; one that the cloud does not know ends in a new ID (through the IDExisted box if shown).
+	// A cloud not reached (a time-out, a server error) keeps the stored account, offline.
 	public void isAccountExist(Provider provider)
 	{
 		if (LogIn(GuestIDStr, PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.UserRecoveryCode))) return;
+		if (!(logInError is InvalidOperationException)) return;		// the cloud's refusal of an unknown ID or code
 		if (MessageBoxManager.Instance != null) MessageBoxManager.Instance.LoadMessageBox(MessageBoxManager.NetworkType.IDExisted);
 		else LoadKiiGuestIDData();
 	}

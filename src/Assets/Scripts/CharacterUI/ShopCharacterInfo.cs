@@ -21,6 +21,7 @@ public class ShopCharacterInfo : MonoBehaviour {
 		if(index >= 0)
 		{
 			Index = index;
+			ButtonIndex = index;
 			Status = UiConfig.Instance.GetCharacterStatus(Index);
 			Status = Equip.WeaponAbilitySearch.RemoveImplement(Status);
 			Status = Equip.WeaponAbilitySearch.Implement_APart(Status);

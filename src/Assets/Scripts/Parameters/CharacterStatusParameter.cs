@@ -27,7 +27,7 @@ namespace CharacterStatusParameter
         private int _EquipHP;
         public int EquipHP
         {
-            set { _EquipHP = value; _TotalHP =  _DefaultHP + _BuffHP + _EquipHP; }
+            set { _EquipHP = value; _TotalHP =  _DefaultHP + _BuffHP + _EquipHP; if (_HP_Now > _TotalHP) _HP_Now = _TotalHP; }
             get { return _EquipHP; }
         }
 

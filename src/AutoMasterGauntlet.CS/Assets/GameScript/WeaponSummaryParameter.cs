@@ -94,7 +94,7 @@ namespace Equip
 			get{ return _EstimateExp; }
 			set{ 
 				_EstimateExp = value;
-				if (_EstimateExp > _EstimateExpLVUP )
+				if (_EstimateExp >= _EstimateExpLVUP )
 				{ CheckEstimateLevelUp (Index - Type + 1); }
 				_AbilitySchedule.CheckNewLevel(_EstimateLevel ); }
 		}
@@ -200,7 +200,7 @@ namespace Equip
 			if (index < (int)weaponType || index > (int)(weaponType.Next()))
 			{
 				Debug.Log("Error! this is Wrong Equip" + index.ToString());
-				Debug.Log("From  "+((int)weaponType).ToString()+"  To  "+((int)(weaponType++) ).ToString() );
+				Debug.Log("From  "+((int)weaponType).ToString()+"  To  "+((int)(weaponType.Next()) ).ToString() );
 			}
 		}
 		void AbilityParameterLoad(int index )

@@ -1232,6 +1232,8 @@ public class MessageBoxManager : MonoBehaviour
 	public void ChestMessageOff()
 	{
 		UpdateDrawEquip();
+		CloseMessage();
+		WarningMessageGroup.SetActive(false);
 	}
 
 	void YesButtonDown()

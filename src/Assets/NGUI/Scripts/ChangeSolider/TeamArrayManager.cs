@@ -313,6 +313,7 @@ public class TeamArrayManager :MonoBehaviour {
 		CharacterInfoLabels[Pos].HP.text = string.Empty;
 		CharacterInfoLabels[Pos].Attribution.gameObject.SetActive(false);
 		DestroyModel(Pos);
+		ChangeButtonList[Pos].name = "-1";
 		SelectChangeCharacterToIndex = -1;
 		SelectChangeCharacterPosIndex = int.Parse(e.name);
 		if (SelectChangeCharacterPosIndex != -1) {

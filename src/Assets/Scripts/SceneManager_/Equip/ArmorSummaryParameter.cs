@@ -82,12 +82,12 @@ namespace Equip
 		
 		public int HP_Level {
 			get { return _HP_Level;} 
-			set { _HP_Level = value; ChangeLevelCount(Index - Type + 1);} 
+			set { _HP_Level = value; ChangeLevelCount(Index);} 
 		}
 		
 		public int ATK_Level {
 			get { return _ATK_Level;} 
-			set { _ATK_Level = value; ChangeLevelCount(Index - Type + 1);} 
+			set { _ATK_Level = value; ChangeLevelCount(Index);} 
 		}
 		
 		public int Type {
@@ -128,6 +128,7 @@ namespace Equip
 			this._ArmorAggroValue = int.Parse(WeaponData.entries[1]);
 			this._Max_ATK_Level = int.Parse(WeaponData.entries[2]);
 			this._SpriteName = WeaponData.entries[3];
+			this._Max_HP_Level = int.Parse(WeaponData.entries[4]);
 		}
 		
 		

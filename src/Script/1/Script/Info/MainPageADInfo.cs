@@ -34,6 +34,7 @@ public class MainPageADInfo : MonoBehaviour
         Label2.text = ADInfo.entries[2];
         Label3.text = ADInfo.entries[3];
         linkType = int.Parse(ADInfo.entries[4]);
+        linkTypeStr = ((LinkTypeEnum)linkType).ToString();
         headLink = ADInfo.entries[5];
     }
 

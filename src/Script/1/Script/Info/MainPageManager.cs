@@ -161,6 +161,7 @@ public class MainPageManager : MonoBehaviour
         {
 
             int index = tempPrioryList.FindIndex((int exist) => { return exist == AllInfoColumn[i].Kiiobject.GetInt("InfoPriority"); });
+            tempPrioryList[index] = int.MinValue;                           //每個位置只用一次(同樣的優先順序)
             AllInfoColumn[i].transform.localPosition = new Vector3(-170f,144f+ index * -96f, 0f);
             AllInfoColumn[i].gameObject.name = "Item" + index.ToString();
         }
@@ -342,7 +343,7 @@ public class MainPageManager : MonoBehaviour
                 int index = HintContent.text.Length;
                 if (textDisplay[index] == '[')
                 {
-                    index += 7;
+                    index = Mathf.Max(textDisplay.IndexOf(']', index), index);
                 }
                 index++;
                 HintContent.text = textDisplay.Substring(0, index);
