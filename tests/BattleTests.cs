@@ -294,6 +294,20 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void BothSidesFallingTogetherLeaveAnEmptyQueueThatTheTargetButtonsBear()
+	{
+		StartStage(100);
+		StringWriter errors = new StringWriter();
+		TextWriter stderr = Console.Error;
+		Console.SetError(errors);
+		foreach (GameObject unit in GameObject.FindGameObjectsWithTag("SideA").Concat(GameObject.FindGameObjectsWithTag("SideB"))) unit.GetComponent<BaseStatus>().Status.JobStatus.HP_Now = 0;
+		shell.Execute("wait 4");		// the death count-downs end: no one is left in the turns
+		Console.SetError(stderr);
+		Assert.Null(Head());
+		Assert.DoesNotContain("TargetPanelDisplay", errors.ToString());
+	}
+
+	[Fact]
 	public void PauseResumesOrQuitsToTheMenu()
 	{
 		const string pause = "UI Root/CameraMember/PausePanel/";

@@ -51,7 +51,7 @@ public class TargetPanelDisplay : MonoBehaviour {
 	
 	void Update () {
 		GameObject actionturn = ActionTurn.Instance.get_Action_Not_Yet();
-		SkillIndex.SelectSkill skill = actionturn.GetComponent<BaseStatus> ().SkillSchadule;
+		SkillIndex.SelectSkill skill = (actionturn != null) ? actionturn.GetComponent<BaseStatus> ().SkillSchadule : null;
 
 		if (!ActionPlayScript.Instance.enabled && BattlePanelController.Instance.BattleStartFlag && TargetGlowOpenFlag) {
 			_TargetGlow.SetActive (true);
@@ -89,7 +89,7 @@ public class TargetPanelDisplay : MonoBehaviour {
 	}
 
 	void StateUpdate(GameObject actionturn, SkillIndex.SelectSkill skill){
-		if ((target == null || actionturn.tag != "SideA" || ActionTurn.Instance.ActionList.Count > 0)) {
+		if ((target == null || actionturn == null || actionturn.tag != "SideA" || ActionTurn.Instance.ActionList.Count > 0)) {
 			GetComponent<UIButtonScale>().enabled = false;
 			GetComponent<BoxCollider>().enabled = false;
 			iconObj.SetActive(false);
