@@ -156,6 +156,7 @@ namespace DamageCounter
             }
 
             // 如果防禦者不是空的 則減去防禦
+            Final = result;
             if (defender != null)
             {
 				int DEF = defender.GetComponent<BaseStatus>().Status.JobStatus.TotalDEF;
@@ -234,7 +235,7 @@ namespace DamageCounter
                                                           attribute, true);
 
             // 防禦者的屬性傷害減輕
-            float D = WeaponAbilitySearch.Implement_CPart(defender.GetComponent<BaseStatus>().Status,
+            float D = (defender == null) ? 0 : WeaponAbilitySearch.Implement_CPart(defender.GetComponent<BaseStatus>().Status,
                                                           attribute, false);
 
             // 依照算式計算 屬性加成 → 攻擊與防禦的屬性傷害 
