@@ -95,7 +95,7 @@ public class SkillPanelDisplay : MonoBehaviour {
                 actionturn.GetComponent<BaseStatus>().SkillSchadule = actionturn.GetComponent<BaseStatus>().Status.SkillStatus.FirstSkill;
             }
         }
-        if (StageTestOperation.Instance.NoTimeUpFlag) {
+        if (_selectSkill != null && StageTestOperation.Instance.NoTimeUpFlag) {
             if (TimeCounter.TotalRemainAP < _selectSkill.SkillAP && skillType != SkillType.Skill04) {
                 GetComponent<BoxCollider>().enabled = false;
                 skillSprite.GetComponent<UISprite>().color = Color.gray;

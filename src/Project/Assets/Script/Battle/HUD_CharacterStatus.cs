@@ -99,6 +99,7 @@ public class HUD_CharacterStatus : MonoBehaviour {
                 if( particleNode[ particlePlayIndex ].GetComponent<BuffParticleConfig>().onlyOnceTimeFlag ) {
                     particleNode[ particlePlayIndex ].GetComponent<BuffParticleConfig>().DestroyCountDown();
                     particleNode.Remove( particleNode[ particlePlayIndex ] );
+                    particlePlayIndex--;
                 }
 
                 particlePlayIndex++;
@@ -122,7 +123,7 @@ public class HUD_CharacterStatus : MonoBehaviour {
         temp.transform.localPosition = temp.GetComponent<BuffParticleConfig>().configPosition;
         temp.GetComponent<BuffParticleConfig>().type = type;
         if( temp.GetComponent<BuffParticleConfig>().onlyOnceTimeFlag ) {
-            if( particleNode.Count > 0 ) {
+            if( particlePlayIndex < particleNode.Count ) {
 				particleNode[ particlePlayIndex ].GetComponent<ParticleSystem>().Stop(); //防止不正常狀態之先關掉，在加入。
             }
             particleNode.Insert( 0, temp );

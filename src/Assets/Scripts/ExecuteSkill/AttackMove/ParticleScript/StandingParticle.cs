@@ -39,7 +39,7 @@ public class StandingParticle : MonoBehaviour {
 
         particleStruct.fromTarget.GetComponent<Animator>().Play(particleStruct.skillAction);
 
-        SingleTarget();
+        if (particleStruct.startTime <= 0) SingleTarget();
     }
 
     void OnDestroy() {

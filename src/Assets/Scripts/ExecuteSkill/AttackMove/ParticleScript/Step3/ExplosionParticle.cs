@@ -17,7 +17,7 @@ public class ExplosionParticle : MonoBehaviour {
     void Start() {
         Destroy(this, particleDuration);
 
-        timeCounter = Time.realtimeSinceStartup;
+        timeCounter = Time.realtimeSinceStartup * Time.timeScale;
         checkFlag = new bool[damageShowTime.Length];
         for (int i = 0; i < damageShowTime.Length; i++) {
             checkFlag[i] = false;
