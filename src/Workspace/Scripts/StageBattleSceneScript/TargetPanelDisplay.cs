@@ -181,7 +181,7 @@ public class TargetPanelDisplay : MonoBehaviour {
 			
 			Damage_Bar.SetActive(true);
 			Damage_Bar.GetComponent<UISprite>().color = Color.red;
-			Damage_Bar.GetComponent<UISprite>().fillAmount = Mathf.Abs(DamageValue)/totalHP;
+			Damage_Bar.GetComponent<UISprite>().fillAmount = Mathf.Abs(HP - postHP)/totalHP;
 
 			float HP_Pixel = HP_Bar.GetComponent<UISprite>().fillAmount * HP_Bar.transform.localScale.x;
 			Vector3 Damage_Pos = HP_Bar.transform.localPosition;

@@ -61,7 +61,7 @@ public static class ChainRate
         {
             if (ChainCounter > 10)
             {
-                ChainCounter = 10;
+                _ChainCounter = 10;
             }
             _ChainAPRate = _ChainList[ChainCounter - 1][0];
             _ChainDamageRate = _ChainList[ChainCounter - 1][1];
