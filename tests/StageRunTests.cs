@@ -91,6 +91,16 @@ public class StageRunTests : IDisposable
 	}
 
 	[Fact]
+	public void ForcedSurpriseRoomsMarkOnlyTheirOwnBlock()
+	{
+		Inspect(t => { t.ForceRoomEventPositionFlag = true; t.ForceRoomEventPosition = new() { new Vector3(1, 0, 0) }; });
+		StartStage("Chapter2/Stage2-1-1", 120);
+		Transform group = Shell.Find("UI Root/CameraMember/StageRoutePanel").transform.FindChild("StageRouteMap/StageRouteGroup");
+		Assert.Equal("Surprise", group.FindChild("Block0/(1.0, 0.0, 0.0)").GetComponent<UISprite>().spriteName);
+		Assert.Equal(StageRouteMapBase.RoomStatusEnum.Battling, Room(0, 0).RoomStatus);		// the second block built too
+	}
+
+	[Fact]
 	public void ClearedWaveLeadsOnByTheRoomConditionAndTheRouteButtonShowsTheMap()
 	{
 		const string map = "UI Root/CameraMember/StageRoutePanel/";

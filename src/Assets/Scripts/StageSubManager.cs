@@ -128,7 +128,7 @@ public class StageSubManager : MonoBehaviour {
         }
         else {
             // 連結Chapter設定
-            StageMainManager.EpisodeIndex = StageMainManager.Instance.isChapterFlag && (StageMainManager.ChapterIndex == MainPageManager.Instance.ShortcutChapter) ? MainPageManager.Instance.ShortcutEpisode : 1;
+            StageMainManager.EpisodeIndex = StageMainManager.Instance.isChapterFlag && (StageMainManager.ChapterIndex == MainPageManager.Instance.ShortcutChapter) ? MainPageManager.Instance.ShortcutEpisode : StageMainManager.Instance.isFromShortcutFlag ? StageMainManager.EpisodeIndex : 1;
         }
 
         TitleLabel.text = episodeTableLoad.entries[(StageMainManager.EpisodeIndex - 1) * 4 + 1];

@@ -155,8 +155,10 @@ public class StageRouteBlockItem : MonoBehaviour {
     
     void AllRoomEvent() {
         for (int i = 0; i < StageTestOperation.Instance.ForceRoomEventPosition.Count; i++) {
-            AllBlockRoom[StageTestOperation.Instance.ForceRoomEventPosition[i]].GetComponent<UISprite>().spriteName 
-                = StageRouteMapBase.RoomType.Surprise.ToString();
+            if (AllBlockRoom.ContainsKey(StageTestOperation.Instance.ForceRoomEventPosition[i])) {
+                AllBlockRoom[StageTestOperation.Instance.ForceRoomEventPosition[i]].GetComponent<UISprite>().spriteName 
+                    = StageRouteMapBase.RoomType.Surprise.ToString();
+            }
         }
     }
     

@@ -112,6 +112,7 @@ public class ConversationScene : MonoBehaviour {
         else {
             AutoSprite.color = new Color32(96, 96, 96, 255);
             isAuto = false;
+            StopCoroutine("AutoConversation");
         }
     }
 
@@ -128,7 +129,7 @@ public class ConversationScene : MonoBehaviour {
             if (PointCharacterTable.entries[i * 4 + 0].Trim() != "-1") {
                 var ClassPrefab = Resources.Load("Job/" + tbs.entries[int.Parse(PointCharacterTable.entries[i * 4 + 0].Trim()) * 19].Trim()) as GameObject;
 
-                var curCharacter = (GameObject)Instantiate(ClassPrefab, new Vector3(float.Parse(PointCharacterTable.entries[i * 4 + 1]), 0.0f, float.Parse(PointCharacterTable.entries[i * 4 + 2])), Quaternion.Euler(new Vector3(0, float.Parse(PointCharacterTable.entries[i * 4 + 3], System.Globalization.NumberStyles.None))));
+                var curCharacter = (GameObject)Instantiate(ClassPrefab, new Vector3(float.Parse(PointCharacterTable.entries[i * 4 + 1]), 0.0f, float.Parse(PointCharacterTable.entries[i * 4 + 2])), Quaternion.Euler(new Vector3(0, float.Parse(PointCharacterTable.entries[i * 4 + 3], System.Globalization.NumberStyles.Float))));
 
                 curCharacter.GetComponent<ChangeWeaponScript>().ChangeEquip(int.Parse(tbs.entries[int.Parse(PointCharacterTable.entries[i * 4 + 0].Trim()) * 19 + 1]), int.Parse(tbs.entries[int.Parse(PointCharacterTable.entries[i * 4 + 0].Trim()) * 19 + 3]));
 
@@ -271,7 +272,7 @@ public class ConversationScene : MonoBehaviour {
             }
 
             e.GetComponent<TweenRotation>().Reset();
-            e.GetComponent<TweenRotation>().from = e.transform.position;
+            e.GetComponent<TweenRotation>().from = e.transform.eulerAngles;
             e.GetComponent<TweenRotation>().to = new Vector3(0.0f, RotationY, 0.0f);
             e.GetComponent<TweenRotation>().duration = 2f;
             e.GetComponent<TweenRotation>().Play(true);
@@ -297,7 +298,7 @@ public class ConversationScene : MonoBehaviour {
 
     bool isSkip;
     void SkipButtonDown() {
-
+        StopCoroutine("AutoConversation");
         if (UISceneAction.Instance.ChapterAdd != string.Empty) {
             UiConfig.Instance.AddCharacter(int.Parse(UISceneAction.Instance.ChapterAdd));
 

@@ -48,7 +48,7 @@ public class AudioPathOperation : MonoBehaviour
 		}
 	}
 	
-	private bool _isBGMPauseFlag = true;
+	private bool _isBGMPauseFlag = false;
 	public bool isBGMPauseFlag{
 		get{
 			return _isBGMPauseFlag;
@@ -81,7 +81,7 @@ public class AudioPathOperation : MonoBehaviour
 		if(loopEnd!=0)if(gameObject.GetComponent<AudioSource>().time > loopEnd)gameObject.GetComponent<AudioSource>().time = loopStart;
 		
 		if(_isBGMPlayFlag){
-			if(!gameObject.GetComponent<AudioSource>().isPlaying){
+			if(!gameObject.GetComponent<AudioSource>().isPlaying && !_isBGMPauseFlag){
 				gameObject.GetComponent<AudioSource>().Play();
 			}
 			if(gameObject.GetComponent<AudioSource>().mute){
@@ -93,7 +93,7 @@ public class AudioPathOperation : MonoBehaviour
 	public void LoadBGM(BGMList new_bgm)
 	{
 		if(ActionTurn.isStorySceneFlag){
-			new_bgm = BGMList.Story;
+			BGM_Now = BGMList.Story;
 		}else if(ActionTurn.isBattleSceneFlag){
 			if(battle==null)battle = Resources.Load("SFX/BGM/Battle") as AudioClip;
 			if(battleUp==null)battleUp = Resources.Load("SFX/BGM/Battle emergency") as AudioClip;
@@ -109,6 +109,7 @@ public class AudioPathOperation : MonoBehaviour
 			newBGM = Resources.Load("SFX/BGM/Title") as AudioClip;
 			loopFlag = true;
 			loopStart = 0;
+			loopEnd = 0;
 			break;
 		case BGMList.Map:
 			newBGM = Resources.Load("SFX/BGM/Map") as AudioClip;

@@ -105,7 +105,7 @@ namespace Award
         public static void DrawTreasure()
         {
             int allReward = Random.Range(0, 100);
-            if (allReward <= TreasureDropRate)
+            if (allReward < TreasureDropRate)
             {
                 int reward = Random.Range(0, 100);
                 if (reward < ExtraSPRate)

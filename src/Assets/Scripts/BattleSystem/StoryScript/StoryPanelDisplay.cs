@@ -257,6 +257,7 @@ public class StoryPanelDisplay : StoryBase {
 
 				SlideOutObj = TempObj;
 
+				TweenCharacter(TempObj, TempObj.transform.parent.gameObject, TempObj.name.Substring(TempObj.name.Length - 2) + "In", TempObj.name.Substring(TempObj.name.Length - 2) + "Out", string.Empty);
 				SlideOutOperation();
 
 				TempObj.tag = (storyProcess.ConversationPos == ConversationPosEnum.Right01 || storyProcess.ConversationPos == ConversationPosEnum.Right02) ? "SideB" : "SideA";
@@ -301,6 +302,9 @@ public class StoryPanelDisplay : StoryBase {
 
 			DisplayUnlockInformation(storyProcess);
 		}
+		else {
+			CheckNextEvent();
+		}
 	}
 
 	void TweenCharacter(GameObject targetobj, GameObject side, string fromNodeStr, string toNodeStr, string callWhenFinished) {
@@ -322,7 +326,7 @@ public class StoryPanelDisplay : StoryBase {
 	}
 
 	void SlideOutOperation() {
-		Destroy(SlideOutObj);
+		Destroy(SlideOutObj, 0.5f);
 
 		SlideOutObj = null;
 	}
@@ -430,6 +434,7 @@ public class StoryPanelDisplay : StoryBase {
 				switch(StoryList[0].ConversationEvent) {
 					case ConversationEventEnum.UnlockCharacter:
 					case ConversationEventEnum.GetWeapon:
+					case ConversationEventEnum.GetGem:
 						CheckNextEvent();
 						break;
 					default:

@@ -144,8 +144,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 				EventPossibility = EventPossibility - EventArray[i];
 			}
 		}
-		GetRandomEvent(TotalRate, EventArray);
-		return 0;
+		return GetRandomEvent(TotalRate, EventArray);
 		
 	}
 	
