@@ -39,7 +39,7 @@ public static partial class Scenes
 
 		// Camera member: the fade, the battle panel (time, skills, targets, queue), chain, banners, pause, continue.
 		Transform cam = Obj("CameraMember", r).transform;
-		BattleNode(cam, "FadePanel/SpeedLineFade").gameObject.AddComponent<SkinnedMeshRenderer>();
+		BattleNode(cam, "FadePanel/SpeedLineFade").gameObject.AddComponent<MeshRenderer>();
 		Transform panel = Obj("BattlePanel", cam).transform;
 		panel.gameObject.AddComponent<UIPanel>();
 		BattleNode(panel, "Background/BattleMenuBottom/Texture").gameObject.AddComponent<UITexture>();
