@@ -40,10 +40,10 @@ public class ShopCharacterArray : MonoBehaviour
 	
 	private string selectedSpriteName = string.Empty;
 	
-	public void Init(string _spriteName, string _itemProfile, int _itemPrice, int _itemValue)
+	public void Init(string _spriteName, string _itemCardName, int _itemPrice, int _itemValue)
 	{
 		spriteName = _spriteName;
-		itemCardName = _itemProfile;
+		itemCardName = _itemCardName;
 		itemPrice = _itemPrice;
 		itemValue = _itemValue;
 		

@@ -76,13 +76,13 @@ public class ShopMessageWindowManager : MonoBehaviour {
 		MainMenuManage.Instance.AllLabel["Label-ShopMessageResult"].text = resultText;
 	}
 	
-	public void CoinMessage(string _productID,string _spriteName,string _itemProfile, int _itemPrice ,int _itemValue, int _itemValueFree)
+	public void CoinMessage(string _productID,string _spriteName,string _itemCardName, int _itemPrice ,int _itemValue, int _itemValueFree)
 	{
 		_buyItemType = ShopManage.BuyItemType.Coin;
 		
 		productID =  _productID;
 		spriteName = _spriteName;
-		itemCardName = _itemProfile;
+		itemCardName = _itemCardName;
 		
 		itemPrice = _itemPrice;
 		itemValue = _itemValue;
@@ -93,7 +93,7 @@ public class ShopMessageWindowManager : MonoBehaviour {
 		
 	}
 	
-	public void SPMessage(string _spriteName,string _itemProfile, int _itemPrice ,int _itemValue)
+	public void SPMessage(string _spriteName,string _itemCardName, int _itemPrice ,int _itemValue)
 	{
 		ShopCharacterArray.Instance.ItemGroup.SetActive(false);
 		ShopCharacterArray.Instance.LabelGroup.SetActive(false);
@@ -101,7 +101,7 @@ public class ShopMessageWindowManager : MonoBehaviour {
 		
 		productID =  string.Empty;
 		spriteName = _spriteName;
-		itemCardName = _itemProfile;
+		itemCardName = _itemCardName;
 		
 		itemPrice = _itemPrice;
 		itemValue = _itemValue;
@@ -112,13 +112,13 @@ public class ShopMessageWindowManager : MonoBehaviour {
 	}
 	
 		
-	public void APMessage(string _spriteName,string _itemProfile, int _itemPrice ,int _itemValue)
+	public void APMessage(string _spriteName,string _itemCardName, int _itemPrice ,int _itemValue)
 	{
 		_buyItemType = ShopManage.BuyItemType.AP;
 		
 		productID =  string.Empty;
 		spriteName = _spriteName;
-		itemCardName = _itemProfile;
+		itemCardName = _itemCardName;
 		
 		itemPrice = _itemPrice;
 		itemValue = _itemValue;
@@ -129,13 +129,13 @@ public class ShopMessageWindowManager : MonoBehaviour {
 	}
 	
 	
-	public void SPBoostMessage(string _spriteName,string _itemProfile, int _itemPrice ,int _itemValue)
+	public void SPBoostMessage(string _spriteName,string _itemCardName, int _itemPrice ,int _itemValue)
 	{
 		_buyItemType = ShopManage.BuyItemType.SPBoost;
 		
 		productID =  string.Empty;
 		spriteName = _spriteName;
-		itemCardName = _itemProfile;
+		itemCardName = _itemCardName;
 		
 		itemPrice = _itemPrice;
 		itemValue = _itemValue;
