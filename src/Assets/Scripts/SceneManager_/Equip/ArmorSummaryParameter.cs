@@ -121,14 +121,14 @@ namespace Equip
 		{
 			string PathfileName = LanguageChange.LanguageType + "Armor/AvatarArmor/" + (index) + "_profile";
 			
-			TableLoading WeaponData = new TableLoading(PathfileName);
+			TableLoading ArmorProfileData = new TableLoading(PathfileName);
 			
 			// setting data.
-			this._Name = WeaponData.entries[0];
-			this._ArmorAggroValue = int.Parse(WeaponData.entries[1]);
-			this._Max_ATK_Level = int.Parse(WeaponData.entries[2]);
-			this._SpriteName = WeaponData.entries[3];
-			this._Max_HP_Level = int.Parse(WeaponData.entries[4]);
+			this._Name = ArmorProfileData.entries[0];
+			this._ArmorAggroValue = int.Parse(ArmorProfileData.entries[1]);
+			this._Max_ATK_Level = int.Parse(ArmorProfileData.entries[2]);
+			this._SpriteName = ArmorProfileData.entries[3];
+			this._Max_HP_Level = int.Parse(ArmorProfileData.entries[4]);
 		}
 		
 		
