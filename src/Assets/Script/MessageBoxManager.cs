@@ -1066,14 +1066,14 @@ public class MessageBoxManager : MonoBehaviour
 
 		//語言標籤（抬頭、CHECK、說明）
 		TableLoading TermMsgTable							= new TableLoading(LanguageChange.LanguageType + "GUI/TermMsg");
-		UILabel		 titleLabel								= TermGroup.transform.FindChild ("TermOfServiceGroup/LabelGroup/Label-TermMsgTitle").GetComponent<UILabel>() as UILabel;
+		UILabel		 titleLabel								= TermGroup.transform.FindChild ("TermOfServiceGroup/LabelGroup/Label-TermMsgTitle").GetComponent<UILabel>();
 		titleLabel.text										= TermMsgTable.entries[(int)_PanelTermType*2].Trim();
-		UILabel		 checkLabel								= TermGroup.transform.FindChild ("TermOfServiceGroup/LabelGroup/Label-TermMsgCheck" ).GetComponent<UILabel>() as UILabel;
+		UILabel		 checkLabel								= TermGroup.transform.FindChild ("TermOfServiceGroup/LabelGroup/Label-TermMsgCheck" ).GetComponent<UILabel>();
 		checkLabel.text										=  Application.loadedLevelName == "NewMenu" ? string.Empty : TermMsgTable.entries[(int)_PanelTermType*2+1].Trim();
 
 		//服務條款內容
 		TableLoading Terms_Of_UserTable						= new TableLoading(LanguageChange.LanguageType + "GUI/Terms_Of_Use");
-		UILabel		 contentLabel							= TermGroup.transform.FindChild ("TermOfServiceGroup/DraggablePanel/Label-TermMsgContent" ).GetComponent<UILabel>() as UILabel;
+		UILabel		 contentLabel							= TermGroup.transform.FindChild ("TermOfServiceGroup/DraggablePanel/Label-TermMsgContent" ).GetComponent<UILabel>();
 		contentLabel.text									= Terms_Of_UserTable.entries[0].Trim();
 		Vector3		 colliderCenter							= new Vector3(contentLabel.relativeSize.x / 2, -(contentLabel.relativeSize.y / 2), -20);
 		Vector3		 colliderSize							= new Vector3(contentLabel.relativeSize.x, contentLabel.relativeSize.y, 0);

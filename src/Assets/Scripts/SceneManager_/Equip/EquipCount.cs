@@ -19,7 +19,7 @@ namespace Equip
 			
 			ArmorParameter ArmorScript = this.ArmorCheck(_armor) as ArmorParameter;
 			gameObj.GetComponent<BaseStatus>().Status.EquipStatus.AvatarArmor = ArmorScript;
-			Set_Equip_Parameter((WeaponBaseParameter)MainWeaponScript, (ArmorBaseParameter)ArmorScript, (ArmorBaseParameter)DefaultArmorScript, gameObj);
+			Set_Equip_Parameter(MainWeaponScript, ArmorScript, DefaultArmorScript, gameObj);
 		}
 		public CharacterStatusParameter.CharacterStatus Equip_Effect(int _weapon, int _armor, JobReference job, CharacterStatusParameter.CharacterStatus _struct)
 		{
@@ -33,7 +33,7 @@ namespace Equip
 			
 			ArmorParameter ArmorScript = this.ArmorCheck(_armor) as ArmorParameter;
 			_struct.EquipStatus.AvatarArmor = ArmorScript;			
-			_struct = Set_Equip_Parameter((WeaponBaseParameter)MainWeaponScript, (ArmorBaseParameter)ArmorScript, (ArmorBaseParameter)DefaultArmorScript, _struct);
+			_struct = Set_Equip_Parameter(MainWeaponScript, ArmorScript, DefaultArmorScript, _struct);
 			return _struct;
 		}
 		public object WeaponCheck(int _equip)
