@@ -538,7 +538,7 @@ public class TutorialPanelDisplay : MonoBehaviour
         }
 		else
 		{
-            AllTutorialLayer[4].SetActive(false);
+            AllTutorialLayer[(int)TownTutorialMessage.TownTutorial05].SetActive(false);
             InfoManage.Instance.UpgradeButtonDown();
 		}
 	}
@@ -650,7 +650,7 @@ public class TutorialPanelDisplay : MonoBehaviour
         }
         else
         {
-            AllTutorialLayer[10].SetActive(false);
+            AllTutorialLayer[(int)TownTutorialMessage.TownTutorial11].SetActive(false);
             InfoManage.Instance.UpgradeButtonDown();
         }
     }
@@ -738,7 +738,7 @@ public class TutorialPanelDisplay : MonoBehaviour
         {
             MessageBoxManager.Instance.TutorialDrawWeapon(0);
             BackgroundGroup.SetActive(true);
-            AllTutorialLayer[14].SetActive(false);
+            AllTutorialLayer[(int)TownTutorialMessage.TownTutorial15].SetActive(false);
         }
 	}
 	
@@ -754,14 +754,14 @@ public class TutorialPanelDisplay : MonoBehaviour
                 MessageBoxManager.Instance.EquipName + "\r\n" +
                 ErrorLoading.entries[13].Trim();
 
-            UISprite EquipSprite = AllTutorialLayer[15].
+            UISprite EquipSprite = AllTutorialLayer[(int)TownTutorialMessage.TownTutorial16].
                 transform.FindChild("Anchor/MessageBoxGroup/IconGroup/CharacterSprite").GetComponent<UISprite>();
             EquipSprite.spriteName = MessageBoxManager.Instance.EquipSpriteName;
         }
         else
         {
             MessageBoxManager.Instance.CloseMessage();
-            AllTutorialLayer[15].SetActive(false);
+            AllTutorialLayer[(int)TownTutorialMessage.TownTutorial16].SetActive(false);
         }
     }
 
@@ -791,7 +791,7 @@ public class TutorialPanelDisplay : MonoBehaviour
         {
             BackgroundGroup.SetActive(false);
             TutorialPanel.SetActive(false);
-            AllTutorialLayer[16].SetActive(false);
+            AllTutorialLayer[(int)TownTutorialMessage.TownTutorial17].SetActive(false);
 
             GameObject TargetDetailsPanelDisplay = AllTutorialLayer[(int)townMsgType].
                 transform.FindChild("Anchor/InfoEquipChangePanelItem").gameObject;
@@ -957,12 +957,12 @@ public class TutorialPanelDisplay : MonoBehaviour
             PauseButton.SetActive(false);
             StageRouteButton.SetActive(false);
             
-            AllTutorialFlagIndex = new int[12];
+            AllTutorialFlagIndex = new int[(int)BattleTutorialMessage.BattleTutorialMessageEnd];
             battleTutorial = BattleTutorialMessage.BattleTutorial01;
         }
         else if (Application.loadedLevelName == PlayerPrefsManager.ScenePathEnum.NewMenu.ToString())
         {
-            AllTutorialFlagIndex = new int[23];
+            AllTutorialFlagIndex = new int[(int)TownTutorialMessage.TownTutorialMessageEnd];
 
             if (PlayerPrefsManager.Instance.HasKey(PlayerPrefsManager.PlayerPrefsEnum.TutorialScene2))//Tutorial
             {
