@@ -125,14 +125,14 @@ public class AdsManager : MonoBehaviour {
 	}
 	public void DisplayInfoColumeAds(){
         myADType = ADType.InfoColumeOfferWallAdsOn;
-        AdsProperty[0].isReceivedFlag = true;
+        AdsProperty[(int)ADType.InfoColumeOfferWallAdsOn].isReceivedFlag = true;
 		OfferWallStream();
 	}
 	public void CheckInfoColumeVideoAds(){
 	}	
 	public void DisplayInfoColumeVideoAds(){
         myADType = ADType.InfoColumeVideoAdsOn;
-        AdsProperty[1].isReceivedFlag = true;
+        AdsProperty[(int)ADType.InfoColumeVideoAdsOn].isReceivedFlag = true;
 		VideoAwardStream();
 	}	
 	public void CheckKinokoBonusAds(GameObject checkObj){
