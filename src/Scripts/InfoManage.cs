@@ -386,11 +386,11 @@ public class InfoManage : MonoBehaviour
         SelectSkillType.SkillLevel = UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[CurrentModelIndex].Skills[SelectChangeSkillIndex].Level;
 
         SkillIndex.SkillType t_SelectSkillType2 = (SkillIndex.SkillType)Enum.Parse(typeof(SkillIndex.SkillType), UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[CurrentModelIndex].Skills[SelectChangeSkillIndex].SkillID);
-        SkillIndex.SelectSkill t_SelectSkillType3 = SkillIndex.SkillIndexer.SkillSearch(t_SelectSkillType2) as SkillIndex.SelectSkill;
-        t_SelectSkillType3.SkillLevel = UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[CurrentModelIndex].Skills[SelectChangeSkillIndex].Level + 1;
+        SkillIndex.SelectSkill t_NextLevelSkill = SkillIndex.SkillIndexer.SkillSearch(t_SelectSkillType2) as SkillIndex.SelectSkill;
+        t_NextLevelSkill.SkillLevel = UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[CurrentModelIndex].Skills[SelectChangeSkillIndex].Level + 1;
 
         MainMenuManage.Instance.AllLabel["Label-InfoUpgradeFrom"].text = SelectSkillType.PowerString.ToString();
-        MainMenuManage.Instance.AllLabel["Label-InfoUpgradeTo"].text = t_SelectSkillType3.PowerString.ToString();
+        MainMenuManage.Instance.AllLabel["Label-InfoUpgradeTo"].text = t_NextLevelSkill.PowerString.ToString();
         MainMenuManage.Instance.AllLabel["Label-InfoUpgradeSP"].text = SelectSkillType.LevelUpCost.ToString();
 
         if(UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[CurrentModelIndex].SP < SelectSkillType.LevelUpCost){
