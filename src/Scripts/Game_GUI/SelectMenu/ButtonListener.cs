@@ -90,37 +90,37 @@ public class ButtonListener : MonoBehaviour
 	private void StartButtonPress()
 	{
 		//Start_label的動畫
-		GameObject tmp = transform.FindChild("CameraMember/PausePanel/StartButton/StartLabel").gameObject;
-		tmp.GetComponent<TweenScale>().enabled = true;
-		tmp.GetComponent<TweenScale>().eventReceiver = gameObject;
-		tmp.GetComponent<TweenScale>().callWhenFinished = "BattleStart";
-		tmp.GetComponent<TweenScale>().from = new Vector3(1f,1f,1f);
-		tmp.GetComponent<TweenScale>().to = new Vector3(1.2f,1.2f,1f);
-		tmp.GetComponent<TweenScale>().Reset();
+		GameObject startWidget = transform.FindChild("CameraMember/PausePanel/StartButton/StartLabel").gameObject;
+		startWidget.GetComponent<TweenScale>().enabled = true;
+		startWidget.GetComponent<TweenScale>().eventReceiver = gameObject;
+		startWidget.GetComponent<TweenScale>().callWhenFinished = "BattleStart";
+		startWidget.GetComponent<TweenScale>().from = new Vector3(1f,1f,1f);
+		startWidget.GetComponent<TweenScale>().to = new Vector3(1.2f,1.2f,1f);
+		startWidget.GetComponent<TweenScale>().Reset();
 		
-		tmp.GetComponent<TweenAlpha>().enabled = true;
-		tmp.GetComponent<TweenAlpha>().eventReceiver = gameObject;
-		tmp.GetComponent<TweenAlpha>().from = 1f;
-		tmp.GetComponent<TweenAlpha>().to = 0f;
-		tmp.GetComponent<TweenAlpha>().Reset();
+		startWidget.GetComponent<TweenAlpha>().enabled = true;
+		startWidget.GetComponent<TweenAlpha>().eventReceiver = gameObject;
+		startWidget.GetComponent<TweenAlpha>().from = 1f;
+		startWidget.GetComponent<TweenAlpha>().to = 0f;
+		startWidget.GetComponent<TweenAlpha>().Reset();
 		
 		//Start的動畫
-		tmp = transform.FindChild("CameraMember/PausePanel/StartButton/StartSprite").gameObject;
-		tmp.GetComponent<TweenScale>().enabled = true;
-		tmp.GetComponent<TweenScale>().eventReceiver = gameObject;
-		tmp.GetComponent<TweenScale>().from = new Vector3(1f,1f,1f);
-		tmp.GetComponent<TweenScale>().to = new Vector3(1.2f,1.2f,1f);
-		tmp.GetComponent<TweenScale>().Reset();
+		startWidget = transform.FindChild("CameraMember/PausePanel/StartButton/StartSprite").gameObject;
+		startWidget.GetComponent<TweenScale>().enabled = true;
+		startWidget.GetComponent<TweenScale>().eventReceiver = gameObject;
+		startWidget.GetComponent<TweenScale>().from = new Vector3(1f,1f,1f);
+		startWidget.GetComponent<TweenScale>().to = new Vector3(1.2f,1.2f,1f);
+		startWidget.GetComponent<TweenScale>().Reset();
 		
-		tmp.GetComponent<TweenAlpha>().enabled = true;
-		tmp.GetComponent<TweenAlpha>().eventReceiver = gameObject;
-		tmp.GetComponent<TweenAlpha>().from = 1f;
-		tmp.GetComponent<TweenAlpha>().to = 0f;
-		tmp.GetComponent<TweenAlpha>().Reset();
+		startWidget.GetComponent<TweenAlpha>().enabled = true;
+		startWidget.GetComponent<TweenAlpha>().eventReceiver = gameObject;
+		startWidget.GetComponent<TweenAlpha>().from = 1f;
+		startWidget.GetComponent<TweenAlpha>().to = 0f;
+		startWidget.GetComponent<TweenAlpha>().Reset();
 		
 		
-		GameObject Sprite = transform.FindChild("CameraMember/PausePanel/StartButton").gameObject;
-		Sprite.GetComponent<BoxCollider>().enabled = false;
+		GameObject startButton = transform.FindChild("CameraMember/PausePanel/StartButton").gameObject;
+		startButton.GetComponent<BoxCollider>().enabled = false;
 	}
 	
 	private void StageRouteMapButtonRelease()
