@@ -185,7 +185,7 @@ public class TeamArrayManager :MonoBehaviour {
 		}
 		
 		CharacterChangeList = new List<GameObject>();
-		Equip.EquipCount TempWeapon = new Equip.EquipCount();
+		Equip.EquipCount equipCount = new Equip.EquipCount();
 		for (int i = 0; i < _CharacterStateList.Count; i++) {
 			
 			GameObject TempResource = Resources.Load("Prefabs/CharacterArray") as GameObject;
@@ -196,8 +196,8 @@ public class TeamArrayManager :MonoBehaviour {
 			go.transform.localPosition = new Vector3((i%6)*155,(i/6)*-155+55,0);
 			go.GetComponent<TeamArrayManagerCharacterButtonEvnet>().CharacterSprite.spriteName = _CharacterStateList[i].IconName;
 			int Weaponindex = UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[_CharacterStateList[i].DataIndex].Ability.SelectRightIndex;
-			Equip.WeaponParameter WC = TempWeapon.WeaponCheck(UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[_CharacterStateList[i].DataIndex].Weapons[Weaponindex].WeaponID) as Equip.WeaponParameter;
-			go.GetComponent<TeamArrayManagerCharacterButtonEvnet>().AttributionSprite.spriteName = WC.Attribute.ToString();
+			Equip.WeaponParameter weaponParameter = equipCount.WeaponCheck(UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[_CharacterStateList[i].DataIndex].Weapons[Weaponindex].WeaponID) as Equip.WeaponParameter;
+			go.GetComponent<TeamArrayManagerCharacterButtonEvnet>().AttributionSprite.spriteName = weaponParameter.Attribute.ToString();
 			//上排按鈕綁定Index
 			go.name = _CharacterStateList[i].DataIndex.ToString();
 			go.GetComponentInChildren<UISprite>().gameObject.name = i.ToString();
