@@ -22,7 +22,7 @@ public class MessageBoxManager : MonoBehaviour
 	private string  _EquipSpriteName = string.Empty;
 	private string  _EquipName = string.Empty;
 	private int modelIndex = 0;
-	private int seed = 0;
+	private int drawIndex = 0;
 	private List<string> weaponIDList = new List<string>();
 	private List<string> armorIDList = new List<string>();
 	private bool isDrawWeapon=true;
@@ -100,10 +100,10 @@ public class MessageBoxManager : MonoBehaviour
                 weaponIDList.Remove(  UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[modelIndex].Weapons[i].WeaponID.ToString()  );
             }
             //運氣
-            seed = UnityEngine.Random.Range(0, weaponIDList.Count);
+            drawIndex = UnityEngine.Random.Range(0, weaponIDList.Count);
                         
             Equip.EquipCount  equipCount		= new Equip.EquipCount();
-			Equip.WeaponParameter weapon		= equipCount.WeaponCheck(int.Parse(weaponIDList[seed])) as Equip.WeaponParameter;
+			Equip.WeaponParameter weapon		= equipCount.WeaponCheck(int.Parse(weaponIDList[drawIndex])) as Equip.WeaponParameter;
             _EquipSpriteName				= weapon.SpriteName;
             _EquipName						= weapon.Name;
             isDrawWeapon = true;
@@ -121,7 +121,7 @@ public class MessageBoxManager : MonoBehaviour
     {
         if (isDrawWeapon)
         {
-            UiConfig.Instance.CharacterAddWeaponFromTown(weaponIDList[seed], modelIndex);
+            UiConfig.Instance.CharacterAddWeaponFromTown(weaponIDList[drawIndex], modelIndex);
             InfoManage.Instance.GenerateWeaponList();
             //紀錄
             InfoManage.Instance.Init();
@@ -129,7 +129,7 @@ public class MessageBoxManager : MonoBehaviour
         }
         else
         {
-            UiConfig.Instance.CharacterAddArmorFromTown(armorIDList[seed], modelIndex);
+            UiConfig.Instance.CharacterAddArmorFromTown(armorIDList[drawIndex], modelIndex);
             InfoManage.Instance.GenerateArmorList();
             //紀錄
             InfoManage.Instance.Init();
@@ -142,7 +142,7 @@ public class MessageBoxManager : MonoBehaviour
         if (CurrencyManager.Instance.isEnoughGem(_MixChestDrawCost))
         {
             modelIndex = InfoManage.Instance.CurrentModelIndex;
-            seed = weaponIndex;
+            drawIndex = weaponIndex;
             //放所有可以抽的Weapon到WeaponIDList
             weaponIDList.Clear();
 			for (int i = 0; i < InfoManage.Instance.WeaponUnlockList.entries.Length; i++)
@@ -156,10 +156,10 @@ public class MessageBoxManager : MonoBehaviour
                 weaponIDList.Remove(UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[modelIndex].Weapons[i].WeaponID.ToString());
             }
             Equip.EquipCount equipCount = new Equip.EquipCount();
-			Equip.WeaponParameter weapon = equipCount.WeaponCheck(int.Parse(weaponIDList[seed])) as Equip.WeaponParameter;
+			Equip.WeaponParameter weapon = equipCount.WeaponCheck(int.Parse(weaponIDList[drawIndex])) as Equip.WeaponParameter;
             _EquipSpriteName = weapon.SpriteName;
             _EquipName = weapon.Name;
-            UiConfig.Instance.CharacterAddWeaponFromTown(weaponIDList[seed], modelIndex);
+            UiConfig.Instance.CharacterAddWeaponFromTown(weaponIDList[drawIndex], modelIndex);
             InfoManage.Instance.GenerateWeaponList();
             //紀錄
             InfoManage.Instance.Init();
@@ -192,10 +192,10 @@ public class MessageBoxManager : MonoBehaviour
                 armorIDList.Remove(UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[modelIndex].Armors[i].ArmorID.ToString());
             }
             //運氣
-            int seed = UnityEngine.Random.Range(0, armorIDList.Count);
-            UiConfig.Instance.CharacterAddArmorFromTown(armorIDList[seed], modelIndex);
+            int drawIndex = UnityEngine.Random.Range(0, armorIDList.Count);
+            UiConfig.Instance.CharacterAddArmorFromTown(armorIDList[drawIndex], modelIndex);
             Equip.EquipCount equipCount = new Equip.EquipCount();
-			Equip.ArmorParameter armor = equipCount.ArmorCheck(int.Parse(armorIDList[seed])) as Equip.ArmorParameter;
+			Equip.ArmorParameter armor = equipCount.ArmorCheck(int.Parse(armorIDList[drawIndex])) as Equip.ArmorParameter;
             _EquipSpriteName = armor.SpriteName;
             _EquipName = armor.Name;
             InfoManage.Instance.GenerateArmorList(); 
@@ -242,18 +242,18 @@ public class MessageBoxManager : MonoBehaviour
             mixIDList.AddRange(weaponIDList);
             mixIDList.AddRange(armorIDList);
             Equip.EquipCount equipCount = new Equip.EquipCount();
-            seed = UnityEngine.Random.Range(0, mixIDList.Count);
-            if (seed < weaponIDList.Count)
+            drawIndex = UnityEngine.Random.Range(0, mixIDList.Count);
+            if (drawIndex < weaponIDList.Count)
             {
-                Equip.WeaponParameter weapon = equipCount.WeaponCheck( int.Parse(weaponIDList[seed]) ) as Equip.WeaponParameter;
+                Equip.WeaponParameter weapon = equipCount.WeaponCheck( int.Parse(weaponIDList[drawIndex]) ) as Equip.WeaponParameter;
                 _EquipSpriteName = weapon.SpriteName;
                 _EquipName = weapon.Name;
                 isDrawWeapon = true;
             }
             else
             {
-                seed -= weaponIDList.Count;
-                Equip.ArmorParameter armor = equipCount.ArmorCheck( int.Parse(armorIDList[seed]) ) as Equip.ArmorParameter;
+                drawIndex -= weaponIDList.Count;
+                Equip.ArmorParameter armor = equipCount.ArmorCheck( int.Parse(armorIDList[drawIndex]) ) as Equip.ArmorParameter;
                 _EquipSpriteName = armor.SpriteName;
                 _EquipName = armor.Name;
                 isDrawWeapon = false;
