@@ -643,11 +643,11 @@ public class MessageBoxManager : MonoBehaviour
 		NetworkGroup.transform.FindChild ("IDAccessGroup").gameObject.SetActive(true);
 		
 		//設定字形
-		UILabel UILabel = NetworkGroup.transform.FindChild("IDAccessGroup/ButtonGroup/RecoveryButton/Label - RecoveryButton").GetComponent<UILabel>();
-		UILabel.font = LanguageChange.SearchLanguageFont(LanguageChange.languageType);
+		UILabel recoveryButtonLabel = NetworkGroup.transform.FindChild("IDAccessGroup/ButtonGroup/RecoveryButton/Label - RecoveryButton").GetComponent<UILabel>();
+		recoveryButtonLabel.font = LanguageChange.SearchLanguageFont(LanguageChange.languageType);
 		
-		TableLoading btnNextLanguage	= new TableLoading(LanguageChange.LanguageType + "GUI/UItext" );
-		UILabel.text					= btnNextLanguage.entries[59].Trim();
+		TableLoading uiTextTable	= new TableLoading(LanguageChange.LanguageType + "GUI/UItext" );
+		recoveryButtonLabel.text					= uiTextTable.entries[59].Trim();
 		
 		//填ID
 		UILabel IDAccessLabel = NetworkGroup.transform.FindChild ("IDAccessGroup/LabelGroup/IDAccessInput/Label-IDAccessInput").GetComponent<UILabel>();
@@ -979,7 +979,7 @@ public class MessageBoxManager : MonoBehaviour
 		TermGroup.transform.FindChild ("TermOfServiceGroup").gameObject.SetActive(false);
 		
 		//生output button
-		GameObject btnNextPrefab = Resources.Load("Prefabs/LanguageButton") as GameObject;	
+		GameObject languageButtonPrefab = Resources.Load("Prefabs/LanguageButton") as GameObject;	
 		GameObject outputGroup	 = TermGroup.transform.FindChild ("LanguageSelectGroup/ButtonGroup" ).gameObject;
 		//找語言與信息
 		TableLoading languageIndexerTable = new TableLoading("LanguageIndexer");
@@ -987,24 +987,24 @@ public class MessageBoxManager : MonoBehaviour
 		for(int i = 0; i < languageIndexerTable.entries.Length / 2 ; i++)
 		{
 			//建button
-			GameObject btnNext							= Instantiate(btnNextPrefab) as GameObject;
-			btnNext.name								= "Button" + i.ToString();
+			GameObject languageButton							= Instantiate(languageButtonPrefab) as GameObject;
+			languageButton.name								= "Button" + i.ToString();
 			
-			btnNext.transform.parent			= outputGroup.transform;
-			btnNext.transform.localScale		= Vector3.one;
+			languageButton.transform.parent			= outputGroup.transform;
+			languageButton.transform.localScale		= Vector3.one;
 			
 			//填寫Label文字
-			btnNext.transform.FindChild("LanguageLabel").GetComponent<UILabel>().text		 = languageIndexerTable.entries[i * 2].Trim();
+			languageButton.transform.FindChild("LanguageLabel").GetComponent<UILabel>().text		 = languageIndexerTable.entries[i * 2].Trim();
 			
 			//變更發送事件
-			btnNext.GetComponent<UIButtonMessage>().target				 = gameObject;
-			btnNext.GetComponent<UIButtonMessage>().functionName	 		 = languageIndexerTable.entries[i * 2 + 1].Trim() + "Selected";
+			languageButton.GetComponent<UIButtonMessage>().target				 = gameObject;
+			languageButton.GetComponent<UIButtonMessage>().functionName	 		 = languageIndexerTable.entries[i * 2 + 1].Trim() + "Selected";
 			
 			//button排列
-			if(i % 2 == 0)	btnNext.transform.localPosition			= new Vector3(-100f, 150f - ( i / 2 ) * (72f), 0);
-			else			btnNext.transform.localPosition			= new Vector3(100f, 150f - ( i / 2 ) * (72f), 0);
+			if(i % 2 == 0)	languageButton.transform.localPosition			= new Vector3(-100f, 150f - ( i / 2 ) * (72f), 0);
+			else			languageButton.transform.localPosition			= new Vector3(100f, 150f - ( i / 2 ) * (72f), 0);
 			
-			languagebuttonlist.Add(btnNext);
+			languagebuttonlist.Add(languageButton);
 		}		
 	}
 	
