@@ -854,7 +854,7 @@ public class MessageBoxManager : MonoBehaviour
 	{	
 		NetworkOffMessage();
 		NetworkGroup.transform.FindChild ("AdsAPGroup").gameObject.SetActive(false);
-		UiConfig.Instance.GameSaveData.AP_Now	= UiConfig.Instance.GameSaveData.AP_Now + AdsManager.AdsProperty[4].Value;
+		UiConfig.Instance.GameSaveData.AP_Now	= UiConfig.Instance.GameSaveData.AP_Now + AdsManager.AdsProperty[(int)AdsManager.ADType.NotEnoughAPAdsOn].Value;
 		CurrencyManager.Instance.AP_Now	= UiConfig.Instance.GameSaveData.AP_Now;
 		PlayerPrefsManager.Instance.SetInt(PlayerPrefsManager.PlayerPrefsEnum.AP_Now, CurrencyManager.Instance.AP_Now);
 		
@@ -876,7 +876,7 @@ public class MessageBoxManager : MonoBehaviour
 		NetworkOffMessage();
 		NetworkGroup.transform.FindChild ("AdsGemGroup").gameObject.SetActive(false);
 		
-		CurrencyManager.Instance.AddGem(0, AdsManager.AdsProperty[5].Value);	
+		CurrencyManager.Instance.AddGem(0, AdsManager.AdsProperty[(int)AdsManager.ADType.NotEnoughGemAdsOn].Value);	
 		
 		UiConfig.Instance.SaveData();   
         

@@ -277,14 +277,14 @@ public class MainPageManager : MonoBehaviour
                 break;
             case "displayinfocolumeads":
                 //檢查YSTAD是否有開啟
-                if (AdsManager.AdsProperty[0].isValidFlag == false)
+                if (AdsManager.AdsProperty[(int)AdsManager.ADType.InfoColumeOfferWallAdsOn].isValidFlag == false)
                 {
                     return false;
                 }
                 break;
             case "displayinfocolumevideoads":
                 //檢查UADS是否有開啟
-                if (AdsManager.AdsProperty[1].isValidFlag == false)
+                if (AdsManager.AdsProperty[(int)AdsManager.ADType.InfoColumeVideoAdsOn].isValidFlag == false)
                 {
                     return false;
                 }
