@@ -9,8 +9,8 @@ public class TargetEffectDisplay : MonoBehaviour {
 
 	void Start () {
 		GameObject loadParticle = Resources.Load("Particle/Formal/Status/Target") as GameObject;
-		targetParticle = (GameObject)Instantiate(loadParticle);
-		playerParticle = (GameObject)Instantiate(loadParticle);//因為可能出現兩個粒子特效，所以兩個都要有粒子特效。
+		targetParticle = Instantiate(loadParticle);
+		playerParticle = Instantiate(loadParticle);//因為可能出現兩個粒子特效，所以兩個都要有粒子特效。
 		playerParticle.GetComponent<ParticleSystem>().startColor = Color.yellow;
 		playerParticle.GetComponent<ParticleSystem>().startSize = 6f;
 	}

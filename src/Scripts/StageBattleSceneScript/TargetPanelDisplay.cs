@@ -33,7 +33,7 @@ public class TargetPanelDisplay : MonoBehaviour {
 
 		GameObject loadParticle = Resources.Load("Particle/Formal/Status/SkillGlow") as GameObject;
 		if (_TargetGlow == null) {
-			_TargetGlow = (GameObject)Instantiate(loadParticle);
+			_TargetGlow = Instantiate(loadParticle);
 			_TargetGlow.GetComponent<ParticleSystem>().startColor = _EnemySideColor; 
 			_TargetGlow.GetComponent<ParticleSystem>().Clear();
 		}

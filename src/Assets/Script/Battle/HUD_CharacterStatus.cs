@@ -118,7 +118,7 @@ public class HUD_CharacterStatus : MonoBehaviour {
     public void AddBuffParticle( BuffIndex.BuffType type )
     {
         GameObject item = Resources.Load( "Particle/ParticleScript/Buff/" + type.ToString() ) as GameObject;
-        GameObject temp = Instantiate( item ) as GameObject;
+        GameObject temp = Instantiate( item );
         temp.transform.parent = target.transform.FindChild( "HUD/ParticleNode" );
         temp.transform.localPosition = temp.GetComponent<BuffParticleConfig>().configPosition;
         temp.GetComponent<BuffParticleConfig>().type = type;

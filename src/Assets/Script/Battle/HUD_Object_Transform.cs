@@ -59,7 +59,7 @@ public class HUD_Object_Transform : MonoBehaviour {
         _HP_Transform = transform.FindChild("HUD/HP");
         _Damage_Transform = transform.FindChild("HUD/DamageDisplay");
         _Status_Transform = transform.FindChild("HUD/Status");
-        _HUDRoot = transform.FindChild("HUD").gameObject as GameObject;
+        _HUDRoot = transform.FindChild("HUD").gameObject;
     }
 
     void Start ()

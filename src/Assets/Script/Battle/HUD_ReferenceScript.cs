@@ -25,7 +25,7 @@ public class HUD_Reference : MonoBehaviour
 
     public void Add_HUD_Object( GameObject target )
     {//What you want is just transfer target so that Reference can init character HUD elements
-        GameObject obj = Instantiate( HUDDisplay ) as GameObject;
+        GameObject obj = Instantiate( HUDDisplay );
         obj.name = "HUD_" + target.name;
         obj.transform.parent = HUD_Node.transform;
         obj.transform.localScale = Vector3.one;

@@ -476,7 +476,7 @@ public class BaseStatus : MonoBehaviour
 
         GetComponent<AnimationScript>().RunOver();
         GameObject ContinueParticle = Resources.Load("Particle/Formal/Status/Continue") as GameObject;
-        GameObject p = GameObject.Instantiate(ContinueParticle) as GameObject;
+        GameObject p = GameObject.Instantiate(ContinueParticle);
         p.transform.position = transform.position;
 
         NextActionTime = 0f;

@@ -267,7 +267,7 @@ public class ActionTurn : MonoBehaviour {
 		
 		GameObject PriorityPanelPrefab = Resources.Load ("NGUI/Prefab/PriorityPrefab") as GameObject;
 		
-		GameObject pendingObject = (GameObject) Instantiate(PriorityPanelPrefab);
+		GameObject pendingObject = Instantiate(PriorityPanelPrefab);
 		
 		pendingObject.transform.parent = BattlePanelController.Instance.PriorityPanel.transform;		
 		pendingObject.transform.localPosition = new Vector3(0,0,-1);

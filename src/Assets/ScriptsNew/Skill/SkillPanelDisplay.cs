@@ -39,7 +39,7 @@ public class SkillPanelDisplay : MonoBehaviour {
         }
         GameObject glowEffect = Resources.Load("Particle/Formal/Status/SkillGlow") as GameObject;
         if (_SkillGlow == null) {
-            _SkillGlow = (GameObject)GameObject.Instantiate(glowEffect);
+            _SkillGlow = GameObject.Instantiate(glowEffect);
         }
     }
     

@@ -39,28 +39,28 @@ namespace ParticleOperation
             {
                 case CriticleExplosion:
                     temp = Resources.Load("Particle/Formal/Status/CriticleExplosion") as GameObject;
-                    return Object.Instantiate((GameObject)temp);
+                    return Object.Instantiate(temp);
                 case ResistExplosion:
                     temp = Resources.Load("Particle/Formal/Status/ResistExplosion") as GameObject;
-                    return Object.Instantiate((GameObject)temp);
+                    return Object.Instantiate(temp);
                 case FireAttack:
                     temp = Resources.Load("Particle/Formal/Explosion/Attribution/FireAttack") as GameObject;
-                    return Object.Instantiate((GameObject)temp);
+                    return Object.Instantiate(temp);
                 case WaterAttack:
                     temp = Resources.Load("Particle/Formal/Explosion/Attribution/WaterAttack") as GameObject;
-                    return Object.Instantiate((GameObject)temp);
+                    return Object.Instantiate(temp);
                 case WindAttack:
                     temp = Resources.Load("Particle/Formal/Explosion/Attribution/WindAttack") as GameObject;
-                    return Object.Instantiate((GameObject)temp);
+                    return Object.Instantiate(temp);
                 case EarthAttack:
                     temp = Resources.Load("Particle/Formal/Explosion/Attribution/EarthAttack") as GameObject;
-                    return Object.Instantiate((GameObject)temp);
+                    return Object.Instantiate(temp);
                 case DarkAttack:
                     temp = Resources.Load("Particle/Formal/Explosion/Attribution/DarkAttack") as GameObject;
-                    return Object.Instantiate((GameObject)temp);
+                    return Object.Instantiate(temp);
                 case LightAttack:
                     temp = Resources.Load("Particle/Formal/Explosion/Attribution/LightAttack") as GameObject;
-                    return Object.Instantiate((GameObject)temp);
+                    return Object.Instantiate(temp);
             }
             Debug.Log("No Path");
             return null;

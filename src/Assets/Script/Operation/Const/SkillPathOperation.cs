@@ -44,7 +44,7 @@ public static class SkillPathOperation
             //读取技能ParticleSystem的预设
             particle = Resources.Load("Particle/ParticleScript/BattleSkill/" + skill.Type.ToString()) as GameObject;
         }
-        GameObject particleTemp = Object.Instantiate((GameObject)particle) as GameObject;
+        GameObject particleTemp = Object.Instantiate(particle);
         //开关攻击动作
         fromTarget.GetComponent<BaseStatus>().ActingFlag = true;
 

@@ -6,7 +6,7 @@ public class HPReduce : MonoBehaviour {
 
 	public void Init (GameObject _particle)
 	{
-		this.particle = (GameObject)Instantiate(_particle);
+		this.particle = Instantiate(_particle);
 		this.particle.transform.parent = this.transform;
 		this.particle.transform.localPosition = new Vector3(0f, 0.1f, 0f);
 		

@@ -22,7 +22,7 @@ public class StealthCollition : MonoBehaviour {
 		if(this.transform.position.z >= 30f)
 		{
 			GameObject stealth_02 = (GameObject)Resources.Load("Particle/Formal/RoomEvent/Stealth/Stealth02");
-			GameObject _stealth_02 = (GameObject)Instantiate(stealth_02);
+			GameObject _stealth_02 = Instantiate(stealth_02);
 			_stealth_02.transform.parent = this.transform;
 			_stealth_02.transform.localPosition = new Vector3(0f, 4f, 0f);
 			OnceFlag = false;

@@ -15,7 +15,7 @@ public class Step1Casting : StepBase {
                 if (Time.realtimeSinceStartup * Time.timeScale - timeCounter > StartTime[i]) {
                     checkFlag[i] = true;
 
-                    GameObject obj = Object.Instantiate(ParticlePrefab[i]) as GameObject;
+                    GameObject obj = Object.Instantiate(ParticlePrefab[i]);
 
                     obj.AddComponent(typeof(ParticleExistTime));
                     obj.GetComponent<ParticleExistTime>().particleDuration = particleDuration[i];

@@ -40,7 +40,7 @@ public class Step3Explosion : StepBase {
                     GameObject obj = null;
 
                     if (GroundFlag[i]) {
-                        obj = Object.Instantiate(ParticlePrefab[i]) as GameObject;
+                        obj = Object.Instantiate(ParticlePrefab[i]);
 
                         obj.AddComponent(typeof(ParticleExistTime));
                         obj.GetComponent<ParticleExistTime>().particleDuration = particleDuration[i];
@@ -48,7 +48,7 @@ public class Step3Explosion : StepBase {
                         SearchParticleParent(ParticleNode[i], obj, _struct.allTarget[0].toTarget, Position[i]);
                     } else {
                         for (int targetNum = 0; targetNum < _struct.allTarget.Length; targetNum++) {
-                            obj = Object.Instantiate(ParticlePrefab[i]) as GameObject;
+                            obj = Object.Instantiate(ParticlePrefab[i]);
 
                             obj.AddComponent(typeof(ParticleExistTime));
                             obj.GetComponent<ParticleExistTime>().particleDuration = particleDuration[i];
