@@ -335,7 +335,7 @@ public class BaseStatus : MonoBehaviour
                 Status.EquipStatus.Armor.HPScoreCheck(RealHP);
                 Status.EquipStatus.Armor.ATKScoreCheck(RealATK);
             }
-            CountPart.Set_Equip_Parameter((Equip.WeaponBaseParameter)Status.EquipStatus.Weapon, (Equip.ArmorBaseParameter)Status.EquipStatus.AvatarArmor, (Equip.ArmorBaseParameter)Status.EquipStatus.Armor, gameObject);
+            CountPart.Set_Equip_Parameter(Status.EquipStatus.Weapon, Status.EquipStatus.AvatarArmor, Status.EquipStatus.Armor, gameObject);
             NextActionTime = Status.JobStatus.TotalSPD;
 
         }
