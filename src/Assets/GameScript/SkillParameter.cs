@@ -137,14 +137,14 @@ namespace SkillIndex
 
 			_targetTypeString = tableLoad.entries[4];
 			_targetTypeColor = tableLoad.entries[5];
-			_targetType = (TargetType)(int)System.Enum.Parse(typeof(TargetType), tableLoad.entries[6].ToString());
+			_targetType = (TargetType)System.Enum.Parse(typeof(TargetType), tableLoad.entries[6]);
 			
-			_BuffType = (BuffIndex.BuffType)(int)System.Enum.Parse(typeof(BuffIndex.BuffType), tableLoad.entries[7].ToString());
+			_BuffType = (BuffIndex.BuffType)System.Enum.Parse(typeof(BuffIndex.BuffType), tableLoad.entries[7]);
 
 			_AttributeString = tableLoad.entries[8];
 			_AttributeColor = tableLoad.entries[9];
-			_Attribute = (DamageCounter.AttributionEnum)(int)System.Enum.Parse(typeof(DamageCounter.AttributionEnum), tableLoad.entries[10].ToString() );
-			_valueBase = (ValueBase)(int)System.Enum.Parse(typeof(ValueBase), tableLoad.entries[11].ToString() );
+			_Attribute = (DamageCounter.AttributionEnum)System.Enum.Parse(typeof(DamageCounter.AttributionEnum), tableLoad.entries[10]);
+			_valueBase = (ValueBase)System.Enum.Parse(typeof(ValueBase), tableLoad.entries[11]);
 
 
 			_SkillLevelUpProfileString = tableLoad.entries[12];
@@ -514,7 +514,7 @@ namespace SkillIndex
      
 		public static void AddBuffComponent(ParticleOperation.ParticleStruct particleStruct )
 		{
-			if ( (int)particleStruct.buffType != (int)BuffIndex.BuffType.None && particleStruct.buffType != BuffIndex.BuffType.BuffTypeEnd) // buff skill and not mass_attack
+			if ( particleStruct.buffType != BuffIndex.BuffType.None && particleStruct.buffType != BuffIndex.BuffType.BuffTypeEnd) // buff skill and not mass_attack
 			{
 				string path = LanguageChange.LanguageType+"Buff/" + particleStruct.buffType.ToString() + "Buff";
 				TableLoading tableLoad = new TableLoading(path);
