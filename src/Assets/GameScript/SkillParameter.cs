@@ -101,8 +101,8 @@ namespace SkillIndex
 
 		public int SkillAP
 		{	
-			get { return (_Type == 0) ? _SkillAP : ChainRate.CountChainAP(_SkillAP); }
-			set { _SkillAP = (_Type == 0) ? _SkillAP : value; }// 연계턴수는 체인 스킬만 적용된다
+			get { return (_Type == SkillType.TurnPass) ? _SkillAP : ChainRate.CountChainAP(_SkillAP); }
+			set { _SkillAP = (_Type == SkillType.TurnPass) ? _SkillAP : value; }// 연계턴수는 체인 스킬만 적용된다
 		}
 		public string SkillAPString
 		{
@@ -442,7 +442,7 @@ namespace SkillIndex
 
 			if (attacker.tag == "SideA") 
 			{
-				if( (int)_Type != 0 )ChainRate.ChainCounter ++;
+				if( _Type != SkillType.TurnPass )ChainRate.ChainCounter ++;
 			}
 			else ChainRate.ChainCounter = 0 ;
 			
