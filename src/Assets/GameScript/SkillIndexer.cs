@@ -16,9 +16,7 @@ namespace SkillIndex
 		public static object SkillSearch (SkillType _skilltype )
 		{
 
-			object retVal = SaveSkillSearch (_skilltype );
-
-			return retVal;
+			return SaveSkillSearch (_skilltype );
 			
 		}
 
@@ -33,9 +31,7 @@ namespace SkillIndex
 			}
 			else 
 			{
-				object retVal = new SkillParameter ("" + _skilltype.ToString() + "/", _skilltype);
- 
-				return retVal ;
+				return new SkillParameter ("" + _skilltype.ToString() + "/", _skilltype);
 			}
 		}
 	}

@@ -27,8 +27,7 @@ public static class RecordOperation
 
     public static void AddKillList(string newKill)
     {
-        ConstParameter.JobReference tempNum = (ConstParameter.JobReference)System.Enum.Parse(typeof(ConstParameter.JobReference), newKill);
-        KillList.Add(tempNum);
+        KillList.Add((ConstParameter.JobReference)System.Enum.Parse(typeof(ConstParameter.JobReference), newKill));
     }
     #endregion
 }

@@ -280,8 +280,7 @@ public static class SkillPathOperation
         }
         else if (valueBase == SkillIndex.ValueBase.HP_Max_Base)
         {
-            int healValue = (int)(attacker.GetComponent<BaseStatus>().Status.JobStatus.TotalHP * (Mathf.Abs(Power) / 100f));
-            return healValue;
+            return (int)(attacker.GetComponent<BaseStatus>().Status.JobStatus.TotalHP * (Mathf.Abs(Power) / 100f));
         }
         else if (valueBase == SkillIndex.ValueBase.HP_Now_Percent_Base)
         {
