@@ -96,7 +96,7 @@ public class ExplosionParticle : MonoBehaviour {
     public void AttackTarget(ParticleOperation.ParticleStruct _particleStruct) {
         particleStruct = _particleStruct;
 
-        int multiFlag = 0;
+        int killCount = 0;
         for (int i = 0; i < particleStruct.allTarget.Length; i++) {
             int hpChange = particleStruct.allTarget[i].skillPower;
             int maxHp = particleStruct.allTarget[i].toTarget.GetComponent<BaseStatus>().Status.JobStatus.TotalHP;
@@ -108,11 +108,11 @@ public class ExplosionParticle : MonoBehaviour {
             }
 
             if (hpChange + nowHp < 0) {
-                multiFlag += 1;
+                killCount += 1;
             }
         }
 
-        if (multiFlag >= 2) {
+        if (killCount >= 2) {
             RouteConditionOperation.Instance.UpdateCondition(RouteConditionOperation.StageRouteConditionType.MultiKill, 1);
         }
     }
