@@ -240,18 +240,18 @@ public static class SkillPathOperation
         //自身阵营中血量最低的单位
         if (type == SkillIndex.TargetType.PlayerHPLow)
         {
-            GameObject[] enemy = GameObject.FindGameObjectsWithTag(attacker.tag);
-            GameObject bufferTemp = enemy[0];
-            for (int i = 0; i < enemy.Length; i++)
+            GameObject[] allies = GameObject.FindGameObjectsWithTag(attacker.tag);
+            GameObject lowestHPAlly = allies[0];
+            for (int i = 0; i < allies.Length; i++)
             {
-                int BufferHP = bufferTemp.GetComponent<BaseStatus>().Status.JobStatus.HP_Now;
-                int EnemyHP = enemy[i].GetComponent<BaseStatus>().Status.JobStatus.HP_Now;
-                if (BufferHP > EnemyHP)
+                int LowestHP = lowestHPAlly.GetComponent<BaseStatus>().Status.JobStatus.HP_Now;
+                int AllyHP = allies[i].GetComponent<BaseStatus>().Status.JobStatus.HP_Now;
+                if (LowestHP > AllyHP)
                 {
-                    bufferTemp = enemy[i];
+                    lowestHPAlly = allies[i];
                 }
             }
-            return bufferTemp;
+            return lowestHPAlly;
         }
         if (type == SkillIndex.TargetType.PlayerSingle || type == SkillIndex.TargetType.PlayerRevive)
         {
