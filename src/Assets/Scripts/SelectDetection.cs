@@ -32,30 +32,30 @@ public class SelectDetection : MonoBehaviour {
     }
     public void ChangeTarget()
     {
-        GameObject CurrentTarget;
-        CurrentTarget = ActionTurn.Instance.get_Action_Not_Yet();
-        if (CurrentTarget.tag == "SideA" && BattlePanelController.Instance.BattleStartFlag)
+        GameObject actionturn;
+        actionturn = ActionTurn.Instance.get_Action_Not_Yet();
+        if (actionturn.tag == "SideA" && BattlePanelController.Instance.BattleStartFlag)
         {
-            SkillIndex.SelectSkill temp = CurrentTarget.GetComponent<BaseStatus>().SkillSchadule;
+            SkillIndex.SelectSkill skill = actionturn.GetComponent<BaseStatus>().SkillSchadule;
 
-            if(temp.targetType == SkillIndex.TargetType.EnemyMultyple)
+            if(skill.targetType == SkillIndex.TargetType.EnemyMultyple)
             {   //多重受擊對象
-                if (tag.Equals("SideB") && CurrentTarget != null && !CurrentTarget.tag.Equals("Dead"))
+                if (tag.Equals("SideB") && actionturn != null && !actionturn.tag.Equals("Dead"))
                 {
                     ButtonListener.TargetPress(this.gameObject);
                 }
             }
-            else if(temp.targetType == SkillIndex.TargetType.Error)//普攻模式
+            else if(skill.targetType == SkillIndex.TargetType.Error)//普攻模式
             {
-                if (tag.Equals("SideB") && CurrentTarget != null && !CurrentTarget.tag.Equals("Dead"))
+                if (tag.Equals("SideB") && actionturn != null && !actionturn.tag.Equals("Dead"))
                 {
                     ButtonListener.TargetPress(this.gameObject);
                 }
             }
             else
             {
-                GameObject enemy = SkillPathOperation.SearchTarget(CurrentTarget, temp.targetType);
-                ButtonListener.TargetPress(enemy);
+                GameObject target = SkillPathOperation.SearchTarget(actionturn, skill.targetType);
+                ButtonListener.TargetPress(target);
             }
         }
     }
