@@ -204,12 +204,12 @@ public class ActionTurn : MonoBehaviour {
 
 	public GameObject get_Relative_Pos_Character(ConstParameter.BattleFieldPosition relativePos, string tag, bool isContainDeadFlag){
 
-		GameObject[] searchSidA = GameObject.FindGameObjectsWithTag(tag);
-		for(int index = 0; index < searchSidA.Length; index ++){
+		GameObject[] searchSide = GameObject.FindGameObjectsWithTag(tag);
+		for(int index = 0; index < searchSide.Length; index ++){
 
 
-			if(searchSidA[index].GetComponent<AnimationScript>().RelativePosition == relativePos){
-				return searchSidA[index];
+			if(searchSide[index].GetComponent<AnimationScript>().RelativePosition == relativePos){
+				return searchSide[index];
 			}
 		}	
 
