@@ -96,10 +96,10 @@ public class ContinuePanelDisplay : MonoBehaviour {
 					}
 				}
 
-            GameObject[] SionObj = GameObject.FindGameObjectsWithTag("SideA");
+            GameObject[] SideAObj = GameObject.FindGameObjectsWithTag("SideA");
 
-            for (int i = 0; i < SionObj.Length; i++) {
-                SionObj[i].GetComponent<BaseStatus>().ReviveCharacter("SideA");
+            for (int i = 0; i < SideAObj.Length; i++) {
+                SideAObj[i].GetComponent<BaseStatus>().ReviveCharacter("SideA");
             }
 
 			ActionTurn.Instance.Sort_Priority();
@@ -130,10 +130,10 @@ public class ContinuePanelDisplay : MonoBehaviour {
 			}
 		}
 
-        GameObject[] SionObj = GameObject.FindGameObjectsWithTag("SideA");
+        GameObject[] SideAObj = GameObject.FindGameObjectsWithTag("SideA");
 
-        for (int i = 0; i < SionObj.Length; i++) {
-            SionObj[i].GetComponent<BaseStatus>().ReviveCharacter("SideA");
+        for (int i = 0; i < SideAObj.Length; i++) {
+            SideAObj[i].GetComponent<BaseStatus>().ReviveCharacter("SideA");
         }
 
 		ActionTurn.Instance.Sort_Priority();
