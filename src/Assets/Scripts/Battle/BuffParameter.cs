@@ -26,8 +26,8 @@ namespace BuffIndex
                 case BuffType.LastStand:
 				case BuffType.Fury:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.ATKBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.ATKBuff);
                     }
                     break;
 
@@ -37,8 +37,8 @@ namespace BuffIndex
                 case BuffType.WeaponBreak:
 				case BuffType.HurricaneBreath:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.ATKDebuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.ATKDebuff);
                     }
                     break;
 
@@ -46,8 +46,8 @@ namespace BuffIndex
                 case BuffType.ElementPower:
                 case BuffType.BuildUp:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.TotalHPBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.TotalHPBuff);
                     }
                     break;
 
@@ -57,18 +57,18 @@ namespace BuffIndex
                 case BuffType.BreakShot:
 				case BuffType.FreezeBreath:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.TotalHPDebuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.TotalHPDebuff);
                     }
                     break;
 
                 case BuffType.Weak:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.ATKDebuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.ATKDebuff);
 
-                        a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.TotalHPDebuff);
+                        buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.TotalHPDebuff);
                     }
                     break;
 
@@ -80,8 +80,8 @@ namespace BuffIndex
 				case BuffType.VenomBreath:
 				case BuffType.PoisonShot:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.PoisonBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.PoisonBuff);
                     }
                     break;
 
@@ -89,8 +89,8 @@ namespace BuffIndex
                 case BuffType.WillPower:
                 case BuffType.DieHard:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.RegenBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.RegenBuff);
                     }
                     break;
 
@@ -98,8 +98,8 @@ namespace BuffIndex
                 case BuffType.WindShield:
                 case BuffType.DMGBarrier:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.ShieldBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.ShieldBuff);
                     }
                     break;
 
@@ -108,8 +108,8 @@ namespace BuffIndex
                 case BuffType.BoneCrasher:
                     {
 						// IsStunTurn紀錄眩暈時回合減去1在進行條件判斷 所以不需要+1
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.StunBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.StunBuff);
                     }
                     break;
 
@@ -118,8 +118,8 @@ namespace BuffIndex
                     {
                         if (obj.GetComponent<BaseStatus>().BuffStatus.PenetratingHitFlag)
                         {
-                            BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                            a.Init(_turn, _rate, _buffType, BuffEffectType.StunBuff);
+                            BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                            buff.Init(_turn, _rate, _buffType, BuffEffectType.StunBuff);
                         }
                     }
                     break;
@@ -127,8 +127,8 @@ namespace BuffIndex
                 // elementation
                 case BuffType.Elementation:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.AttributionBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.AttributionBuff);
                     }
                     break;
 
@@ -136,27 +136,27 @@ namespace BuffIndex
                 case BuffType.AttributionConvert:
                 case BuffType.ChemicalChange:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.AttributionBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.AttributionBuff);
 
-                        a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.ATKDebuff);
+                        buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.ATKDebuff);
                     }
                     break;
 
                 // mark
                 case BuffType.Taunt:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.AggroBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.AggroBuff);
                     }
                     break;
 
                 // guardian and swordman
                 case BuffType.Forgiveness:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.GuardianBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.GuardianBuff);
                     }
                     break;
 
@@ -164,54 +164,54 @@ namespace BuffIndex
                 case BuffType.Sanctuary:
                     {
                         // 清除屬性
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.CleanDebuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.CleanDebuff);
 
                         // 傷害免疫
-                        a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.DMGImmunityBuff);
+                        buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.DMGImmunityBuff);
 
                         // debuff免疫
-                        a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.DebuffImmunityBuff);
+                        buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.DebuffImmunityBuff);
 
                         // 攻擊力減少
-                        a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.ATKDebuff);
+                        buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.ATKDebuff);
                     }
                     break;
 
                 // beserk
                 case BuffType.Berserk:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.BerserkBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.BerserkBuff);
                     }
                     break;
 
                 // Penetrating hit
                 case BuffType.PenetratingHit:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.PenetratingHitBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.PenetratingHitBuff);
 
-                        a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.TotalHPDebuff);
+                        buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.TotalHPDebuff);
                     }
                     break;
 
                 case BuffType.Slow:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.SlowBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.SlowBuff);
                     }
                     break;
 
                 // purify
                 case BuffType.Purify:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.CleanDebuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.CleanDebuff);
                     }
                     break;
                 // dispel
@@ -240,8 +240,8 @@ namespace BuffIndex
                 // chemistry
                 case BuffType.Chemistry:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.ChemistryBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.ChemistryBuff);
 
                         // 如果攻擊力提升力存在 驅除
                         if (obj.GetComponent<BaseStatus>().BuffStatus.ATKBuffStatus == StatusUpOrDown.Up)
@@ -266,16 +266,16 @@ namespace BuffIndex
                 // poison immunity
                 case BuffType.PoisonImmunity:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.PoisonImmunityBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.PoisonImmunityBuff);
                     }
                     break;
 
                 // Drain
                 case BuffType.Drain:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.DrainBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.DrainBuff);
                     }
                     break;
 
@@ -293,8 +293,8 @@ namespace BuffIndex
                             // 固定值效果
                             _rate = (int)(fromObj.GetComponent<BaseStatus>().Status.JobStatus.TotalATK * Rate);
 
-                            BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                            a.Init(_turn, _rate, _buffType, BuffEffectType.ExtraDamageBuff);
+                            BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                            buff.Init(_turn, _rate, _buffType, BuffEffectType.ExtraDamageBuff);
 
                             fromObj.GetComponent<BaseStatus>().BuffStatus.StealthBuffParameter.AmountBuff(false);
                         }
@@ -304,16 +304,16 @@ namespace BuffIndex
                 // stealth
                 case BuffType.Stealth:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.StealthBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.StealthBuff);
                     }
                     break;
 
                 // smokebase
                 case BuffType.SmokeBomb:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.AggroBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.AggroBuff);
                     }
                     break;
 
@@ -359,8 +359,8 @@ namespace BuffIndex
                             // 固定值效果
                             _rate = (int)(fromObj.GetComponent<BaseStatus>().Status.JobStatus.HP_Now * Rate);
 
-                            BuffParameter a = fromObj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                            a.Init(_turn, _rate, _buffType, BuffEffectType.ExtraDamageBuff);
+                            BuffParameter buff = fromObj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                            buff.Init(_turn, _rate, _buffType, BuffEffectType.ExtraDamageBuff);
                         }
                     }
                     break;
@@ -368,8 +368,8 @@ namespace BuffIndex
                 // life drain
                 case BuffType.LifeDrain:
                     {
-                        BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                        a.Init(_turn, _rate, _buffType, BuffEffectType.DrainBuff);
+                        BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                        buff.Init(_turn, _rate, _buffType, BuffEffectType.DrainBuff);
                     }
                     break;
 
@@ -386,8 +386,8 @@ namespace BuffIndex
                             // 固定值效果
                             _rate = (int)(fromObj.GetComponent<BaseStatus>().Status.JobStatus.TotalATK * Rate);
 
-                            BuffParameter a = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
-                            a.Init(_turn, _rate, _buffType, BuffEffectType.ExtraDamageBuff);
+                            BuffParameter buff = obj.AddComponent(typeof(BuffParameter)) as BuffParameter;
+                            buff.Init(_turn, _rate, _buffType, BuffEffectType.ExtraDamageBuff);
 
                             obj.GetComponent<BaseStatus>().BuffStatus.TotalHPBuffParameter.AmountBuff(false);
                         }
