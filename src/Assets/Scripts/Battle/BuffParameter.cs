@@ -337,20 +337,20 @@ namespace BuffIndex
                 // No mercy
                 case BuffType.NoMercy:
                     {
-                        bool Flag = false;
-                        BuffParameter[] Array = fromObj.GetComponents<BuffParameter>();
+                        bool NoMercyFlag = false;
+                        BuffParameter[] buffs = fromObj.GetComponents<BuffParameter>();
 
-                        for(int i = 0 ; i < Array.Length ; i++)
+                        for(int i = 0 ; i < buffs.Length ; i++)
                         {
-                            if(Array[i].buffType == BuffType.NoMercy)
+                            if(buffs[i].buffType == BuffType.NoMercy)
                             {
-                                Flag = true;
+                                NoMercyFlag = true;
                                 break;
                             }
                         }
 
                         // 如果沒有No mercy的buff才追加額外傷害
-                        if(!Flag)
+                        if(!NoMercyFlag)
                         {
                             // 倍率加成
                             _rate = -(fromObj.GetComponent<BaseStatus>().SkillSchadule.SkillLevel * 3 + 30);
