@@ -294,10 +294,10 @@ public class StoryPanelDisplay : StoryBase {
 	}
 
 	void GetGem(StoryProcessStruct storyProcess) {
-		string str = UISceneAction.Instance.ChapterIndex;
-		string str_ = UISceneAction.Instance.PointIndex;
+		string chapterId = UISceneAction.Instance.ChapterIndex;
+		string pointId = UISceneAction.Instance.PointIndex;
 
-		if(!PlayerPrefsManager.Instance.HasKey(str + "Point" + str_)) {
+		if(!PlayerPrefsManager.Instance.HasKey(chapterId + "Point" + pointId)) {
 			GemNum += (int)storyProcess.ConversationRotate;
 
 			DisplayUnlockInformation(storyProcess);
