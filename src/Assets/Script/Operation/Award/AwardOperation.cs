@@ -173,8 +173,8 @@ namespace Award
             awardWeaponinfo.returnString = "#" + weaponId.ToString() + "#1#-1#1";
             awardWeaponinfo.characterpos = _getweapon[index].GetComponent<AnimationScript>().RelativePosition;
 
-            Equip.EquipCount nullclass = new Equip.EquipCount();
-            awardWeaponinfo.weaponParameter = nullclass.WeaponCheck(weaponId) as Equip.WeaponParameter;
+            Equip.EquipCount equipCount = new Equip.EquipCount();
+            awardWeaponinfo.weaponParameter = equipCount.WeaponCheck(weaponId) as Equip.WeaponParameter;
             _GetWeapon.Add(awardWeaponinfo);
         }
 
