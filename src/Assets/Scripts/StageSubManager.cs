@@ -224,7 +224,7 @@ public class StageSubManager : MonoBehaviour {
         this.TeamData = string.Empty;
         int teamNum = 0;
         for (int i = 0; i < UiConfig.Instance.GameSaveData.CharacterListData.CharacterList.Count; i++) {
-            if (UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[i].Team == 0) {
+            if (UiConfig.Instance.GameSaveData.CharacterListData.CharacterList[i].Team == ConstParameter.BattleFieldPosition.FrontFirstCharacterData) {
                 teamNum++;
                 if (this.TeamData != string.Empty) {
                     this.TeamData += "\n";
