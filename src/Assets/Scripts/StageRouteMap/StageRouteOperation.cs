@@ -252,8 +252,7 @@ namespace StageRoute
         /// </summary>
         public static void SearchPlayerData()
         {
-            string playerStrSet = PlayerSet;
-            string[] playerSplitStr = playerStrSet.Split(new char[] { '#' });
+            string[] playerSplitStr = PlayerSet.Split(new char[] { '#' });
             for (int i = 0; i < playerSplitStr.Length / 16; i++)
             {
                 int searchIndex = int.Parse(playerSplitStr[i * 16 + 6]);
