@@ -86,9 +86,9 @@ public class StoryPanelDisplay : StoryBase {
 
 		for(int i = 0; i < tableStory.entries.Length / 12; i++) {
 			StoryProcessStruct tempStruct = new StoryProcessStruct();
-			tempStruct.ConversationEvent = (ConversationEventEnum)(tableStory.entries[(i * 12)] == string.Empty ? 7 : int.Parse(tableStory.entries[(i * 12)]));
+			tempStruct.ConversationEvent = (ConversationEventEnum)(tableStory.entries[(i * 12)] == string.Empty ? (int)ConversationEventEnum.DoNothing : int.Parse(tableStory.entries[(i * 12)]));
 			tempStruct.CharacterIndex = int.Parse(tableStory.entries[(i * 12) + 1]);
-			tempStruct.ConversationPos = (ConversationPosEnum)(tableStory.entries[(i * 12) + 2] == string.Empty ? 4 : int.Parse(tableStory.entries[(i * 12) + 2]));
+			tempStruct.ConversationPos = (ConversationPosEnum)(tableStory.entries[(i * 12) + 2] == string.Empty ? (int)ConversationPosEnum.None : int.Parse(tableStory.entries[(i * 12) + 2]));
 			tempStruct.ConversationRotate = float.Parse(tableStory.entries[(i * 12) + 3]);
 			tempStruct.isPauseFlag = tableStory.entries[(i * 12) + 4] != "0" ? true : false;
 			tempStruct.CharacterName = tableStory.entries[(i * 12) + 5];
