@@ -210,10 +210,10 @@ public class ConversationScene : MonoBehaviour {
         MessageTitle.text = ConversationSceneCharacterAnmation[0].CharacterName;
 
         if (PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.SE) == "On" && ConversationSceneCharacterAnmation[0].SEAudio != -1) {
-            TableLoadingSE BackgroundMusic = new TableLoadingSE();
-            BackgroundMusic.Add(ConversationSceneCharacterAnmation[0].SEAudio);
+            TableLoadingSE SoundEffect = new TableLoadingSE();
+            SoundEffect.Add(ConversationSceneCharacterAnmation[0].SEAudio);
 
-            SEAudioSource.clip = BackgroundMusic.SEIndexer[ConversationSceneCharacterAnmation[0].SEAudio];
+            SEAudioSource.clip = SoundEffect.SEIndexer[ConversationSceneCharacterAnmation[0].SEAudio];
             SEAudioSource.Play();
         }
 
