@@ -55,14 +55,14 @@ public class StoryPanelDisplay : StoryBase {
 	}
 
 	void GetAllProcess() {
-		TableLoading tableTemp = null;
+		TableLoading tableStart = null;
 		TableLoading tableStory = null;
 		if(Application.loadedLevelName == PlayerPrefsManager.ScenePathEnum.TutorialScene2.ToString()) {
-			tableTemp = new TableLoading(LanguageChange.LanguageType + "Story/Tutorial2/Start");
+			tableStart = new TableLoading(LanguageChange.LanguageType + "Story/Tutorial2/Start");
 			tableStory = new TableLoading(LanguageChange.LanguageType + "Story/Tutorial2/Story");
 		}
 		else {
-			string tempStr = StoryController.Instance.DebugForceFlag ? StoryController.Instance.StoryStartStr : LanguageChange.LanguageType + PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.LoadingStageInfo) + "Start";
+			string startStr = StoryController.Instance.DebugForceFlag ? StoryController.Instance.StoryStartStr : LanguageChange.LanguageType + PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.LoadingStageInfo) + "Start";
 			string storyStr = StoryController.Instance.DebugForceFlag ? StoryController.Instance.StoryStr : LanguageChange.LanguageType + PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.LoadingStageInfo) + "Story";
 
 			if(PlayerPrefsManager.Instance.GetString(PlayerPrefsManager.PlayerPrefsEnum.LoadingStageInfo).Contains("Story1-1A")) {
@@ -70,19 +70,19 @@ public class StoryPanelDisplay : StoryBase {
 			}
 
 			if(StoryController.Instance.DebugForceFlag) {
-				tableTemp = new TableLoading(tempStr);
+				tableStart = new TableLoading(startStr);
 				tableStory = new TableLoading(storyStr);
 			}
 			else {
-				tableTemp = new TableLoading(tempStr);
+				tableStart = new TableLoading(startStr);
 				tableStory = new TableLoading(storyStr);
 			}
 		}
 
-		MessageTopText.GetComponent<UILabel>().text = tableTemp.entries[0];
+		MessageTopText.GetComponent<UILabel>().text = tableStart.entries[0];
 
 		GameObject OpenEffect = transform.FindChild("OpenEffect/StartAndFinishLabel").gameObject;
-		OpenEffect.GetComponent<UILabel>().text = tableTemp.entries[0];
+		OpenEffect.GetComponent<UILabel>().text = tableStart.entries[0];
 
 		for(int i = 0; i < tableStory.entries.Length / 12; i++) {
 			StoryProcessStruct tempStruct = new StoryProcessStruct();
