@@ -56,7 +56,7 @@ public class StageRouteRoomItem : MonoBehaviour {
 	                     Vector3 startPos, Vector3 goalPos, //Start && Goal posistion array
 	                     GameObject parentGameObject, 
 		                 int _blockAreaIndex,
-	                     bool _Flag, //Room是否為Goal
+	                     bool _GoalFlag, //Room是否為Goal
 	                     StageRouteMapBase.CheckPointDirection _DirectionX,
 		                 StageRouteMapBase.CheckPointDirection _DirectionY,
 		                 string spriteName,
@@ -74,7 +74,7 @@ public class StageRouteRoomItem : MonoBehaviour {
 		transform.localPosition = new Vector3(checkPos.x*150, checkPos.y*150,0);
 		blockAreaIndex = _blockAreaIndex;
 
-		_isGoalFlag = _Flag;
+		_isGoalFlag = _GoalFlag;
 		DirectionX = _DirectionX;
 		DirectionY = _DirectionY;
 		_MapType = string.IsNullOrEmpty(particularEnemyStr) ? StageRouteMapBase.StageRouteMapType.Normal : StageRouteMapBase.StageRouteMapType.Particular;//如果有設定特殊怪物字串，我們就設成特別模式
