@@ -137,9 +137,9 @@ public class StageRouteRoomItem : MonoBehaviour {
 				int _starNum = int.Parse(StageRouteMapManage.Instance.StarIndexer.entries[i*6]);
 
 				//決定是否為該地區
-				int YesOrNo = int.Parse(StageRouteMapManage.Instance.StarIndexer.entries[i*6 + 5]);
+				int probability = int.Parse(StageRouteMapManage.Instance.StarIndexer.entries[i*6 + 5]);
 				if (_starNum == _RoomStar) {
-					if(YesOrNo > RandRead){
+					if(probability > RandRead){
 						_EnemyCompose[0] = int.Parse(StageRouteMapManage.Instance.StarIndexer.entries[i*6 + 1]);
 						_EnemyCompose[1] = int.Parse(StageRouteMapManage.Instance.StarIndexer.entries[i*6 + 2]);
 						_EnemyCompose[2] = int.Parse(StageRouteMapManage.Instance.StarIndexer.entries[i*6 + 3]);
