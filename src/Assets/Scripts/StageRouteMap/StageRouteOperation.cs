@@ -190,16 +190,16 @@ namespace StageRoute
                         int searchIndex = int.Parse(bossLoad.entries[i * 17 + 5]);
                         if (AvatarSearch.ContainsKey(searchIndex))
                         {
-                            int HP_BattlePosIndex = int.Parse(bossLoad.entries[i * 17]);
-                            Vector3 battlePos = SearchPosition(HP_BattlePosIndex, false);
+                            int BattlePosIndex = int.Parse(bossLoad.entries[i * 17]);
+                            Vector3 battlePos = SearchPosition(BattlePosIndex, false);
                             GameObject bossRes = Resources.Load("Job/" + AvatarSearch[searchIndex]) as GameObject;
                             GameObject bossObj = UnityEngine.Object.Instantiate(bossRes, battlePos, Quaternion.Euler(ConstParameter.SIDEB_ROTATION)) as GameObject;
                             bossObj.GetComponent<BaseStatus>().Status.AvatarTextureName = AvatarSearch[searchIndex];
                             bossObj.name = "SideB" + i.ToString() + "_" + bossObj.GetComponent<BaseStatus>().Status.JobName;
                             bossObj.tag = "SideB";
                             bossObj.GetComponent<AnimationScript>().DefaultPos = battlePos;
-                            bossObj.GetComponent<AnimationScript>().RelativePosition = (ConstParameter.BattleFieldPosition)HP_BattlePosIndex;
-                            bossObj.GetComponent<BaseStatus>().Status.CharacterPos = (ConstParameter.BattleFieldPosition)HP_BattlePosIndex;
+                            bossObj.GetComponent<AnimationScript>().RelativePosition = (ConstParameter.BattleFieldPosition)BattlePosIndex;
+                            bossObj.GetComponent<BaseStatus>().Status.CharacterPos = (ConstParameter.BattleFieldPosition)BattlePosIndex;
                             LoadBossData(bossObj, bossLoad.entries, i, 17);
                         }
                         else
