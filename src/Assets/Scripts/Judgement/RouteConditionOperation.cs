@@ -115,7 +115,7 @@ public class RouteConditionOperation : MonoBehaviour {
 		
 		this._ActionTimesNum = 0;
 		this._ChainsNum = ChainRate.ChainCounter;
-		this._LessCostLimit = (int)((float)TimeCounter.TotalRemainAP * Mathf.Abs((float)RouteConditionDic[StageRouteConditionType.LessCost].ConditionNum / 100f));
+		this._LessCostLimit = (int)(TimeCounter.TotalRemainAP * Mathf.Abs((float)RouteConditionDic[StageRouteConditionType.LessCost].ConditionNum / 100f));
 		this._LessCostNum = this._LessCostLimit;
 		this._DamageNum = 0;
 		this._MultikillNum = 0;
