@@ -92,13 +92,13 @@ public class StageTestOperation : MonoBehaviour
             GameObject[] AllPlayerChara = GameObject.FindGameObjectsWithTag("SideA");
             for (int i = 0; i < AllPlayerChara.Length; i++)
             {
-                CharacterStatusParameter.CharacterStatus ta = AllPlayerChara[i].GetComponent<BaseStatus>().Status;
+                CharacterStatusParameter.CharacterStatus status = AllPlayerChara[i].GetComponent<BaseStatus>().Status;
                 Rect rec = new Rect(i * 100, 0, 100, 50);
                 GUI.Label(rec, AllPlayerChara[i].name);
                 Rect rec1 = new Rect(i * 100, 20, 100, 50);
-                GUI.Label(rec1, ta.JobStatus.DefaultHP.ToString() + "/" + ta.JobStatus.EquipHP.ToString() + "/" + ta.JobStatus.BuffHP.ToString() + "/" + ta.JobStatus.TotalHP.ToString());
+                GUI.Label(rec1, status.JobStatus.DefaultHP.ToString() + "/" + status.JobStatus.EquipHP.ToString() + "/" + status.JobStatus.BuffHP.ToString() + "/" + status.JobStatus.TotalHP.ToString());
                 Rect rec2 = new Rect(i * 100, 40, 100, 50);
-                GUI.Label(rec2, ta.JobStatus.DefaultATK.ToString() + "/" + ta.JobStatus.EquipATK.ToString() + "/" + ta.JobStatus.BuffATK.ToString() + "/" + ta.JobStatus.TotalATK.ToString());
+                GUI.Label(rec2, status.JobStatus.DefaultATK.ToString() + "/" + status.JobStatus.EquipATK.ToString() + "/" + status.JobStatus.BuffATK.ToString() + "/" + status.JobStatus.TotalATK.ToString());
                 Rect rec3 = new Rect(i * 100, 60, 100, 50);
                 GUI.Label(rec3, "Aggro=" + AllPlayerChara[i].GetComponent<BaseStatus>().AggroValue.ToString());
             }
@@ -106,13 +106,13 @@ public class StageTestOperation : MonoBehaviour
             GameObject[] AllEnenmyChara = GameObject.FindGameObjectsWithTag("SideB");
             for (int i = 0; i < AllEnenmyChara.Length; i++)
             {
-                CharacterStatusParameter.CharacterStatus ta = AllEnenmyChara[i].GetComponent<BaseStatus>().Status;
+                CharacterStatusParameter.CharacterStatus status = AllEnenmyChara[i].GetComponent<BaseStatus>().Status;
                 Rect rec = new Rect(i * 100 + 450, 0, 100, 50);
                 GUI.Label(rec, AllEnenmyChara[i].name);
                 Rect rec1 = new Rect(i * 100 + 450, 20, 100, 50);
-                GUI.Label(rec1, ta.JobStatus.DefaultHP.ToString() + "/" + ta.JobStatus.EquipHP.ToString() + "/" + ta.JobStatus.BuffHP.ToString() + "/" + ta.JobStatus.TotalHP.ToString());
+                GUI.Label(rec1, status.JobStatus.DefaultHP.ToString() + "/" + status.JobStatus.EquipHP.ToString() + "/" + status.JobStatus.BuffHP.ToString() + "/" + status.JobStatus.TotalHP.ToString());
                 Rect rec2 = new Rect(i * 100 + 450, 40, 100, 50);
-                GUI.Label(rec2, ta.JobStatus.DefaultATK.ToString() + "/" + ta.JobStatus.EquipATK.ToString() + "/" + ta.JobStatus.BuffATK.ToString() + "/" + ta.JobStatus.TotalATK.ToString());
+                GUI.Label(rec2, status.JobStatus.DefaultATK.ToString() + "/" + status.JobStatus.EquipATK.ToString() + "/" + status.JobStatus.BuffATK.ToString() + "/" + status.JobStatus.TotalATK.ToString());
                 Rect rec3 = new Rect(i * 100 + 450, 60, 100, 50);
                 GUI.Label(rec3, "Aggro=" + AllEnenmyChara[i].GetComponent<BaseStatus>().AggroValue.ToString());
             }
