@@ -95,7 +95,7 @@ public class InfoManage : MonoBehaviour
 		// Display Character Prefabs
 
         GameObject t_tempCharacter = Resources.Load("Job/"+(OptionManage.Instance.AvatarSearch[_CharacterState.EquipStatus.AvatarArmor.Index])) as GameObject;
-        _InstantiateGameObj = Instantiate(t_tempCharacter) as GameObject;
+        _InstantiateGameObj = Instantiate(t_tempCharacter);
         _CharacterState.AvatarTextureName = OptionManage.Instance.AvatarSearch[_CharacterState.EquipStatus.AvatarArmor.Index];
         _InstantiateGameObj.GetComponent<BaseStatus>().Status = _CharacterState;
         _InstantiateGameObj.GetComponent<ChangeWeaponScript>().ChangeEquip(_CharacterState.EquipStatus.Weapon.Index, _CharacterState.EquipStatus.Armor.Index);
@@ -411,7 +411,7 @@ public class InfoManage : MonoBehaviour
 
                 Transform t_TargetTrans = SelectModel.transform;
                 GameObject t_EffecrObj = Resources.Load("Particle/Formal/Am_Upgrade/01") as GameObject;
-                GameObject t_ParticleObj = Instantiate(t_EffecrObj) as GameObject;
+                GameObject t_ParticleObj = Instantiate(t_EffecrObj);
                 t_ParticleObj.transform.parent = ThreeObjGroup.transform;
                 t_ParticleObj.transform.position = t_TargetTrans.position;
             }
@@ -426,7 +426,7 @@ public class InfoManage : MonoBehaviour
 
                 Transform t_TargetTrans = SelectModel.transform;
                 GameObject t_EffecrObj = Resources.Load("Particle/Formal/Wp_Upgrade/01") as GameObject;
-                GameObject t_ParticleObj = Instantiate(t_EffecrObj) as GameObject;
+                GameObject t_ParticleObj = Instantiate(t_EffecrObj);
                 t_ParticleObj.transform.parent = ThreeObjGroup.transform;
                 t_ParticleObj.transform.position = t_TargetTrans.position;
             }
@@ -442,7 +442,7 @@ public class InfoManage : MonoBehaviour
 
             Transform t_TargetTrans = TrainSKill[SelectChangeSkillIndex].gameObject.transform;
             GameObject t_EffecrObj = Resources.Load("Particle/Formal/Sk_Upgrade/01") as GameObject;
-            GameObject t_ParticleObj = Instantiate(t_EffecrObj) as GameObject;
+            GameObject t_ParticleObj = Instantiate(t_EffecrObj);
             t_ParticleObj.transform.parent = t_TargetTrans;
             t_ParticleObj.transform.localPosition = Vector3.zero;
 
@@ -625,7 +625,7 @@ public class InfoManage : MonoBehaviour
 
             int Left_RightIndex = (Count) % 5;
             int ButtomTopIndex = (Count) / 5;
-            GameObject t_PanelInstance = Instantiate(t_Panel) as GameObject;
+            GameObject t_PanelInstance = Instantiate(t_Panel);
             t_PanelInstance.transform.parent = EquipGroup.transform;
             t_PanelInstance.transform.localScale = Vector3.one;
             t_PanelInstance.transform.localPosition = new Vector3((Left_RightIndex * 96) - 194, (ButtomTopIndex * -96) + 88, -1);
@@ -713,7 +713,7 @@ public class InfoManage : MonoBehaviour
             int Left_RightIndex = (i) % 5;
             int ButtomTopIndex = (i) / 5;
             
-            t_PanelInstance = Instantiate(t_Panel) as GameObject;
+            t_PanelInstance = Instantiate(t_Panel);
             t_PanelInstance.transform.parent = EquipGroup.transform;
             t_PanelInstance.transform.localScale = Vector3.one;
             t_PanelInstance.transform.localPosition = new Vector3((Left_RightIndex * 96) - 194, (ButtomTopIndex * -96) + 88, 0);

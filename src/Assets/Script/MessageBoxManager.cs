@@ -987,7 +987,7 @@ public class MessageBoxManager : MonoBehaviour
 		for(int i = 0; i < languageIndexerTable.entries.Length / 2 ; i++)
 		{
 			//建button
-			GameObject languageButton							= Instantiate(languageButtonPrefab) as GameObject;
+			GameObject languageButton							= Instantiate(languageButtonPrefab);
 			languageButton.name								= "Button" + i.ToString();
 			
 			languageButton.transform.parent			= outputGroup.transform;

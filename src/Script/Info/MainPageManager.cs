@@ -144,7 +144,7 @@ public class MainPageManager : MonoBehaviour
             if (InfoColumnVerify(item))
             {
                
-                GameObject instance = (GameObject)Instantiate(ADPanelItem);
+                GameObject instance = Instantiate(ADPanelItem);
                 instance.transform.parent = PanelCenter.transform;
                 instance.transform.localPosition = new Vector3(-170f, 144f + item.GetInt("InfoPriority") * -96f, 0f);
                 instance.transform.localScale = Vector3.one;

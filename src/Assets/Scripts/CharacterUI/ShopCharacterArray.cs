@@ -66,7 +66,7 @@ public class ShopCharacterArray : MonoBehaviour
 			if(i % 6 == 0)
 				Index++;
 			
-			GameObject go = Instantiate(DragCharacterItem) as GameObject;
+			GameObject go = Instantiate(DragCharacterItem);
 			go.transform.parent = ItemGroup.transform;
 			go.name = "Character" + i;
 			go.transform.localScale = Vector3.one;

@@ -175,11 +175,11 @@ public class ShopManage : MonoBehaviour
 			GameObject newItem;
 			if(string.IsNullOrEmpty(TL.entries[i * shopFileLength + 11]) && string.IsNullOrEmpty(TL.entries[i * shopFileLength + 12]))
 			{
-				newItem = Instantiate(DragItem) as GameObject;
+				newItem = Instantiate(DragItem);
 			}
 			else
 			{
-				newItem = Instantiate(ExtraDragItem) as GameObject;
+				newItem = Instantiate(ExtraDragItem);
 			}
 			
 			newItem.transform.parent = page.transform.FindChild("Group");

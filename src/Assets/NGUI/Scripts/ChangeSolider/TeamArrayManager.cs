@@ -144,7 +144,7 @@ public class TeamArrayManager :MonoBehaviour {
 
 		Status.AvatarTextureName = OptionManage.Instance.AvatarSearch[Status.EquipStatus.AvatarArmor.Index];
 		GameObject Resource = Resources.Load("Job/"+OptionManage.Instance.AvatarSearch[Status.EquipStatus.AvatarArmor.Index]) as GameObject;
-		GameObject go = Instantiate(Resource) as GameObject;
+		GameObject go = Instantiate(Resource);
 		
 		CharacterInfoLabels[Posindex].HP.text = Status.JobStatus.DefaultHP.ToString()+"[00FF00](+"+(Status.JobStatus.TotalHP-Status.JobStatus.DefaultHP)+")";
 		CharacterInfoLabels[Posindex].ATK.text = Status.JobStatus.DefaultATK.ToString()+"[00FF00](+"+(Status.JobStatus.TotalATK-Status.JobStatus.DefaultATK)+")";
@@ -189,7 +189,7 @@ public class TeamArrayManager :MonoBehaviour {
 		for (int i = 0; i < _CharacterStateList.Count; i++) {
 			
 			GameObject TempResource = Resources.Load("Prefabs/CharacterArray") as GameObject;
-			GameObject go = Instantiate(TempResource) as GameObject;	
+			GameObject go = Instantiate(TempResource);	
 			go.transform.parent = CharacterSelectGroup.transform;
 			go.transform.localScale = new Vector3(1f,1f,1f);
 			

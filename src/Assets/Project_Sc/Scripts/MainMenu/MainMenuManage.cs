@@ -82,7 +82,7 @@ public class MainMenuManage : MonoBehaviour
 		if(UpdateGameObject==null)
 		{
 			GameObject obj=Resources.Load("Prefabs/CloudServerManager")as GameObject;
-			GameObject gameObj=Instantiate(obj)as GameObject;
+			GameObject gameObj=Instantiate(obj);
 		}
 
 

@@ -44,7 +44,7 @@ public class OptionManage : MonoBehaviour
 			TableLoading languages = new TableLoading("LanguageIndexer");
 			GameObject prefab = Resources.Load("Prefabs/LanguageButton") as GameObject;
 			for (int i = 0; i < languages.entries.Length / 2; i++) {
-				GameObject button = Instantiate(prefab) as GameObject;
+				GameObject button = Instantiate(prefab);
 				button.name = "Button" + languages.entries[i * 2 + 1].Trim();
 				button.transform.parent = LanguageGroup.transform;
 				button.transform.localPosition = new Vector3(-200f + i * 200f, 0f, 0f);
