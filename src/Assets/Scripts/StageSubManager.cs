@@ -87,7 +87,7 @@ public class StageSubManager : MonoBehaviour {
             string path = StageMainManager.Instance.isChapterFlag ? LanguageChange.LanguageType + "Story/" + episodeStr + "/" + (episodeStr + "-" + j.ToString() + "IconInfo") : LanguageChange.LanguageType + "Event/" + episodeStr + "/" + (episodeStr + "-" + j.ToString() + "IconInfo");
             TableLoading panelLoad = new TableLoading(path);
             if (panelLoad.entries != null) {
-                GameObject item = GameObject.Instantiate(this.PanelItem) as GameObject;
+                GameObject item = GameObject.Instantiate(this.PanelItem);
                 item.transform.parent = this.DraggablePanelCenter.transform;
                 item.name = j.ToString();
                 item.transform.localPosition = new Vector3((j - 1) * 420, 0, 0);

@@ -197,7 +197,7 @@ public class StageRouteRoomItem : MonoBehaviour {
 	
 	//有箭頭的路徑(箭頭依照所指的方向決定pivot)
 	GameObject GenerateRouteObj(Vector3 nextPos, UIWidget.Pivot pivot, string spriteName){
-		GameObject RouteObj = Instantiate(StageRouteMapManage.Instance.StageRouteSprite) as GameObject;
+		GameObject RouteObj = Instantiate(StageRouteMapManage.Instance.StageRouteSprite);
 		RouteObj.transform.parent = transform.parent;
 		//出現位置改為現在的位置
 		RouteObj.GetComponent<UISprite>().pivot = pivot;

@@ -59,7 +59,7 @@ public class StageRouteBlockItem : MonoBehaviour {
     public StageRouteBlockItem NextBadBlock() { return (NextBadBlockIndex >= 0) ? StageRouteMapManage.Instance.AllBlock[NextBadBlockIndex] : null; }
         
     void GenerateBlockBackground(Vector3 startPos, Vector3 goalPos, StageRouteMapBase.CheckPointDirection directionX, StageRouteMapBase.CheckPointDirection directionY){
-        background = Object.Instantiate(StageRouteMapManage.Instance.StageRouteSprite) as GameObject;
+        background = Object.Instantiate(StageRouteMapManage.Instance.StageRouteSprite);
         background.name = "BlockBackGround";
         background.GetComponent<UISprite>().spriteName = "BlockBackGround";
         background.transform.parent = this.transform;
@@ -123,7 +123,7 @@ public class StageRouteBlockItem : MonoBehaviour {
             }
             for (int k = 0; k < NonNonExistent; k++) {
                 if (!AllBlockRoom.ContainsKey(startNonExistent)) {
-                    GameObject newRoom = Object.Instantiate(StageRouteMapManage.Instance.StageRouteSprite) as GameObject;
+                    GameObject newRoom = Object.Instantiate(StageRouteMapManage.Instance.StageRouteSprite);
                     newRoom.transform.parent = this.transform;
                     newRoom.transform.localPosition = Vector3.zero;
                     newRoom.transform.localScale = Vector3.one;

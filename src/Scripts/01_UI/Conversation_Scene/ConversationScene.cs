@@ -45,11 +45,11 @@ public class ConversationScene : MonoBehaviour {
     void Awake() {
         loadUI = new TableLoading(LanguageChange.LanguageType + "GUI/UItext");
         GameObject HUDCameraPrefabs = (GameObject)Resources.Load("Prefabs/HUDCamera");
-        var mMyGameObjectInstantiate = (GameObject)Instantiate(HUDCameraPrefabs);
+        var mMyGameObjectInstantiate = Instantiate(HUDCameraPrefabs);
         mMyGameObjectInstantiate.gameObject.name = "HUDCamera";
 
         GameObject UIRoutPrefabs = (GameObject)Resources.Load("Prefabs/UI Root (2D)");
-        var mMyGameObjectInstantiate1 = (GameObject)Instantiate(UIRoutPrefabs);
+        var mMyGameObjectInstantiate1 = Instantiate(UIRoutPrefabs);
         mMyGameObjectInstantiate1.gameObject.name = "UI Root (2D)";
 
         HUDCamera = GameObject.Find("HUDCamera/HudCamera").GetComponent<Camera>();
@@ -192,7 +192,7 @@ public class ConversationScene : MonoBehaviour {
         UpdateEvent.OnUpdateEvent -= new UpdateEvent.MainEventHandler(UpdateEventTargetCharacter);
 
         GameObject EmotionPrefab = (GameObject)Resources.Load("Prefabs/Emotion");
-        var mMyGameObjectInstantiate = Instantiate(EmotionPrefab) as GameObject;
+        var mMyGameObjectInstantiate = Instantiate(EmotionPrefab);
         mMyGameObjectInstantiate.transform.parent = EmotionGroup.transform;
         mMyGameObjectInstantiate.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         mMyGameObjectInstantiate.GetComponent<UIFollowTarget>().target = InstantiateObj[int.Parse(ConversationCharacter[0])].gameObject.transform.FindChild("HUD/HP");

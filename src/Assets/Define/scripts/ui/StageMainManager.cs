@@ -118,7 +118,7 @@ public class StageMainManager : MonoBehaviour {
 		{
 			for( int i = 1; i <= table.entries.Length / 5; ++ i)
 			{
-				GameObject item = Instantiate(DragItem) as GameObject;
+				GameObject item = Instantiate(DragItem);
 				item.transform.parent = DraggablePanelCenter.transform;
 				item.name = table.entries[(i - 1)* 5 + 4];
 				item.transform.localPosition = new Vector3(SortItemID * 230 , 0 , 0);
@@ -156,7 +156,7 @@ public class StageMainManager : MonoBehaviour {
 					{
 						if( item.GetInt("EventIndex") == int.Parse(table.entries[(i - 1)* 5 + 4]))
 						{
-							GameObject _item = Instantiate(DragItem) as GameObject;
+							GameObject _item = Instantiate(DragItem);
 							_item.transform.parent = DraggablePanelCenter.transform;
 							_item.name = table.entries[(i - 1)* 5 + 4];
 							_item.transform.localPosition = new Vector3(SortItemID * 230 , 0 , 0);

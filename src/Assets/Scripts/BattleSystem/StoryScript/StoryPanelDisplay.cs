@@ -159,7 +159,7 @@ public class StoryPanelDisplay : StoryBase {
 		ConstParameter.JobReference JobReference = (ConstParameter.JobReference)System.Enum.Parse(typeof(ConstParameter.JobReference), table.entries[(storyProcess.CharacterIndex * 19)]);
 
 		GameObject job = Resources.Load("Job/" + JobReference.ToString()) as GameObject;
-		GameObject tempObj = GameObject.Instantiate(job) as GameObject;
+		GameObject tempObj = GameObject.Instantiate(job);
 
 		TableLoading table_ = new TableLoading(LanguageChange.LanguageType + "GUI/DefaultCharacter/StoryDefaultCharacter");
 
@@ -223,13 +223,13 @@ public class StoryPanelDisplay : StoryBase {
 				if(CharacterList[i].name.Contains("Left") && !string.IsNullOrEmpty(storyProcess.EmotionIcon)) {
 					print("Particle/Formal/" + storyProcess.EmotionIcon + "/" + storyProcess.EmotionIcon);
 					GameObject icon = Resources.Load("Particle/Formal/" + storyProcess.EmotionIcon + "/" + storyProcess.EmotionIcon) as GameObject;
-					GameObject icon_ = GameObject.Instantiate(icon) as GameObject;
+					GameObject icon_ = GameObject.Instantiate(icon);
 					icon_.transform.parent = CharacterList[i].transform;
 					icon_.transform.localPosition = new Vector3(1.5f, 5f, 7f);
 				}
 				else if(CharacterList[i].name.Contains("Right") && !string.IsNullOrEmpty(storyProcess.EmotionIcon)) {
 					GameObject icon = Resources.Load("Particle/Formal/" + storyProcess.EmotionIcon + "/" + storyProcess.EmotionIcon) as GameObject;
-					GameObject icon_ = GameObject.Instantiate(icon) as GameObject;
+					GameObject icon_ = GameObject.Instantiate(icon);
 					icon_.transform.parent = CharacterList[i].transform;
 					icon_.transform.localPosition = new Vector3(-2f, 5f, 5f);
 				}

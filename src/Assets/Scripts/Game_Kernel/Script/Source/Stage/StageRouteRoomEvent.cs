@@ -330,7 +330,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 	}
 	void SurpriseEmotion(GameObject character){
 		GameObject Temp = (GameObject)Resources.Load("Particle/Formal/Emo_Surprising/Emo_Surprising");
-		GameObject TempParticle = Instantiate(Temp) as GameObject;
+		GameObject TempParticle = Instantiate(Temp);
 		TempParticle.transform.position = character.transform.position + new Vector3(0,6,0);
 		TempParticle.GetComponent<ParticleSystem>().startSize = 2f;
 		TempParticle.AddComponent(typeof(EmotionEndToRun));
@@ -431,7 +431,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 	private void AlarmStart(){
 		RouteConditionOperation.Instance.isConditionClearFlag=false;						//消去地图随机攻略开关
 		GameObject Temp = (GameObject)Resources.Load("Particle/Formal/RoomEvent/Alarm/Alarm");
-		GameObject TempParticle = Instantiate(Temp) as GameObject;
+		GameObject TempParticle = Instantiate(Temp);
 	}
 	public void AlarmClearing(){
 		System.Collections.Generic.Dictionary<Vector3,StageRouteRoomItem> AllBlockRoom=
@@ -452,7 +452,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 	private void StealthStart(){
 		RouteConditionOperation.Instance.isConditionClearFlag=true;							//启动地图随机攻略开关
 		GameObject Temp = (GameObject)Resources.Load("Particle/Formal/RoomEvent/Stealth/Stealth01");
-		GameObject TempParticle = Instantiate(Temp) as GameObject;
+		GameObject TempParticle = Instantiate(Temp);
 		
 		GameObject[] ts = GameObject.FindGameObjectsWithTag("SideA");
 		for (int i = 0; i < ts.Length; i++) {
@@ -479,7 +479,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 	private void SecretPath4Start(){
 		RouteConditionOperation.Instance.isConditionClearFlag=true;							//启动地图随机攻略开关
 		GameObject Temp = (GameObject)Resources.Load("Particle/Formal/RoomEvent/SecretPath/SecretPath");
-		GameObject TempParticle = Instantiate(Temp) as GameObject;
+		GameObject TempParticle = Instantiate(Temp);
 	}
 	private void SecretPath4Clearing(){
 		System.Collections.Generic.Dictionary<Vector3,StageRouteRoomItem> AllBlockRoom=
@@ -499,7 +499,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 	private void SecretPath3Start(){
 		RouteConditionOperation.Instance.isConditionClearFlag=true;							//启动地图随机攻略开关
 		GameObject Temp = (GameObject)Resources.Load("Particle/Formal/RoomEvent/SecretPath/SecretPath");
-		GameObject TempParticle = Instantiate(Temp) as GameObject;
+		GameObject TempParticle = Instantiate(Temp);
 	}
 	private void SecretPath3Clearing(){
 		System.Collections.Generic.Dictionary<Vector3,StageRouteRoomItem> AllBlockRoom=
@@ -519,7 +519,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 	private void SecretPath2Start(){
 		RouteConditionOperation.Instance.isConditionClearFlag=false;							//消去地图随机攻略开关
 		GameObject Temp = (GameObject)Resources.Load("Particle/Formal/RoomEvent/SecretPath/SecretPath");
-		GameObject TempParticle = Instantiate(Temp) as GameObject;
+		GameObject TempParticle = Instantiate(Temp);
 	}
 	private void SecretPath2Clearing(){
 		System.Collections.Generic.Dictionary<Vector3,StageRouteRoomItem> AllBlockRoom=
@@ -539,7 +539,7 @@ public class StageRouteRoomEvent : MonoBehaviour {
 	private void SecretPath1Start(){
 		RouteConditionOperation.Instance.isConditionClearFlag=false;							//消去地图随机攻略开关
 		GameObject Temp = (GameObject)Resources.Load("Particle/Formal/RoomEvent/SecretPath/SecretPath");
-		GameObject TempParticle = Instantiate(Temp) as GameObject;
+		GameObject TempParticle = Instantiate(Temp);
 	}
 	private void SecretPath1Clearing(){
 		System.Collections.Generic.Dictionary<Vector3,StageRouteRoomItem> AllBlockRoom=
