@@ -234,9 +234,9 @@ namespace Equip
 			_LeftHandEquipPath = tableLoad.entries[2]; 
 			_RightHandEquipPath = tableLoad.entries[3];
 			_MaxLevel = int.Parse(tableLoad.entries[4]);
-			_Attribute = (DamageCounter.AttributionEnum)(int)Enum.Parse(typeof(DamageCounter.AttributionEnum), tableLoad.entries[5].ToString());
+			_Attribute = (DamageCounter.AttributionEnum)Enum.Parse(typeof(DamageCounter.AttributionEnum), tableLoad.entries[5]);
 			_Rank = int.Parse(tableLoad.entries[6]);
-			_CombatType = (WeaponCombatType)(int)Enum.Parse(typeof(WeaponCombatType), tableLoad.entries[8].ToString());
+			_CombatType = (WeaponCombatType)Enum.Parse(typeof(WeaponCombatType), tableLoad.entries[8]);
 			_SpriteName = tableLoad.entries[9];
 			_WeaponNormalAttackPath = tableLoad.entries[10];
 		}
