@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace SkillIndex
 {
-	// Data: tables name skills or give (int)SkillType (team strings, Wp tables); TurnPass must be 0 (SkillParameter tests _Type == 0).
+	// Data: tables name skills or give (int)SkillType (team strings, Wp tables); TurnPass is 0.
 	// Order of SkillParameter.SkillEffect, whose comments number TurnPass 0 .. RangeShot 22.
 	public enum SkillType
 	{
